@@ -1,0 +1,36 @@
+using System;
+using System.Drawing;
+using System.Data.SqlClient;
+using System.Windows.Forms;
+using System.IO.Ports;
+using System.Media;
+using System.Windows.Forms.DataVisualization.Charting;
+using Microsoft.Reporting.WinForms;
+
+namespace LaserProtect
+{
+    public partial class frmMain : Form
+    {
+         /// <summary>
+         /// Fills pZoneBoundary from big-endian 16-bit readings that start at byte 2, so
+         /// bDatasHaveRead needs at least 2 * Program.iPointCount + 2 bytes and pZoneBoundary at
+         /// least Program.iPointCount slots.
+         /// </summary>
+         private void serialPortGetProtectBoundary(byte[] bDatasHaveRead, PointF[] pZoneBoundary)
+        {
+            int iAngle;
+            double dRadian;
+            for (int index = 0; index < Program.iPointCount; ++index)
+            {
+                // High byte first: bytes 0x01, 0x2C give 300.
+                iAngle = bDatasHaveRead[2 * index + 2] * 256 + bDatasHaveRead[2 * index + 3];
+                // Index 0 sits at -45 degrees and each later point steps by
+                // Program.dAngleResolution; with 0.5, index 90 lands at 0 degrees.
+                dRadian = ((double)index * Program.dAngleResolution - 45.0) * Math.PI / 180;
+                pZoneBoundary[index] =
+                    new PointF((float)(iAngle * Math.Cos(dRadian)),
+                    (float)(iAngle * Math.Sin(dRadian)));
+            }
+        }
+    }
+}

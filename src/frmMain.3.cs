@@ -1,0 +1,588 @@
+namespace LaserProtect
+{
+    using System;
+    using System.Drawing;
+    using System.IO;
+    using System.IO.Ports;
+    using System.Windows.Forms;
+
+    public partial class frmMain : Form
+    {
+        /// <summary>
+        /// Loads settings, fills the scan-point angle list and builds the colour gradient table.
+        /// Any exception is shown as a message box, and the rest of the setup is skipped.
+        /// </summary>
+        private void Form1_Load(object sender, EventArgs e)
+        {
+            try
+            {
+                // Creates the configuration file with defaults on first start so that the steps
+                // below have a file to read.
+                if (!File.Exists(Application.StartupPath + "\\cfg.bin"))
+                {
+                    Savefile();
+                }
+
+                InitialUserData();
+
+                GetConfiguration(ps);
+
+                // MouseWheel is not shown in the designer, so the zoom handlers are attached here.
+                picMain.MouseWheel += new MouseEventHandler(picMain_MouseWheel);
+                picMainFront.MouseWheel += new MouseEventHandler(picMainFront_MouseWheel);
+
+                // These indexes refer to the item order in each combo box. Reordering the items
+                // changes the default baud rate, resolution and frequency.
+                cmbBaud.SelectedIndex = 11;
+                cmbResolution.SelectedIndex = 0;
+                cmbHZ.SelectedIndex = 15;
+                InitTools();
+
+                double dAgl = 0;
+
+
+                for (int i = 0; i < Program.iPointCount; i++)
+                {
+                    // The first point sits at -45 degrees and each later point adds one resolution
+                    // step. For example, with a 0.5 resolution, point 90 is 0.0 and point 180 is
+                    // 45.0.
+                    dAgl = -45 + i * Program.dAngleResolution;
+                    ListViewItem lstItm = new ListViewItem(dAgl.ToString("0.0"));
+
+                    // Odd rows are shaded so that adjacent angles are easier to tell apart.
+                    if (i % 2 == 1) lstItm.BackColor = Color.LightGreen;
+                    // The two empty sub-items reserve the columns that are filled in later.
+                    lstItm.SubItems.Add("");
+                    lstItm.SubItems.Add("");
+                    listView1.Items.Add(lstItm);
+                }
+
+                int iRStart = 0;
+                int iGStart = 0;
+                int iBStart = 0;
+
+                int iREnd = 0;
+                int iGEnd = 0;
+                int iBEnd = 0;
+
+                float fDistanceR = 0;
+                float fDistanceG = 0;
+                float fDistanceB = 0;
+
+                // Each of the 6 segments between the 7 key colours gets 43 steps.
+                int iStep = 43;
+
+                int iR = 0;
+                int iG = 0;
+                int iB = 0;
+
+                clsNodes[0] = Color.Red;
+                clsNodes[1] = Color.Orange;
+                clsNodes[2] = Color.Yellow;
+                clsNodes[3] = Color.Green;
+                clsNodes[4] = Color.Blue;
+                clsNodes[5] = Color.Indigo;
+                clsNodes[6] = Color.Purple;
+
+
+                // Segment j runs from key colour j to key colour j+1. Its last entry, k = 43, is
+                // overwritten by the first entry of the next segment. The highest index written is
+                // 5*43+43 = 258, so cls must hold at least 259 colours.
+                for (int j = 0; j < 6; j++)
+                {
+                    iRStart = clsNodes[j].R;
+                    iGStart = clsNodes[j].G;
+                    iBStart = clsNodes[j].B;
+
+                    iREnd = clsNodes[j + 1].R;
+                    iGEnd = clsNodes[j + 1].G;
+                    iBEnd = clsNodes[j + 1].B;
+
+                    fDistanceR = iREnd - iRStart;
+                    fDistanceG = iGEnd - iGStart;
+                    fDistanceB = iBEnd - iBStart;
+
+                    for (int k = 0; k <= iStep; k++)
+                    {
+                        // The cast truncates toward zero. For red to orange, G rises by 165 over
+                        // 43 steps, so k = 1 gives (int)3.84 = 3.
+                        iR = iRStart + (int)(fDistanceR / iStep * k);
+                        iG = iGStart + (int)(fDistanceG / iStep * k);
+                        iB = iBStart + (int)(fDistanceB / iStep * k);
+
+                        cls[j * iStep + k] = Color.FromArgb(iR, iG, iB);
+                    }
+                }
+            }
+            catch (Exception exc)
+            {
+                MessageBox.Show(exc.Message);
+            }
+        }
+
+        /// <summary>
+        /// Zooming in doubles the grid width, capped at 500, or 5000 in high-resolution mode.
+        /// Zooming out halves it, rounds down to a multiple of 5 and keeps it at 5 or more. For
+        /// example, 500 goes to 250, 125, 60, 30, 15, then 5, because 7 rounds down to 5.
+        /// </summary>
+        private void picMain_MouseWheel(object sender, MouseEventArgs e)
+        {
+            if (e.Delta > 0)
+            {
+                ps.iGridWidthReal *= 2;
+                if (!Program.bHighResolution)
+                {
+                    if (ps.iGridWidthReal > 500) ps.iGridWidthReal = 500;
+                }
+                else
+                {
+                    if (ps.iGridWidthReal > 5000) ps.iGridWidthReal = 5000;
+                }
+            }
+            else if (e.Delta < 0)
+            {
+                ps.iGridWidthReal /= 2;
+                // Integer division floors to a multiple of 5, so grid labels stay round numbers.
+                ps.iGridWidthReal = ps.iGridWidthReal / 5 * 5;
+                if (ps.iGridWidthReal < 5) ps.iGridWidthReal = 5;
+            }
+            picMain.Invalidate();
+        }
+
+
+        /// <summary>
+        /// Same zoom rules as the main chart, applied to the front view's own grid width.
+        /// </summary>
+        private void picMainFront_MouseWheel(object sender, MouseEventArgs e)
+        {
+            if (e.Delta > 0)
+            {
+                iGridWidthRealFront *= 2;
+                if (!Program.bHighResolution)
+                {
+                    if (iGridWidthRealFront > 500) iGridWidthRealFront = 500;
+                }
+                else
+                {
+                    if (iGridWidthRealFront > 5000) iGridWidthRealFront = 5000;
+                }
+            }
+            else if (e.Delta < 0)
+            {
+                iGridWidthRealFront /= 2;
+                iGridWidthRealFront = iGridWidthRealFront / 5 * 5;
+                if (iGridWidthRealFront < 5) iGridWidthRealFront = 5;
+            }
+            picMainFront.Invalidate();
+        }
+
+        /// <summary>
+        /// The scan view caps at 1000 regardless of the resolution mode.
+        /// </summary>
+        private void picScan_MouseWheel(object sender, MouseEventArgs e)
+        {
+            if (e.Delta > 0)
+            {
+                psScan.iGridWidthReal *= 2;
+                if (psScan.iGridWidthReal > 1000) psScan.iGridWidthReal = 1000;
+            }
+            else if (e.Delta < 0)
+            {
+                psScan.iGridWidthReal /= 2;
+                psScan.iGridWidthReal = psScan.iGridWidthReal / 5 * 5;
+                if (psScan.iGridWidthReal < 5) psScan.iGridWidthReal = 5;
+            }
+        }
+
+        /// <summary>
+        /// Starts an empty project in the working directory. The communication mode, operate mode
+        /// and device type are kept across the reset, so a new project stays on the current device.
+        /// </summary>
+        private void NewProject()
+        {
+            try
+            {
+                if (File.Exists("Project.bin")) File.Delete("Project.bin");
+                strfile = "Project.bin";
+
+                // Captured before InitialUserData, which resets these values.
+                int ci = iCommunictionMode;
+                int iom = iOperateMode;
+                int dt = iDeviceType;
+
+                InitialUserData();
+                AllViewWindowsRefresh();
+
+                iCommunictionMode = ci;
+                ps.iOperateMode = iom;
+                ps.iDeviceType = dt;
+
+
+                GetConfiguration(ps);
+
+                InitTools();
+            }
+            catch (Exception)
+            {
+                MessageBox.Show("新建项目数据错误！");
+            }
+        }
+
+        /// <summary>
+        /// Loads a project file. It rejects files from another product, and it asks before
+        /// switching when the file is for a different device type.
+        /// </summary>
+        private void LoadProject()
+        {
+
+            try
+            {
+                psOpenFile = new ProjectSerialize();
+
+
+                if (!DeSerializeNow()) return;
+
+                // Only files tagged with this device description are accepted.
+                if (psOpenFile.sDeviceDescription != "LSPD-LS")
+                {
+                    MessageBox.Show("文件类型错误！");
+                    return;
+                }
+
+
+                string s = "";
+
+                // The prompt names the device type the file belongs to. Any other code leaves the
+                // prompt text empty.
+                switch (psOpenFile.iDeviceType)
+                {
+                    case 0xaa:
+                        s = "是否要切换到LSPD-LASER？";
+                        break;
+                    case 0x3a:
+                        s = "是否要切换到LSPD-LED？";
+                        break;
+                    default: break;
+                }
+
+
+
+                if (ps.iDeviceType != psOpenFile.iDeviceType)
+                {
+                    string strMessage = strCurDevType + "，" + s;
+
+                    // Cancelling returns without touching the current project.
+                    if (MessageBox.Show(this, strMessage, "设备类型改变告警", MessageBoxButtons.OKCancel, MessageBoxIcon.Warning) == DialogResult.OK)
+                    {
+                        InitialUserData();
+                        ps = psOpenFile;
+                    }
+                    else return;
+                }
+                else
+                {
+                    // On the same device type, the communication mode survives the reset. The
+                    // device-switch path above does not keep it.
+                    int ci = iCommunictionMode;
+                    InitialUserData();
+                    iCommunictionMode = ci;
+                    ps = psOpenFile;
+                }
+
+                // Runs before GetConfiguration, matching the order used in NewProject.
+                InitTools();
+
+                GetConfiguration(ps);
+
+                // A value of -1 means no field set is enabled. In that case, empty zone arrays are
+                // created instead of reading from ps.alFieldSets.
+                iCurrentFieldSet = getMinEnableFieldSetNumber();
+                if (iCurrentFieldSet != -1)
+                {
+                    fsCurrent = (FieldSet)(ps.alFieldSets[iCurrentFieldSet]);
+                    for (int i = 0; i < Program.iPointCount; i++)
+                    {
+                        // Zone 2 feeds the alarm field and zone 1 feeds the protection field. The
+                        // stored points are physical coordinates and are converted to screen
+                        // positions here.
+                        pAlarmField[i] = PhysicsToScreen(fsCurrent.pfProtectZone2[i]);
+                        pProtectField[i] = PhysicsToScreen(fsCurrent.pfProtectZone1[i]);
+                        pProtectZone3[i] = PhysicsToScreen(fsCurrent.pfProtectZone3[i]);
+                    }
+                }
+                else
+                {
+                    pProtectField = new PointF[Program.iPointCount];
+                    pProtectAll = new PointF[Program.iPointCount];
+
+                    pAlarmField = new PointF[Program.iPointCount];
+                    pAlarmAll = new PointF[Program.iPointCount];
+
+                    pProtectZone3 = new PointF[Program.iPointCount];
+                    pProtectZone3All = new PointF[Program.iPointCount];
+
+                    fsCurrent = new FieldSet();
+                    fsCurrent.field_Name = "Filed 0";
+                    fsCurrent.pfProtectZone1 = new PointF[Program.iPointCount];
+                    fsCurrent.pfProtectZone2 = new PointF[Program.iPointCount];
+                    fsCurrent.pfAllProtectZone1 = new PointF[Program.iPointCount];
+                    fsCurrent.pfAllProtectZone2 = new PointF[Program.iPointCount];
+                    fsCurrent.pfProtectZone3 = new PointF[Program.iPointCount];
+                    fsCurrent.pfAllProtectZone3 = new PointF[Program.iPointCount];
+                }
+
+                AllViewWindowsRefresh();
+            }
+            catch (Exception)
+            {
+                MessageBox.Show("项目数据加载错误！");
+            }
+        }
+
+        private void treeView_AfterSelect(object sender, TreeViewEventArgs e)
+        {
+            TreeNode node = e.Node;
+
+            // Each page is chosen by its node text, so renaming a tree node breaks its page
+            // selection.
+            switch (node.Text)
+            {
+                case "后置串口参数配置":
+                    tabControl1.SelectedIndex = 0;
+                    break;
+                case "前置USB":
+                    tabControl1.SelectedIndex = 2;
+                    break;
+                case "后置串口":
+                    tabControl1.SelectedIndex = 1;
+                    break;
+                case "前置串口读取角度信息":
+                    tabControl1.SelectedIndex = 3;
+                    break;
+            }
+        }
+
+        private void tsbClose_Click(object sender, EventArgs e)
+        {
+            this.Close();
+        }
+
+        private void tsbInfor_Click(object sender, EventArgs e)
+        {
+            panelDevice.Visible = !panelDevice.Visible;
+            tsmInformation.Checked = panelDevice.Visible;
+            tsbInfor.Checked = panelDevice.Visible;
+        }
+
+        private void tsbTreeview_Click(object sender, EventArgs e)
+        {
+            splitContainer1.Panel1Collapsed = !splitContainer1.Panel1Collapsed;
+            tsmTreeView.Checked = !splitContainer1.Panel1Collapsed;
+            // This reads treeView.Visible, not the collapsed state used on the line above.
+            tsbTreeview.Checked = treeView.Visible;
+        }
+
+        private void tsbStatus_Click(object sender, EventArgs e)
+        {
+            statusSystem.Visible = !statusSystem.Visible;
+            tsmStatus.Checked = statusSystem.Visible;
+            tsbStatus.Checked = statusSystem.Visible;
+        }
+
+        /// <summary>
+        /// Turns a mouse position into an offset from pMoveStart. The point is projected along the
+        /// pointed angle, limited in range, and laid out according to the chart rotation.
+        /// </summary>
+        private void getOffsetXY(int x, int y, out float xOffset, out float yOffset)
+        {
+            PointF newOffsetP = PointF.Empty;
+
+
+            // The angle is measured from the chart centre (iCenterX, iCenterY).
+            double angle = getAngel(x, y);
+            try
+            {
+                double d = Math.Sqrt(
+                    Math.Pow((x - iCenterX), 2) +
+                    Math.Pow((y - iCenterY), 2));
+                if (iFieldSelected == 0)
+                {
+                    // The distance in physical units is d*dScale/100. It is limited to 400 for
+                    // field 0 and 1500 for the other fields. For example, with dScale 200, d is
+                    // cut to 200 pixels.
+                    if (d * dScale / 100 > 400) d = 40000 / dScale;
+
+                }
+                else
+                {
+                    if (d * dScale / 100 > 1500) d = 150000 / dScale;
+                }
+
+                // Pointing into the 225 to 315 degree gap behind the scanner snaps to the nearest
+                // scan edge. Angles from 275 to under 315 snap to -45 degrees, and angles above
+                // 225 to under 275 snap to 225 degrees. Exactly 225 and 315 take the general
+                // branch.
+                if (angle >= 275 && angle < 315)
+                {
+                    switch (iRotateAngle)
+                    {
+                        case 0:
+                            // Screen Y grows downward, so the sine term is subtracted from the
+                            // centre.
+                            newOffsetP.X =
+                                (float)(d
+                                * Math.Cos(-Math.PI / 180 * 45))
+                                + iCenterX;
+                            newOffsetP.Y =
+                                iCenterY
+                                - (float)(d
+                                * Math.Sin(-Math.PI / 180 * 45));
+                            break;
+                        // For rotations of ±90 degrees, sine and cosine swap axes. For 180
+                        // degrees, both axes flip sign. For any other rotation value, the point
+                        // stays at (0,0).
+                        case -90:
+                            newOffsetP.X =
+                                iCenterX
+                               - (float)(d
+                              * Math.Sin(-Math.PI / 180 * 45));
+                            newOffsetP.Y =
+                                iCenterY
+                                - (float)(d
+                                * Math.Cos(-Math.PI / 180 * 45));
+                            break;
+                        case 90:
+                            newOffsetP.X =
+                                iCenterX
+                             + (float)(d
+                               * Math.Sin(-Math.PI / 180 * 45));
+                            newOffsetP.Y =
+                                iCenterY
+                                + (float)(d
+                                * Math.Cos(-Math.PI / 180 * 45));
+                            break;
+                        case 180:
+                            newOffsetP.X =
+                                -(float)(d
+                              * Math.Cos(-Math.PI / 180 * 45))
+                              + iCenterX;
+                            newOffsetP.Y =
+                                iCenterY
+                                + (float)(d
+                                * Math.Sin(-Math.PI / 180 * 45));
+                            break;
+                    }
+                }
+                else if (angle > 225 && angle < 275)
+                {
+                    switch (iRotateAngle)
+                    {
+                        case 0:
+                            newOffsetP.X =
+                                (float)(d
+                                * Math.Cos(Math.PI / 180 * 225))
+                                + iCenterX;
+                            newOffsetP.Y =
+                                iCenterY
+                                - (float)(d
+                                * Math.Sin(Math.PI / 180 * 225));
+                            break;
+                        case -90:
+                            newOffsetP.X =
+                                iCenterX
+                               - (float)(d
+                              * Math.Sin(Math.PI / 180 * 225));
+                            newOffsetP.Y =
+                                iCenterY
+                                - (float)(d
+                                * Math.Cos(Math.PI / 180 * 225));
+                            break;
+                        case 90:
+                            newOffsetP.X =
+                                iCenterX
+                                + (float)(d
+                                * Math.Sin(Math.PI / 180 * 225));
+                            newOffsetP.Y =
+                                iCenterY
+                                + (float)(d
+                                * Math.Cos(Math.PI / 180 * 225));
+                            break;
+                        case 180:
+                            newOffsetP.X =
+                                -(float)(d
+                                * Math.Cos(Math.PI / 180 * 225))
+                                + iCenterX;
+                            newOffsetP.Y =
+                                iCenterY
+                                + (float)(d
+                                * Math.Sin(Math.PI / 180 * 225));
+                            break;
+                    }
+                }
+                else
+                {
+
+                    switch (iRotateAngle)
+                    {
+                        case 0:
+                            newOffsetP.X =
+                                (float)(d
+                                * Math.Cos(angle * Math.PI / 180))
+                                + iCenterX;
+                            newOffsetP.Y =
+                                iCenterY
+                                - (float)(d
+                                * Math.Sin(angle * Math.PI / 180));
+                            break;
+                        case -90:
+                            newOffsetP.X =
+                                iCenterX
+                                - (float)(d
+                                * Math.Sin(angle * Math.PI / 180));
+                            newOffsetP.Y =
+                                iCenterY
+                                - (float)(d
+                                * Math.Cos(angle * Math.PI / 180));
+                            break;
+                        case 90:
+                            newOffsetP.X =
+                                iCenterX
+                               + (float)(d
+                               * Math.Sin(angle * Math.PI / 180));
+                            newOffsetP.Y =
+                                iCenterY
+                                + (float)(d
+                                * Math.Cos(angle * Math.PI / 180));
+                            break;
+                        case 180:
+                            newOffsetP.X =
+                                -(float)(d
+                                * Math.Cos(angle * Math.PI / 180))
+                                + iCenterX;
+                            newOffsetP.Y =
+                                iCenterY
+                                + (float)(d
+                                * Math.Sin(angle * Math.PI / 180));
+                            break;
+                    }
+                }
+            }
+            catch (Exception)
+            {
+                // On error the point stays at its last value, so the offset is still returned.
+                MessageBox.Show("计算点坐标错误！");
+            }
+
+            // The result is relative to where the drag started, not to the chart centre.
+            xOffset = (newOffsetP.X - pMoveStart.X);
+            yOffset = (newOffsetP.Y - pMoveStart.Y);
+
+        }
+
+        private void moveBoundaryPoint(PointF[] pBoundary, Point pCurrentPoint, double dMaxDistance, int iAngleID)
+        {
+
+
+        }
+    }
+}
