@@ -1,8 +1,76 @@
 using System;
 using System.Collections;
 using System.Drawing;
+using System.Windows.Forms;
 namespace LaserProtect
 {
+	internal static class Program
+	{
+		public static int iPointCount = 541;
+
+		public static double dAngleResolution = 0.5;
+
+		public static int iPointCountFront = 541;
+
+		public static double dAngleResolutionFront = 0.5;
+
+		public static int iStartNumber;
+
+		public static int iEndNumber;
+
+		public static int iMaxDistance = 10000;
+
+		public static double dLaserZone1Distance = 1000.0;
+
+		public static bool bHighResolution = false;
+
+		[STAThread]
+		private static void Main()
+		{
+			Application.EnableVisualStyles();
+			Application.SetCompatibleTextRenderingDefault(false);
+			Application.Run(new frmMain());
+		}
+	}
+
+	[Serializable]
+	public struct FieldSet
+	{
+		public string field_Name;
+
+		public PointF[] pfProtectZone1;
+
+		public PointF[] pfProtectZone2;
+
+		public PointF[] pfProtectZone3;
+
+		public PointF[] pfAllProtectZone1;
+
+		public PointF[] pfAllProtectZone2;
+
+		public PointF[] pfAllProtectZone3;
+	}
+
+	[Serializable]
+	public struct CaseSet
+	{
+		public bool bEnabled;
+
+		public byte bZ1;
+
+		public byte bZ2;
+
+		public byte bZ3;
+
+		public byte bZ4;
+	}
+
+	[Serializable]
+	public struct Resolution
+	{
+		public int iScanTtimes;
+	}
+
 	[Serializable]
 	public class ProjectSerialize
 	{

@@ -6,7 +6,6 @@ using System.Threading;
 using System.Media;
 using System.IO.Ports;
 using System.Xml.Serialization;
-using Microsoft.Reporting.WinForms;
 
 
 namespace LaserProtect

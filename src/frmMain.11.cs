@@ -3,7 +3,6 @@ using System.Threading;
 using System.IO.Ports;
 
 using System.Resources;
-using Microsoft.Reporting.WinForms;
 
 
 namespace LaserProtect
@@ -30,7 +29,7 @@ namespace LaserProtect
 
                 // The frame length expected is chosen by the current step, not by the received
                 // data.
-                if (this.iProgressValue < this.iInfoIsSupportIntenBit)
+                if (this.iProgressValue < iInfoIsSupportIntenBit)
                 {
                     int I = 0;
                     for (I = 0; I < bDatasHaveRead.Length - 7; ++I)
@@ -112,7 +111,7 @@ namespace LaserProtect
                                 break;
 
                             case 2:
-                                if (iIndex == this.iInfoRunStatusBit)
+                                if (iIndex == iInfoRunStatusBit)
                                 {
                                     // Maps the device's mode byte onto 0..3: 0 becomes 2, 1
                                     // becomes 3, 2 becomes 0 and 3 becomes 1. Larger bytes wrap
@@ -392,9 +391,9 @@ namespace LaserProtect
                                 if (iIndex == 0x13)
                                 {
                                     psUpdate.caseset[4].bZ1 = bRead[5];
-                                    this.iProgressValue = this.iInfoDevTypeBit;
+                                    this.iProgressValue = iInfoDevTypeBit;
                                     this.strContent = "读取区域组五Z2配置";
-                                    this.ReadCaseSet(this.iInfoDevTypeBit);
+                                    this.ReadCaseSet(iInfoDevTypeBit);
                                 }
                                 else
                                 {
@@ -403,7 +402,7 @@ namespace LaserProtect
                                 break;
 
                             case 20:
-                                if (iIndex == this.iInfoDevTypeBit)
+                                if (iIndex == iInfoDevTypeBit)
                                 {
                                     psUpdate.caseset[4].bZ2 = bRead[5];
                                     this.iProgressValue = 21;
@@ -412,7 +411,7 @@ namespace LaserProtect
                                 }
                                 else
                                 {
-                                    this.ReadCaseSet(this.iInfoDevTypeBit);
+                                    this.ReadCaseSet(iInfoDevTypeBit);
                                 }
                                 break;
 
@@ -880,9 +879,9 @@ namespace LaserProtect
                                 if (iIndex == 0x33)
                                 {
                                     psUpdate.caseset[12].bZ1 = bRead[5];
-                                    this.iProgressValue = this.iInfoDaResBit;
+                                    this.iProgressValue = iInfoDaResBit;
                                     this.strContent = "读取区域组十三Z2配置";
-                                    this.ReadCaseSet(this.iInfoDaResBit);
+                                    this.ReadCaseSet(iInfoDaResBit);
                                 }
                                 else
                                 {
@@ -891,7 +890,7 @@ namespace LaserProtect
                                 break;
 
                             case 52:
-                                if (iIndex == this.iInfoDaResBit)
+                                if (iIndex == iInfoDaResBit)
                                 {
                                     psUpdate.caseset[12].bZ2 = bRead[5];
                                     this.iProgressValue = 53;
@@ -900,7 +899,7 @@ namespace LaserProtect
                                 }
                                 else
                                 {
-                                    this.ReadCaseSet(this.iInfoDaResBit);
+                                    this.ReadCaseSet(iInfoDaResBit);
                                 }
                                 break;
 
@@ -908,9 +907,9 @@ namespace LaserProtect
                                 if (iIndex == 0x35)
                                 {
                                     psUpdate.caseset[12].bZ3 = bRead[5];
-                                    this.iProgressValue = this.iInfoProResBit;
+                                    this.iProgressValue = iInfoProResBit;
                                     this.strContent = "读取区域组十三Z4配置";
-                                    this.ReadCaseSet(this.iInfoProResBit);
+                                    this.ReadCaseSet(iInfoProResBit);
                                 }
                                 else
                                 {
@@ -919,7 +918,7 @@ namespace LaserProtect
                                 break;
 
                             case 54:
-                                if (iIndex == this.iInfoProResBit)
+                                if (iIndex == iInfoProResBit)
                                 {
                                     psUpdate.caseset[12].bZ4 = bRead[5];
                                     if ((this.psUpdate.caseset[12].bZ1 + this.psUpdate.caseset[12].bZ2 + this.psUpdate.caseset[12].bZ3 + this.psUpdate.caseset[12].bZ4) > 0)
@@ -933,7 +932,7 @@ namespace LaserProtect
                                 }
                                 else
                                 {
-                                    this.ReadCaseSet(this.iInfoProResBit);
+                                    this.ReadCaseSet(iInfoProResBit);
                                 }
                                 break;
 
@@ -941,9 +940,9 @@ namespace LaserProtect
                                 if (iIndex == 0x37)
                                 {
                                     psUpdate.caseset[13].bZ1 = bRead[5];
-                                    this.iProgressValue = this.iInfoSampleCountBit;
+                                    this.iProgressValue = iInfoSampleCountBit;
                                     this.strContent = "读取区域组十四Z2配置";
-                                    this.ReadCaseSet(this.iInfoSampleCountBit);
+                                    this.ReadCaseSet(iInfoSampleCountBit);
                                 }
                                 else
                                 {
@@ -952,7 +951,7 @@ namespace LaserProtect
                                 break;
 
                             case 56:
-                                if (iIndex == this.iInfoSampleCountBit)
+                                if (iIndex == iInfoSampleCountBit)
                                 {
                                     psUpdate.caseset[13].bZ2 = bRead[5];
                                     this.iProgressValue = 57;
@@ -961,7 +960,7 @@ namespace LaserProtect
                                 }
                                 else
                                 {
-                                    this.ReadCaseSet(this.iInfoSampleCountBit);
+                                    this.ReadCaseSet(iInfoSampleCountBit);
                                 }
                                 break;
 
@@ -969,9 +968,9 @@ namespace LaserProtect
                                 if (iIndex == 0x39)
                                 {
                                     psUpdate.caseset[13].bZ3 = bRead[5];
-                                    this.iProgressValue = this.iInfoSoftVerBit;
+                                    this.iProgressValue = iInfoSoftVerBit;
                                     this.strContent = "读取区域组十四Z4配置";
-                                    this.ReadCaseSet(this.iInfoSoftVerBit);
+                                    this.ReadCaseSet(iInfoSoftVerBit);
                                 }
                                 else
                                 {
@@ -980,7 +979,7 @@ namespace LaserProtect
                                 break;
 
                             case 58:
-                                if (iIndex == this.iInfoSoftVerBit)
+                                if (iIndex == iInfoSoftVerBit)
                                 {
                                     psUpdate.caseset[13].bZ4 = bRead[5];
                                     if ((this.psUpdate.caseset[13].bZ1 + this.psUpdate.caseset[13].bZ2 + this.psUpdate.caseset[13].bZ3 + this.psUpdate.caseset[13].bZ4) > 0)
@@ -994,7 +993,7 @@ namespace LaserProtect
                                 }
                                 else
                                 {
-                                    this.ReadCaseSet(this.iInfoSoftVerBit);
+                                    this.ReadCaseSet(iInfoSoftVerBit);
                                 }
                                 break;
 
@@ -1018,7 +1017,7 @@ namespace LaserProtect
                                     psUpdate.caseset[14].bZ2 = bRead[5];
                                     this.iProgressValue = 61;
                                     this.strContent = "读取区域组十五Z3配置";
-                                    this.ReadCaseSet(this.iInfoHardVerBit);
+                                    this.ReadCaseSet(iInfoHardVerBit);
                                 }
                                 else
                                 {
@@ -1027,16 +1026,16 @@ namespace LaserProtect
                                 break;
 
                             case 61:
-                                if (iIndex == this.iInfoHardVerBit)
+                                if (iIndex == iInfoHardVerBit)
                                 {
                                     psUpdate.caseset[14].bZ3 = bRead[5];
-                                    this.iProgressValue = this.iInfoHardVerBit;
+                                    this.iProgressValue = iInfoHardVerBit;
                                     this.strContent = "读取区域组十五Z4配置";
                                     this.ReadCaseSet(63);
                                 }
                                 else
                                 {
-                                    this.ReadCaseSet(this.iInfoHardVerBit);
+                                    this.ReadCaseSet(iInfoHardVerBit);
                                 }
                                 break;
 
@@ -1079,7 +1078,7 @@ namespace LaserProtect
                                     psUpdate.caseset[15].bZ2 = bRead[5];
                                     this.iProgressValue = 65;
                                     this.strContent = "读取区域组十六Z3配置";
-                                    this.ReadCaseSet(this.iInfoIsHiResBit);
+                                    this.ReadCaseSet(iInfoIsHiResBit);
                                 }
                                 else
                                 {
@@ -1088,21 +1087,21 @@ namespace LaserProtect
                                 break;
 
                             case 65:
-                                if (iIndex == this.iInfoIsHiResBit)
+                                if (iIndex == iInfoIsHiResBit)
                                 {
                                     psUpdate.caseset[15].bZ3 = bRead[5];
-                                    this.iProgressValue = this.iInfoIsHiResBit;
+                                    this.iProgressValue = iInfoIsHiResBit;
                                     this.strContent = "读取区域组十六Z4配置";
-                                    this.ReadCaseSet(this.iInfoIsSupportIntenBit);
+                                    this.ReadCaseSet(iInfoIsSupportIntenBit);
                                 }
                                 else
                                 {
-                                    this.ReadCaseSet(this.iInfoIsHiResBit);
+                                    this.ReadCaseSet(iInfoIsHiResBit);
                                 }
                                 break;
 
                             case 66:
-                                if (iIndex == this.iInfoIsSupportIntenBit)
+                                if (iIndex == iInfoIsSupportIntenBit)
                                 {
                                     // This stores the last zone value of group sixteen and closes
                                     // the zone phase. The boundary phase then begins only with an
@@ -1293,14 +1292,14 @@ namespace LaserProtect
                                         // next reply into the 1086-byte branch, because short
                                         // frames are only parsed while iProgressValue is below
                                         // that value.
-                                        this.iProgressValue = this.iInfoIsSupportIntenBit;
+                                        this.iProgressValue = iInfoIsSupportIntenBit;
                                         this.strContent = "读取区域组一防护区1边界";
                                         this.serialPortUploadProtectZone(1, 1);
                                     }
                                 }
                                 else
                                 {
-                                    this.ReadCaseSet(this.iInfoIsSupportIntenBit);
+                                    this.ReadCaseSet(iInfoIsSupportIntenBit);
                                 }
                                 break;
                         }
@@ -1352,7 +1351,7 @@ namespace LaserProtect
                                     // of the same group. Both fields of a group are always read
                                     // back to back.
                                     this.serialPortGetProtectBoundary(bRead1, fs1.pfProtectZone1);
-                                    this.iProgressValue = this.iInfoRunStatusBit;
+                                    this.iProgressValue = iInfoRunStatusBit;
                                     this.strContent = "读取区域组一防护区2边界";
                                     this.serialPortUploadProtectZone(1, 2);
                                 }
@@ -1705,7 +1704,7 @@ namespace LaserProtect
                                 break;
 
                             case 72:
-                                if (bRead1[1] == this.iInfoSampleCountBit)
+                                if (bRead1[1] == iInfoSampleCountBit)
                                 {
                                     this.serialPortGetProtectBoundary(bRead1, fs3.pfProtectZone2);
                                     // Continues with the first enabled group from four onward, or

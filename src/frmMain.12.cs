@@ -5,7 +5,6 @@ using System.Windows.Forms;
 using System.IO.Ports;
 using System.Media;
 using System.Windows.Forms.DataVisualization.Charting;
-using Microsoft.Reporting.WinForms;
 
 namespace LaserProtect
 {
@@ -31,6 +30,15 @@ namespace LaserProtect
                     new PointF((float)(iAngle * Math.Cos(dRadian)),
                     (float)(iAngle * Math.Sin(dRadian)));
             }
+        }
+
+        /// <summary>
+        /// 扫描点index（角度index * Program.dAngleResolution - 45度）上距离为distance的物理坐标点。
+        /// </summary>
+        private PointF getPoint(int index, int distance)
+        {
+            double dRadian = ((double)index * Program.dAngleResolution - 45.0) * Math.PI / 180;
+            return new PointF((float)(distance * Math.Cos(dRadian)), (float)(distance * Math.Sin(dRadian)));
         }
     }
 }

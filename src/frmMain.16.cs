@@ -2,7 +2,6 @@ using System;
 using System.Drawing.Imaging;
 using System.Windows.Forms;
 using System.Windows.Forms.DataVisualization.Charting;
-using static LaserProtect.CRC;
 using BYTE = System.Byte;
 using UINT = System.UInt32;
 

@@ -4,7 +4,6 @@ using System.Media;
 using System.Xml.Serialization;
 using System.Windows.Forms;
 using System.Drawing;
-using Microsoft.Reporting.WinForms;
 
 
 namespace LaserProtect
@@ -12,24 +11,6 @@ namespace LaserProtect
     public partial class frmMain : Form
     {
         //************************segment读取的***************************//
-        double dStartAngle, dEndAngle;
-        /// <summary>
-        /// Index into bDeviceInfo where the device type byte sits. The matching chain below also
-        /// uses the other two constants as byte values to compare against, not as indexes.
-        /// </summary>
-        const int iInfoDevTypeBit = 20;
-        /// <summary>
-        /// Besides naming an offset, this value is compared as a byte value at bDeviceInfo[24] or
-        /// [25] in the type checks below, so changing it changes which devices are recognised.
-        /// </summary>
-        const int iInfoProResBit = 54;
-        /// <summary>
-        /// Also used as the expected byte value at bDeviceInfo[27] or [28], not as an index.
-        /// </summary>
-        const int iInfoRunStatusBit = 68;
-        public DelegateWithReturnValue myDelegateWithReturnValue;
-        public DelegateWithoutParameter myDelegateWithoutParameter;
-        public DelegateWithoutParameter myDelegateWithoutParameterFront;
         /// <summary>
         /// Runs when a reply arrives on serialPort1 while a disconnect is pending. It returns true
         /// once the device has confirmed the disconnect or the attempt failed, and false after the
@@ -514,13 +495,13 @@ namespace LaserProtect
             }
             catch (Exception)
             {
-                myDelegateWithoutParameterFront = () =>
+                myDelegateWithoutParameter = () =>
                 {
                     MessageBox.Show("建立连接异常！");
-                    iCommunictionModeFront = 0;
+                    iCommunictionMode = 0;
                     InitTools();
                 };
-                this.Invoke(myDelegateWithoutParameterFront);
+                this.Invoke(myDelegateWithoutParameter);
                 return true;
             }
         }
@@ -913,9 +894,7 @@ namespace LaserProtect
                     {
                         serialPort1.DiscardOutBuffer();
                         serialPort1.DiscardInBuffer();
-                        // This resend on a checksum failure uses a fixed length of 8, while the
-                        // other resends use iSendBytesCount.
-                        serialPort1.Write(bsnd, 0, 8);
+                        serialPort1.Write(bsnd, 0, iSendBytesCount);
                     }
                 }
                 else

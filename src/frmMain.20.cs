@@ -59,6 +59,168 @@ namespace LaserProtect
             return bReturnValue;
         }
         /// <summary>
+        /// Twin of serialPortAngleRight for the rotate-left reply.
+        /// </summary>
+        private bool serialPortAngleLeft(byte[] bDatasHaveRead, int iBytes)
+        {
+            bool bReturnValue = false;
+            byte[] bReceiveData = new byte[iReceiveBytesCount];
+            int iRe = 0;
+            for (int i = 0; i < iBytes; i++)
+            {
+                if (bDatasHaveRead[i] == 0x02)
+                {
+                    for (int j = i; j < iBytes; j++)
+                    {
+                        bReceiveData[j - i] = bDatasHaveRead[j];
+                        iRe++;
+                        if (iRe >= iReceiveBytesCount)
+                        {
+                            break;
+                        }
+                    }
+                    break;
+                }
+            }
+            if (iRe >= iReceiveBytesCount && bReceiveData[1] == 0x16 && bReceiveData[2] == 0x01)
+            {
+                iSendCount = 0;
+                iTimesToBreak = 0;
+                iCommunictionMode = 1;
+                myDelegateWithoutParameter = InitTools;
+                myDelegateWithoutParameter += delegate ()
+                {
+                    MessageBox.Show("左旋成功！");
+                };
+                this.Invoke(myDelegateWithoutParameter);
+            }
+            else
+            {
+                serialPort1.DiscardInBuffer();
+                serialPort1.DiscardOutBuffer();
+                serialPort1.Write(bsnd, 0, iSendBytesCount);
+            }
+            return bReturnValue;
+        }
+        /// <summary>
+        /// Reply to the single contour scan (Query_ever): two bytes of distance a point.
+        /// </summary>
+        private bool serialPortReadBoundaryData(byte[] bDatasHaveRead, int iBytes)
+        {
+            return serialPortReadBoundary(bDatasHaveRead, iBytes, false);
+        }
+        /// <summary>
+        /// Reply to the single contour-and-echo scan (Query_once): distance and one echo byte a
+        /// point.
+        /// </summary>
+        private bool serialPortReadBoundaryEchoData(byte[] bDatasHaveRead, int iBytes)
+        {
+            return serialPortReadBoundary(bDatasHaveRead, iBytes, true);
+        }
+        /// <summary>
+        /// Handles a single-scan reply 02 lenH lenL LRC cmd state data… 03, taken from the first
+        /// 0x02 as the sibling parsers do. Byte 3 is the 8-bit sum of bytes 4 to the end. A good
+        /// reply fills ptsScan for iStartNumber..iEndNumber, shows it and returns the link to mode
+        /// 1; any other reply resends bsnd.
+        /// </summary>
+        private bool serialPortReadBoundary(byte[] bDatasHaveRead, int iBytes, bool bWithEcho)
+        {
+            bool bOperateSuccess = false;
+            byte[] bDatasValid = new byte[iReceiveBytesCount];
+
+            int l = 0;
+            for (int i = 0; i < iBytes; i++)
+            {
+                if (bDatasHaveRead[i] == 2)
+                {
+                    for (int j = i; j < iBytes; j++)
+                    {
+                        bDatasValid[j - i] = bDatasHaveRead[j];
+                        l++;
+                        if (l >= iReceiveBytesCount)
+                        {
+                            break;
+                        }
+                    }
+                    break;
+                }
+            }
+            byte sum = 0;
+            for (int i = 4; i < iReceiveBytesCount; i++)
+            {
+                sum += bDatasValid[i];
+            }
+            byte bCommand = (byte)(bWithEcho ? CommandEnum.Query_once : CommandEnum.Query_ever);
+            if (l >= iReceiveBytesCount && bDatasValid[4] == bCommand && sum == bDatasValid[3])
+            {
+                int iStep = bWithEcho ? 3 : 2;
+                for (int i = Program.iStartNumber; i <= Program.iEndNumber; i++)
+                {
+                    int k = 6 + (i - Program.iStartNumber) * iStep;
+                    iScanData[i] = bDatasValid[k] * 256 + bDatasValid[k + 1];
+                    ptsScan[i].X = (float)(iScanData[i] * Math.Cos((i * Program.dAngleResolution - 45) * Math.PI / 180));
+                    ptsScan[i].Y = (float)(iScanData[i] * Math.Sin((i * Program.dAngleResolution - 45) * Math.PI / 180));
+                    if (bWithEcho)
+                    {
+                        bEcho[i] = bDatasValid[k + 2];
+                    }
+                }
+                iSendCount = 0;
+                iTimesToBreak = 0;
+                bScanBoundary = false;
+                iCommunictionMode = 1;
+                myDelegateWithoutParameter = () =>
+                {
+                    for (int i = Program.iStartNumber; i <= Program.iEndNumber; i++)
+                    {
+                        listView1.Items[i].SubItems[1].Text = iScanData[i].ToString();
+                        if (bWithEcho)
+                        {
+                            listView1.Items[i].SubItems[2].Text = bEcho[i].ToString();
+                        }
+                    }
+                    picMain.Invalidate();
+                    InitTools();
+                };
+                this.Invoke(myDelegateWithoutParameter);
+                bOperateSuccess = true;
+            }
+            else
+            {
+                serialPort1.DiscardInBuffer();
+                serialPort1.DiscardOutBuffer();
+                serialPort1.Write(bsnd, 0, iSendBytesCount);
+            }
+            return bOperateSuccess;
+        }
+        /// <summary>
+        /// Looks for the stop acknowledgement 02 00 03 AD AA 03 anywhere in the bytes read; once
+        /// found the periodic scan is over and the link returns to mode 1.
+        /// </summary>
+        private bool serialPortStopConsectiveOut(byte[] bDatasHaveRead, int iBytes)
+        {
+            for (int i = 0; i + 5 < iBytes; i++)
+            {
+                if (bDatasHaveRead[i] == 0x02 && bDatasHaveRead[i + 1] == 0x00 && bDatasHaveRead[i + 2] == 0x03
+                    && bDatasHaveRead[i + 3] == 0xAD && bDatasHaveRead[i + 4] == 0xAA && bDatasHaveRead[i + 5] == 0x03)
+                {
+                    iSendCount = 0;
+                    iTimesToBreak = 0;
+                    bStopScan = false;
+                    bScanBoundary = false;
+                    iCommunictionMode = 1;
+                    myDelegateWithoutParameter = () =>
+                    {
+                        timer1.Enabled = false;
+                        InitTools();
+                    };
+                    this.Invoke(myDelegateWithoutParameter);
+                    return true;
+                }
+            }
+            return false;
+        }
+        /// <summary>
         /// Same check as serialPortAngleRight but on serialPort2 with the Front counters, and
         /// success moves that link to mode 2 instead of 1.
         /// </summary>
@@ -88,12 +250,12 @@ namespace LaserProtect
                 iSendCountFront = 0;
                 iTimesToBreakFront = 0;
                 iCommunictionModeFront = 2;
-                myDelegateWithoutParameter = InitTools;
-                myDelegateWithoutParameter += delegate ()
+                myDelegateWithoutParameterFront = InitTools;
+                myDelegateWithoutParameterFront += delegate ()
                 {
                     MessageBox.Show("右旋成功！");
                 };
-                this.Invoke(myDelegateWithoutParameter);
+                this.Invoke(myDelegateWithoutParameterFront);
             }
             else
             {
@@ -695,6 +857,165 @@ namespace LaserProtect
                     MessageBox.Show(ex.Message);
                 };
                 this.Invoke(myDelegateWithoutParameter);
+            }
+        }
+        /// <summary>
+        /// Background loop for serialPort2 driven by iCommunictionModeFront: 1 link set-up, 2
+        /// connected, 3 scanning, 5 read angle, 6 restore default angle, 7 clear cell 94. A request
+        /// is resent every 11 passes without a valid reply, more than 5 resends close the link, and
+        /// mode 0 (ConnectionClose) ends the loop.
+        /// </summary>
+        private void ReceiveAndSendThreadFront()
+        {
+            bool bJump = false;
+            try
+            {
+                byte[] bDatasHaveRead = new byte[1024 * 10];
+                int iBytes;
+                while (!bJump && iCommunictionModeFront != 0)
+                {
+                    iSendCountFront++;
+                    iBytes = serialPort2.BytesToRead;
+                    if (iCommunictionModeFront == 2 || iCommunictionModeFront == 4)
+                    {
+                        // Connected and idle, or closing: nothing is awaited.
+                        Thread.Sleep(30);
+                        iSendCountFront = 0;
+                        iTimesToBreakFront = 0;
+                        continue;
+                    }
+                    if (iSendCountFront > 10)
+                    {
+                        iSendCountFront = 0;
+                        iTimesToBreakFront++;
+                        serialPort2.DiscardInBuffer();
+                        serialPort2.DiscardOutBuffer();
+                        serialPort2.Write(bsndFront, 0, iSendBytesCountFront);
+                    }
+                    else
+                    {
+                        while (iBytes < iReceiveBytesCountFront && iCountFront < 10)
+                        {
+                            Thread.Sleep(10);
+                            iCountFront++;
+                            iBytes = serialPort2.BytesToRead;
+                        }
+                        iCountFront = 0;
+                        iBytes = serialPort2.Read(bDatasHaveRead, 0, iBytes);
+                        switch (iCommunictionModeFront)
+                        {
+                            case 1:
+                                bJump = serialPortBuildConnection(bDatasHaveRead);
+                                break;
+                            case 3:
+                                // Scan reply: AA A4, four header bytes, two big-endian bytes a
+                                // point from byte 6, then the checksum.
+                                byte[] bSub = new byte[iReceiveBytesCountFront];
+                                for (int i = 0; i + iReceiveBytesCountFront <= iBytes; i++)
+                                {
+                                    if (bDatasHaveRead[i] == 0xAA && bDatasHaveRead[i + 1] == 0xA4)
+                                    {
+                                        Array.Copy(bDatasHaveRead, i, bSub, 0, iReceiveBytesCountFront);
+                                        break;
+                                    }
+                                }
+                                if (CheckDataBoundary(bSub) && bSub[1] == 0xA4)
+                                {
+                                    for (int i = 0; i < Program.iPointCountFront; i++)
+                                    {
+                                        ptsScanFront[i].X = (float)((bSub[2 * i + 6] * 256 + bSub[2 * i + 7]) * Math.Cos((i * Program.dAngleResolutionFront - 45) * Math.PI / 180));
+                                        ptsScanFront[i].Y = (float)((bSub[2 * i + 6] * 256 + bSub[2 * i + 7]) * Math.Sin((i * Program.dAngleResolutionFront - 45) * Math.PI / 180));
+                                    }
+                                    myDelegateWithoutParameterFront = delegate ()
+                                    {
+                                        picMainFront.Invalidate();
+                                    };
+                                    this.BeginInvoke(myDelegateWithoutParameterFront);
+                                    // The next scan is asked for only while the scan is still on.
+                                    if (iCommunictionModeFront == 3)
+                                        serialPortBoundaryScanFront();
+                                }
+                                else
+                                {
+                                    serialPort2.DiscardInBuffer();
+                                    serialPort2.DiscardOutBuffer();
+                                    serialPort2.Write(bsndFront, 0, iSendBytesCountFront);
+                                }
+                                break;
+                            case 5:
+                                // Angle reply: AA 14, the angle in hundredths of a degree as a
+                                // signed big-endian word, then the checksum.
+                                byte[] bAngle = new byte[iReceiveBytesCountFront];
+                                for (int i = 0; i + iReceiveBytesCountFront <= iBytes; i++)
+                                {
+                                    if (bDatasHaveRead[i] == 0xAA)
+                                    {
+                                        Array.Copy(bDatasHaveRead, i, bAngle, 0, iReceiveBytesCountFront);
+                                        break;
+                                    }
+                                }
+                                if (CheckData(bAngle) && bAngle[1] == iInfoDevTypeBit)
+                                {
+                                    double dAngle = (short)(bAngle[2] << 8 | bAngle[3]) / 100.0;
+                                    iSendCountFront = 0;
+                                    iTimesToBreakFront = 0;
+                                    iCommunictionModeFront = 2;
+                                    myDelegateWithoutParameterFront = delegate ()
+                                    {
+                                        bOn = false;
+                                        bOff = false;
+                                        InitTools();
+                                        MessageBox.Show("雷达角度：" + dAngle.ToString("0.00") + "°");
+                                    };
+                                    this.Invoke(myDelegateWithoutParameterFront);
+                                }
+                                else
+                                {
+                                    serialPort2.DiscardInBuffer();
+                                    serialPort2.DiscardOutBuffer();
+                                    serialPort2.Write(bsndFront, 0, iSendBytesCountFront);
+                                }
+                                break;
+                            case 6:
+                                RecoveryDefaultAngleHandleFront(bDatasHaveRead, iBytes);
+                                break;
+                            case 7:
+                                Clear94MemoryHandleFront(bDatasHaveRead, iBytes);
+                                break;
+                        }
+                    }
+                    if (iTimesToBreakFront > 5)
+                    {
+                        bJump = true;
+                        iSendCountFront = 0;
+                        iTimesToBreakFront = 0;
+                        if (serialPort2.IsOpen == true)
+                            serialPort2.Close();
+                        iCommunictionModeFront = 0;
+                        strFrontSerialPortName = "";
+                        bOn = false;
+                        bOff = false;
+                        myDelegateWithoutParameterFront = InitTools;
+                        myDelegateWithoutParameterFront += delegate ()
+                        {
+                            MessageBox.Show("前置USB通信数据异常！");
+                        };
+                        this.Invoke(myDelegateWithoutParameterFront);
+                    }
+                }
+            }
+            catch (Exception ex)
+            {
+                // A port closed by ConnectionClose ends the loop without a message.
+                if (iCommunictionModeFront != 0)
+                {
+                    myDelegateWithoutParameterFront = InitTools;
+                    myDelegateWithoutParameterFront += delegate ()
+                    {
+                        MessageBox.Show(ex.Message);
+                    };
+                    this.Invoke(myDelegateWithoutParameterFront);
+                }
             }
         }
         /// <summary>

@@ -14,17 +14,32 @@ namespace LaserProtect
     {
         #region  工具栏事件
 
+        private void tspScanContour_Click(object sender, EventArgs e)
+        {
+            ScanContourOnce(tspScanContour, "单次扫描轮廓线", 0);
+        }
+
         private void tspScanContourAndEcho_Click(object sender, EventArgs e)
+        {
+            ScanContourOnce(tspScanContourAndEcho, "单次扫描轮廓、回波", 1);
+        }
+
+        /// <summary>
+        /// Single scan between tbStartAngle and tbEndAngle: iType 0 asks for the contour
+        /// (Query_ever, mode 5, two bytes a point), iType 1 for contour and echo (Query_once, mode
+        /// 6, three bytes a point).
+        /// </summary>
+        private void ScanContourOnce(ToolStripButton tsb, string strIdleText, int iType)
         {
             try
             {
                 // The button caption decides between start and stop, so this literal must match
                 // the caption shown while idle.
-                if (tspScanContourAndEcho.Text == "单次扫描轮廓、回波")
+                if (tsb.Text == strIdleText)
                 {
                     bScanBoundary = true;
                     bSingleScan = true;
-                    iDataType = 1;
+                    iDataType = iType;
                     iSendCount = 0;
                     iTimesToBreak = 0;
 
@@ -59,7 +74,7 @@ namespace LaserProtect
 
                     if (bHaveRead)
                     {
-                        iCommunictionMode = 6;
+                        iCommunictionMode = 5 + iType;
 
                         // FindAngle receives each angle by reference and may replace it before the
                         // indexes are computed.
@@ -78,7 +93,7 @@ namespace LaserProtect
                         bsnd[2] = 0x07;
 
                         //data
-                        bsnd[4] = 0x02;
+                        bsnd[4] = (Byte)(iType == 0 ? CommandEnum.Query_ever : CommandEnum.Query_once);
                         // Start and end indexes go out high byte first, and only the low 16 bits
                         // of each are sent.
                         bsnd[5] = (Byte)(Program.iStartNumber >> 8);
@@ -96,9 +111,9 @@ namespace LaserProtect
                         serialPort1.DiscardOutBuffer();
 
                         iSendBytesCount = 10;
-                        // Expected reply: 3 bytes per point plus 7 bytes of framing. For indexes
-                        // 90 to 450 that is 361 × 3 + 7 = 1090 bytes.
-                        iReceiveBytesCount = (Program.iEndNumber - Program.iStartNumber + 1) * 3 + 7;
+                        // Expected reply: 2 bytes per point, 3 with echo, plus 7 bytes of framing.
+                        // For indexes 90 to 450 with echo that is 361 × 3 + 7 = 1090 bytes.
+                        iReceiveBytesCount = (Program.iEndNumber - Program.iStartNumber + 1) * (2 + iType) + 7;
 
                         serialPort1.Write(bsnd, 0, 10);
 
@@ -141,6 +156,21 @@ namespace LaserProtect
             catch
             {
                 MessageBox.Show("扫描轮廓线异常！");
+            }
+        }
+
+        private void tspClearScan_Click(object sender, EventArgs e)    //清除扫描点
+        {
+            ptsScan = new PointF[Program.iPointCount];
+            picMain.Invalidate();
+        }
+
+        private void timer1_Tick(object sender, EventArgs e)    //显示最近一帧的距离和回波
+        {
+            for (int i = Program.iStartNumber; i <= Program.iEndNumber; i++)
+            {
+                listView1.Items[i].SubItems[1].Text = iScanData[i].ToString();
+                listView1.Items[i].SubItems[2].Text = bEcho[i].ToString();
             }
         }
 
@@ -465,6 +495,59 @@ namespace LaserProtect
 
             }
 
+        }
+
+        private void tsbConnect_Click(object sender, EventArgs e) //连接设备
+        {
+            frmConnect dlg = new frmConnect();
+            if (dlg.ShowDialog() == DialogResult.OK)
+            {
+                if (serialPort1.IsOpen) serialPort1.Close();
+
+                // The back port may not use the same name as the front port.
+                if (dlg.cmbPort.Text == strFrontSerialPortName)
+                {
+                    MessageBox.Show("该端口已占用！");
+                }
+                else
+                {
+                    serialPort1.PortName = dlg.cmbPort.Text;
+                    serialPort1.BaudRate = Convert.ToInt32(dlg.cmbBaud.Text);
+                    strBackSerialPortName = dlg.cmbPort.Text;
+                    serialPort1.Open();
+                    bUsbOut = false;
+                    iCount = 0;
+                    iCommunictionMode = 0;
+                    SendCommand(new byte[] { 0xaa, 0xbb, 0, 0, 0, 0 });    //握手帧，应答同为8字节
+                    iSendBytesCount = 8;
+                    iReceiveBytesCount = 8;
+                    InitTools();
+
+                    threadReceiveAndSend = new Thread(ReceiveAndSendThread);
+                    threadReceiveAndSend.IsBackground = true;
+                    threadReceiveAndSend.Start();
+                }
+            }
+        }
+
+        private void tsbDisconnect_Click(object sender, EventArgs e)   //断开设备
+        {
+            try
+            {
+                // The loop ends through ThreadAbortException, which it treats as a normal exit.
+                if (threadReceiveAndSend != null && threadReceiveAndSend.IsAlive)
+                {
+                    threadReceiveAndSend.Abort();
+                    threadReceiveAndSend.Join(1000);
+                }
+                serialPort1.Close();
+            }
+            catch (Exception)
+            {
+            }
+            iCommunictionMode = 0;
+            strBackSerialPortName = "";
+            InitTools();
         }
 
         private void tsbDisconnectFront_Click(object sender, EventArgs e)   //断开设备
@@ -1121,6 +1204,106 @@ namespace LaserProtect
             catch
             {
             }
+        }
+
+        /// <summary>
+        /// 向前置串口发送8字节命令帧（6字节命令加校验和），并设置应答的字节数
+        /// </summary>
+        private void SendCommandFront(byte[] bData, int iReceiveBytes)
+        {
+            iSendCountFront = 0;
+            iTimesToBreakFront = 0;
+            iCountFront = 0;
+
+            bData.CopyTo(bsndFront, 0);
+
+            byte[] cs = ps.DoCheckSum(bData);
+            bsndFront[6] = cs[0];
+            bsndFront[7] = cs[1];
+
+            serialPort2.DiscardInBuffer();
+            serialPort2.DiscardOutBuffer();
+
+            iSendBytesCountFront = 8;
+            iReceiveBytesCountFront = iReceiveBytes;
+            serialPort2.Write(bsndFront, 0, iSendBytesCountFront);
+        }
+
+        private void CommunicationEstablished()     //建立连接：AA BB
+        {
+            SendCommandFront(new byte[] { 0xAA, 0xBB, 0, 0, 0, 0 }, 8);
+        }
+
+        private void DeviceInfoQuery()      //查询设备信息：AA F0，应答136字节
+        {
+            SendCommandFront(new byte[] { 0xAA, 0xF0, 0, 0, 0, 0 }, 136);
+        }
+
+        private void DeviceTypeQuery()      //读取设备型别：AA A5，应答第5字节为型别
+        {
+            SendCommandFront(new byte[] { 0xAA, 0xA5, 0, iInfoDevTypeBit, 0, 0 }, 8);
+        }
+
+        /// <summary>
+        /// 断开前置设备：发送断开帧并关闭串口；模式0使ReceiveAndSendThreadFront结束
+        /// </summary>
+        private void ConnectionClose()
+        {
+            iCommunictionModeFront = 0;
+            try
+            {
+                SendCommandFront(new byte[] { 0xAA, 0xEE, 0, 0, 0, 0 }, 8);
+                serialPort2.Close();
+            }
+            catch
+            {
+            }
+            iSendCountFront = 0;
+            iTimesToBreakFront = 0;
+            iCountFront = 0;
+            strFrontSerialPortName = "";
+        }
+
+        /// <summary>
+        /// 激光雷达旋转命令：02 00 04 LRC 16 方向 03（01左旋，02右旋），应答 02 16 01 方向 03
+        /// </summary>
+        private void LSAngleRotateTowardLeftOrRight(bool bLeft)
+        {
+            iSendCount = 0;
+            iTimesToBreak = 0;
+            bsnd[0] = 0x02;
+            bsnd[1] = 0x00;
+            bsnd[2] = 0x04;
+            bsnd[4] = 0x16;
+            bsnd[5] = (byte)(bLeft ? 0x01 : 0x02);
+            bsnd[6] = 0x03;
+            bsnd[3] = (byte)(bsnd[4] + bsnd[5] + bsnd[6]);
+            iSendBytesCount = 7;
+            iReceiveBytesCount = 5;
+            serialPort1.DiscardInBuffer();
+            serialPort1.DiscardOutBuffer();
+            serialPort1.Write(bsnd, 0, iSendBytesCount);
+        }
+
+        /// <summary>
+        /// 周期扫描中旋转：同一命令帧，不改变通信模式
+        /// </summary>
+        private void LSAngleRotateTowardLeftOrRight1(bool bLeft)
+        {
+            byte[] bCommand = new byte[] { 0x02, 0x00, 0x04, 0, 0x16, (byte)(bLeft ? 0x01 : 0x02), 0x03 };
+            bCommand[3] = (byte)(bCommand[4] + bCommand[5] + bCommand[6]);
+            serialPort1.Write(bCommand, 0, bCommand.Length);
+        }
+
+        /// <summary>
+        /// 前置雷达旋转：AA 16 方向 00 00 00 加校验和；bsndFront仍保存扫描请求
+        /// </summary>
+        private void LSAngleRotateTowardLeftOrRightFront1(bool bLeft)
+        {
+            byte[] bData = new byte[] { 0xAA, 0x16, (byte)(bLeft ? 0x01 : 0x02), 0, 0, 0 };
+            byte[] cs = ps.DoCheckSum(bData);
+            byte[] bCommand = new byte[] { bData[0], bData[1], bData[2], 0, 0, 0, cs[0], cs[1] };
+            serialPort2.Write(bCommand, 0, bCommand.Length);
         }
 
         private void tsbRecoverDefaultAngle_Click(object sender, EventArgs e)

@@ -17,17 +17,6 @@ namespace LaserProtect
 			public string password = "<ADMIN_PASSWORD>";
 		}
 
-		/// <summary>
-		/// Field order and uint widths must match the native device-broadcast header layout.
-		/// </summary>
-		private struct DEV_BROADCAST_HDR
-		{
-			public uint dbch_size;
-
-			public uint dbch_devicetype;
-
-			public uint dbch_reserved;
-		}
 
 		protected struct DEV_BROADCAST_PORT_Fixed
 		{

@@ -1,6 +1,7 @@
 namespace LaserProtect
 {
     using System;
+    using System.Collections;
     using System.Drawing;
     using System.IO;
     using System.IO.Ports;
@@ -337,6 +338,97 @@ namespace LaserProtect
             {
                 MessageBox.Show("项目数据加载错误！");
             }
+        }
+
+        /// <summary>
+        /// 初始化用户数据：按当前设备类型和工作模式新建项目，当前区域组为0，
+        /// 清空屏幕点、选择点和撤销恢复记录。
+        /// </summary>
+        private void InitialUserData()
+        {
+            ps = new ProjectSerialize();
+            ps.iDeviceType = iDeviceType;
+            ps.iOperateMode = iOperateMode;
+            // Callers that want to keep the communication mode save it before this call.
+            iCommunictionMode = 0;
+
+            iCurrentFieldSet = 0;
+            fsCurrent = (FieldSet)ps.alFieldSets[0];
+
+            pProtectField = new PointF[Program.iPointCount];
+            pProtectAll = new PointF[Program.iPointCount];
+            pAlarmField = new PointF[Program.iPointCount];
+            pAlarmAll = new PointF[Program.iPointCount];
+            pProtectZone3 = new PointF[Program.iPointCount];
+            pProtectZone3All = new PointF[Program.iPointCount];
+
+            alSelected.Clear();
+            ClearEditSteps();
+            bSaved = true;
+        }
+
+        /// <summary>
+        /// 按当前区域组重建屏幕点，并重绘主视图和前视图。
+        /// </summary>
+        private void AllViewWindowsRefresh()
+        {
+            RebuildPoints();
+            picMain.Invalidate();
+            picMainFront.Invalidate();
+        }
+
+        /// <summary>
+        /// 返回第一个启用的区域组编号，没有启用的区域组时返回-1。
+        /// </summary>
+        private int getMinEnableFieldSetNumber()
+        {
+            for (int i = 0; i < 16; i++)
+            {
+                if (ps.caseset[i].bEnabled) return i;
+            }
+            return -1;
+        }
+
+        /// <summary>
+        /// 改变工作模式后清空16个区域组的防护区（保留区域组名称）、屏幕点、选择点和撤销恢复记录，并重绘。
+        /// </summary>
+        private void afterChangeOperateModeProtectZoneInitial()
+        {
+            for (int i = 0; i < 16; i++)
+            {
+                // FieldSet is a struct, so the changed copy must be stored back.
+                FieldSet fs = (FieldSet)ps.alFieldSets[i];
+                fs.pfProtectZone1 = new PointF[Program.iPointCount];
+                fs.pfProtectZone2 = new PointF[Program.iPointCount];
+                fs.pfProtectZone3 = new PointF[Program.iPointCount];
+                fs.pfAllProtectZone1 = new PointF[Program.iPointCount];
+                fs.pfAllProtectZone2 = new PointF[Program.iPointCount];
+                fs.pfAllProtectZone3 = new PointF[Program.iPointCount];
+                ps.alFieldSets[i] = fs;
+            }
+            // fsCurrent still holds the old arrays, so it is taken again from ps.
+            if (iCurrentFieldSet != -1) fsCurrent = (FieldSet)ps.alFieldSets[iCurrentFieldSet];
+
+            pProtectAll = new PointF[Program.iPointCount];
+            pAlarmAll = new PointF[Program.iPointCount];
+            pProtectZone3All = new PointF[Program.iPointCount];
+            ClearEditSteps();
+            // RebuildPoints also clears the selection and rebuilds the zone screen points.
+            AllViewWindowsRefresh();
+        }
+
+        /// <summary>
+        /// 清空16个区域组的撤销恢复记录。
+        /// </summary>
+        private void ClearEditSteps()
+        {
+            foreach (ArrayList al in new ArrayList[] { alEdit1, alEdit2, alEdit3, alEdit4, alEdit5, alEdit6, alEdit7, alEdit8,
+                alEdit9, alEdit10, alEdit11, alEdit12, alEdit13, alEdit14, alEdit15, alEdit16 })
+            {
+                al.Clear();
+            }
+            iCurrentStep1 = iCurrentStep2 = iCurrentStep3 = iCurrentStep4 = iCurrentStep5 = iCurrentStep6 = iCurrentStep7 = iCurrentStep8 = 0;
+            iCurrentStep9 = iCurrentStep10 = iCurrentStep11 = iCurrentStep12 = iCurrentStep13 = iCurrentStep14 = iCurrentStep15 = iCurrentStep16 = 0;
         }
 
         private void treeView_AfterSelect(object sender, TreeViewEventArgs e)

@@ -764,6 +764,24 @@ namespace LaserProtect
         }
 
         /// <summary>
+        /// 判断点p是否落在某个已选择点3像素范围内；若是，记下该点的编号和位置作为当前拖动点。
+        /// </summary>
+        private bool IsInSelectedPoints(Point p)
+        {
+            for (int i = 0; i < alSelected.Count; i++)
+            {
+                Selectedpoint sp = (Selectedpoint)alSelected[i];
+                if (p.X <= sp.p.X + 3 && p.X >= sp.p.X - 3 && p.Y <= sp.p.Y + 3 && p.Y >= sp.p.Y - 3)
+                {
+                    iCurrentSelectPointId = sp.id;
+                    pCurrentSelectPoint = sp.p;
+                    return true;
+                }
+            }
+            return false;
+        }
+
+        /// <summary>
         /// The action depends on iToolType: 0 selects or moves points, 1 sets a point at the click
         /// angle, 2 inserts a line, and 3 starts a pie.
         /// </summary>

@@ -1,4 +1,5 @@
 using System;
+using System.Collections;
 using System.IO.Ports;
 using System.Drawing;
 using System.Windows.Forms;
@@ -421,6 +422,50 @@ namespace LaserProtect
             }
         }
         #endregion
+        /// <summary>
+        /// 保存一个编辑步骤：把当前区域组三个防护区的副本加入该区域组的撤销恢复记录，
+        /// 当前步骤之后的记录先被删除。
+        /// </summary>
+        private void saveRedoOrUndoStep()
+        {
+            EditStep es = new EditStep();
+            // Copies, not references, so later edits do not change the saved step.
+            es.pProtect = (PointF[])fsCurrent.pfProtectZone1.Clone();
+            es.pAlarm = (PointF[])fsCurrent.pfProtectZone2.Clone();
+            es.pProtect3 = (PointF[])fsCurrent.pfProtectZone3.Clone();
+            es.iCurrentField = iCurrentFieldSet;
+            es.iFieldSelected = iFieldSelected;
+            switch (iCurrentFieldSet)
+            {
+                case 0: iCurrentStep1 = AddEditStep(alEdit1, iCurrentStep1, es); break;
+                case 1: iCurrentStep2 = AddEditStep(alEdit2, iCurrentStep2, es); break;
+                case 2: iCurrentStep3 = AddEditStep(alEdit3, iCurrentStep3, es); break;
+                case 3: iCurrentStep4 = AddEditStep(alEdit4, iCurrentStep4, es); break;
+                case 4: iCurrentStep5 = AddEditStep(alEdit5, iCurrentStep5, es); break;
+                case 5: iCurrentStep6 = AddEditStep(alEdit6, iCurrentStep6, es); break;
+                case 6: iCurrentStep7 = AddEditStep(alEdit7, iCurrentStep7, es); break;
+                case 7: iCurrentStep8 = AddEditStep(alEdit8, iCurrentStep8, es); break;
+                case 8: iCurrentStep9 = AddEditStep(alEdit9, iCurrentStep9, es); break;
+                case 9: iCurrentStep10 = AddEditStep(alEdit10, iCurrentStep10, es); break;
+                case 10: iCurrentStep11 = AddEditStep(alEdit11, iCurrentStep11, es); break;
+                case 11: iCurrentStep12 = AddEditStep(alEdit12, iCurrentStep12, es); break;
+                case 12: iCurrentStep13 = AddEditStep(alEdit13, iCurrentStep13, es); break;
+                case 13: iCurrentStep14 = AddEditStep(alEdit14, iCurrentStep14, es); break;
+                case 14: iCurrentStep15 = AddEditStep(alEdit15, iCurrentStep15, es); break;
+                case 15: iCurrentStep16 = AddEditStep(alEdit16, iCurrentStep16, es); break;
+            }
+        }
+        /// <summary>
+        /// 删除iStep之后的记录（撤销后再编辑时丢弃恢复分支），加入es，返回新的当前步骤。
+        /// </summary>
+        private int AddEditStep(ArrayList alEdit, int iStep, EditStep es)
+        {
+            for (int i = alEdit.Count - 1; i > iStep; i--)
+            {
+                alEdit.RemoveAt(i);
+            }
+            return alEdit.Add(es);
+        }
         #region 主图像绘制函数
         /// <summary>
         /// Preview of the sector being dragged. GDI+ angles run clockwise from the +X axis because
@@ -543,6 +588,37 @@ namespace LaserProtect
                 MessageBox.Show("寻找前一个像素点错误！");
                 return Point.Empty;
             }
+        }
+        /// <summary>
+        /// 求每个扫描角度上的区域轮廓点（物理坐标）：已有的点保留，空位取该角度射线与前后两个已有点
+        /// 连线的交点；前后任一侧没有点时该位仍为空。
+        /// </summary>
+        private PointF[] GetAllPhysicsPoints(PointF[] vertices)
+        {
+            PointF[] pAll = new PointF[Program.iPointCount];
+            for (int i = 0; i < Program.iPointCount; i++)
+            {
+                if (!vertices[i].IsEmpty)
+                    pAll[i] = vertices[i];
+                else
+                    pAll[i] = GetIntersectPoint(new PointF(0, 0), getPoint(i, 1000), GetPreviousPoint(i, vertices), GetNextPoint(i, vertices));
+            }
+            return pAll;
+        }
+        /// <summary>
+        /// 同GetAllPhysicsPoints，用于屏幕点：射线从屏幕中心出发。
+        /// </summary>
+        private PointF[] GetAllPoints(PointF[] vertices)
+        {
+            PointF[] pAll = new PointF[Program.iPointCount];
+            for (int i = 0; i < Program.iPointCount; i++)
+            {
+                if (!vertices[i].IsEmpty)
+                    pAll[i] = vertices[i];
+                else
+                    pAll[i] = GetIntersectPoint(new PointF(iCenterX, iCenterY), PhysicsToScreen(getPoint(i, 1000)), GetPreviousPoint(i, vertices), GetNextPoint(i, vertices));
+            }
+            return pAll;
         }
         #region 物理点和屏幕像素点转换
         /// <summary>

@@ -301,6 +301,27 @@ namespace LaserProtect
                 MessageBox.Show("绘制缩略图错误！");
             }
         }
+
+        /// <summary>
+        /// 三个防护区所有非空点的外接矩形（物理坐标）；没有点时返回空矩形。
+        /// </summary>
+        private RectangleF GetMaxRectangle(PointF[] pZone1, PointF[] pZone2, PointF[] pZone3)
+        {
+            float fLeft = float.MaxValue, fTop = float.MaxValue, fRight = float.MinValue, fBottom = float.MinValue;
+            foreach (PointF[] pts in new PointF[][] { pZone1, pZone2, pZone3 })
+            {
+                for (int i = 0; i < Program.iPointCount; i++)
+                {
+                    if (pts[i].IsEmpty) continue;
+                    fLeft = Math.Min(fLeft, pts[i].X);
+                    fRight = Math.Max(fRight, pts[i].X);
+                    fTop = Math.Min(fTop, pts[i].Y);
+                    fBottom = Math.Max(fBottom, pts[i].Y);
+                }
+            }
+            if (fLeft > fRight) return RectangleF.Empty;
+            return RectangleF.FromLTRB(fLeft, fTop, fRight, fBottom);
+        }
         #endregion
 
         #region adjust picbox

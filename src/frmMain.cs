@@ -355,6 +355,99 @@ namespace LaserProtect
         }
 
         /// <summary>
+        /// 向串口发送8字节命令帧：6字节命令后跟校验和（低字节在前），重置重发计数
+        /// </summary>
+        private bool SendCommand(byte[] bCommand)
+        {
+            try
+            {
+                iSendCount = 0;
+                iTimesToBreak = 0;
+                bCommand.CopyTo(bsnd, 0);
+                byte[] bCheckSum = ps.DoCheckSum(bCommand);//计算校验和
+                bsnd[6] = bCheckSum[0];
+                bsnd[7] = bCheckSum[1];
+                serialPort1.ReceivedBytesThreshold = 8;
+                serialPort1.DiscardInBuffer();
+                serialPort1.DiscardOutBuffer();
+                serialPort1.Write(bsnd, 0, 8);
+                return true;
+            }
+            catch (Exception )
+            {
+                return false;
+            }
+        }
+        /// <summary>
+        /// 开始传输配置 AA 55
+        /// </summary>
+        private bool TransferStart()
+        {
+            return SendCommand(new byte[] { 0xaa, 0x55, 0, 0, 0, 0 });
+        }
+        /// <summary>
+        /// 传输第k个区域组的情况设置 AA (16*(k+1)+0x0A) Z1 Z2 Z3 Z4
+        /// </summary>
+        private bool CaseAvtice(int k)
+        {
+            return SendCommand(new byte[] { 0xaa, (byte)(16 * (k + 1) + 0x0A), ps.caseset[k].bZ1, ps.caseset[k].bZ2, ps.caseset[k].bZ3, ps.caseset[k].bZ4 });
+        }
+        /// <summary>
+        /// 结束通信 AA 66
+        /// </summary>
+        private bool CommunicationClose()
+        {
+            return SendCommand(new byte[] { 0xaa, 0x66, 0, 0, 0, 0 });
+        }
+        /// <summary>
+        /// 读取扫描仪状态字 AA 77
+        /// </summary>
+        private bool ReadScanWord()
+        {
+            return SendCommand(new byte[] { 0xaa, 0x77, 0, 0, 0, 0 });
+        }
+        /// <summary>
+        /// 读取污染度 AA AC
+        /// </summary>
+        private bool ReadDirty()
+        {
+            return SendCommand(new byte[] { 0xaa, 0xac, 0, 0, 0, 0 });
+        }
+        /// <summary>
+        /// 读取第n段信号幅值 AA 7n
+        /// </summary>
+        private bool ReadSignalAmplitude(int n)
+        {
+            return SendCommand(new byte[] { 0xaa, (byte)(0x70 + n), 0, 0, 0, 0 });
+        }
+        /// <summary>
+        /// 校验应答帧：除最后两字节外所有字节的校验和（低字节在前）等于最后两字节
+        /// </summary>
+        private bool CheckData(byte[] bData)
+        {
+            if (bData == null || bData.Length < 3)
+                return false;
+            byte[] bBody = new byte[bData.Length - 2];
+            Array.Copy(bData, bBody, bBody.Length);
+            byte[] bCheckSum = ps.DoCheckSum(bBody);
+            return bCheckSum[0] == bData[bData.Length - 2] && bCheckSum[1] == bData[bData.Length - 1];
+        }
+        /// <summary>
+        /// 校验1086字节的数据帧
+        /// </summary>
+        private bool CheckDataLong(byte[] bData)
+        {
+            return CheckData(bData);
+        }
+        /// <summary>
+        /// 校验1090字节的边界数据帧
+        /// </summary>
+        private bool CheckDataBoundary(byte[] bData)
+        {
+            return CheckData(bData);
+        }
+
+        /// <summary>
         /// 根据当前的信息建立点的数组
         /// 设计原理上，是直接读取设备建立的轮廓数据，相应的功能是先和端口建立联系，然后读取数据，然后可以先根据得到的范围，转化成一维的像素的数据，然后再进行计算
         /// </summary>
