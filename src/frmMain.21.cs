@@ -994,10 +994,6 @@ namespace LaserProtect
                 bsndFront[6] = cs[0];
                 bsndFront[7] = cs[1];
 
-                // The DataReceived event is raised once at least 8 bytes are buffered, which is
-                // the size of one reply.
-                serialPort2.ReceivedBytesThreshold = 8;
-
                 serialPort2.DiscardInBuffer();
                 serialPort2.DiscardOutBuffer();
 
@@ -1191,8 +1187,6 @@ namespace LaserProtect
                 bsndFront[6] = cs[0];
                 bsndFront[7] = cs[1];
 
-                serialPort2.ReceivedBytesThreshold = 8;
-
                 serialPort2.DiscardInBuffer();
                 serialPort2.DiscardOutBuffer();
 
@@ -1353,8 +1347,6 @@ namespace LaserProtect
                 cs = ps.DoCheckSum(bData);
                 bsndFront[6] = cs[0];
                 bsndFront[7] = cs[1];
-
-                serialPort2.ReceivedBytesThreshold = 8;
 
                 serialPort2.DiscardInBuffer();
                 serialPort2.DiscardOutBuffer();

@@ -367,7 +367,6 @@ namespace LaserProtect
                 byte[] bCheckSum = ps.DoCheckSum(bCommand);//计算校验和
                 bsnd[6] = bCheckSum[0];
                 bsnd[7] = bCheckSum[1];
-                serialPort1.ReceivedBytesThreshold = 8;
                 serialPort1.DiscardInBuffer();
                 serialPort1.DiscardOutBuffer();
                 serialPort1.Write(bsnd, 0, 8);
