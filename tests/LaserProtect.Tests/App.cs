@@ -4,6 +4,8 @@ using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
 
+[assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
+
 namespace LaserProtect.Tests
 {
     /// <summary>
@@ -18,13 +20,23 @@ namespace LaserProtect.Tests
 
         public App()
         {
-            MethodInfo main = typeof(frmMain).Assembly.GetType("LaserProtect.Program").GetMethod("Main", Any);
+            // A fresh process: Program's statics start from their initial values.
+            ProgramType.TypeInitializer.Invoke(null, null);
+            MethodInfo main = ProgramType.GetMethod("Main", Any);
             ui = new Thread(() => main.Invoke(null, null));
             ui.SetApartmentState(ApartmentState.STA);
             ui.IsBackground = true;
             ui.Start();
             Form = WaitFor(() => OpenForms().OfType<frmMain>().FirstOrDefault(f => f.Visible));
             WaitFor(() => Form.IsHandleCreated ? Form : null);
+        }
+
+        public static readonly Type ProgramType = typeof(frmMain).Assembly.GetType("LaserProtect.Program");
+
+        /// <summary>A static of the program's Program class.</summary>
+        public static T Program<T>(string name)
+        {
+            return (T)ProgramType.GetField(name, Any).GetValue(null);
         }
 
         public static Form[] OpenForms()
@@ -86,6 +98,13 @@ namespace LaserProtect.Tests
             object c = typeof(frmMain).GetField(control, Any).GetValue(Form);
             Form.BeginInvoke((Action)(() =>
             {
+                // As a user would, first bring up the page that holds the control.
+                Control owner = c is ToolStripItem ? ((ToolStripItem)c).Owner : (Control)c;
+                for (Control p = owner; p != null; p = p.Parent)
+                {
+                    if (p is TabPage)
+                        ((TabControl)p.Parent).SelectedTab = (TabPage)p;
+                }
                 if (c is ToolStripItem)
                     ((ToolStripItem)c).PerformClick();
                 else
