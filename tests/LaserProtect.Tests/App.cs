@@ -29,6 +29,15 @@ namespace LaserProtect.Tests
             ui.Start();
             Form = WaitFor(() => OpenForms().OfType<frmMain>().FirstOrDefault(f => f.Visible));
             WaitFor(() => Form.IsHandleCreated ? Form : null);
+            // Under Mono a message posted while the window is still starting can be lost: post
+            // until one is run, so that the clicks below reach the message loop.
+            bool pumped = false;
+            WaitUntil(() =>
+            {
+                Form.BeginInvoke((Action)(() => pumped = true));
+                Thread.Sleep(200);
+                return pumped;
+            });
         }
 
         public static readonly Type ProgramType = typeof(frmMain).Assembly.GetType("LaserProtect.Program");
@@ -96,15 +105,28 @@ namespace LaserProtect.Tests
         public void Click(string control)
         {
             object c = typeof(frmMain).GetField(control, Any).GetValue(Form);
-            Form.BeginInvoke((Action)(() =>
+            // As a user would, first bring up the page that holds the control and let it lay out.
+            bool shown = (bool)OnUi(() =>
             {
-                // As a user would, first bring up the page that holds the control.
                 Control owner = c is ToolStripItem ? ((ToolStripItem)c).Owner : (Control)c;
+                bool changed = false;
                 for (Control p = owner; p != null; p = p.Parent)
                 {
-                    if (p is TabPage)
+                    if (p is TabPage && ((TabControl)p.Parent).SelectedTab != p)
+                    {
                         ((TabControl)p.Parent).SelectedTab = (TabPage)p;
+                        changed = true;
+                    }
                 }
+                return changed;
+            });
+            if (shown)
+            {
+                Thread.Sleep(500);
+                OnUi(() => null);
+            }
+            Form.BeginInvoke((Action)(() =>
+            {
                 if (c is ToolStripItem)
                     ((ToolStripItem)c).PerformClick();
                 else
