@@ -1472,6 +1472,10 @@ namespace LaserProtect
         {
             if (disposing && components != null)
             {
+                // The serial ports go with the components: both loops end first, quietly.
+                iCommunictionModeFront = 0;
+                if (threadReceiveAndSend != null)
+                    threadReceiveAndSend.Abort();
                 components.Dispose();
             }
             base.Dispose(disposing);
