@@ -836,8 +836,7 @@ namespace LaserProtect
             this.tsbSelect,
             this.tsbSetting,
             this.tsbAngleLeft,
-            this.tsbAngleRight,
-            this.tscbPrecisionVersion});
+            this.tsbAngleRight});
             this.tsTool.Location = new System.Drawing.Point(0, 0);
             this.tsTool.Name = "tsTool";
             this.tsTool.Size = new System.Drawing.Size(808, 25);
@@ -1002,7 +1001,6 @@ namespace LaserProtect
             this.tscbPrecisionVersion.Items.AddRange(new object[] {
             "标准型",
             "高精型"});
-            this.tscbPrecisionVersion.Overflow = System.Windows.Forms.ToolStripItemOverflow.Always;
             this.tscbPrecisionVersion.Name = "tscbPrecisionVersion";
             this.tscbPrecisionVersion.Size = new System.Drawing.Size(80, 25);
             this.tscbPrecisionVersion.SelectedIndexChanged += new System.EventHandler(this.tscbPrecisionVersion_SelectedIndexChanged);
@@ -1321,7 +1319,8 @@ namespace LaserProtect
             this.tsbRecoverDefaultAngle,
             this.tsbClear94,
             this.tsbAngleLeftFront,
-            this.tsbAngleRightFront});
+            this.tsbAngleRightFront,
+            this.tscbPrecisionVersion});
             this.tsToolFront.Location = new System.Drawing.Point(0, 0);
             this.tsToolFront.Name = "tsToolFront";
             this.tsToolFront.Size = new System.Drawing.Size(808, 25);

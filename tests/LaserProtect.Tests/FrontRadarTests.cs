@@ -189,6 +189,15 @@ namespace LaserProtect.Tests
                 Assert.Equal(1, app.Get<int>("iCoordinateModeFront"));
                 app.ClickAndWait("tsbScanDrawModeFront");
                 Assert.Equal(1, app.Get<int>("iScanDrawModeFront"));
+
+                // The precision choice, shown when DisplaySwitch is set, sets the range limits.
+                app.Set("DisplaySwitch", true);
+                app.Call("InitTools");
+                ToolStripComboBox precision = app.Get<ToolStripComboBox>("tscbPrecisionVersion");
+                Assert.True(precision.Available);
+                app.OnUi(() => precision.SelectedIndex = 1);
+                Assert.True(App.Program<bool>("bHighResolution"));
+                Assert.Equal(100000, App.Program<int>("iMaxDistance"));
             }
         }
 
