@@ -9,12 +9,20 @@ namespace LaserProtect
 {
     public partial class frmMain : Form
     {
+        private bool serialPortAngleRight(byte[] bDatasHaveRead, int iBytes)
+        {
+            return serialPortAngleTurn(bDatasHaveRead, iBytes, "右旋成功！");
+        }
+        private bool serialPortAngleLeft(byte[] bDatasHaveRead, int iBytes)
+        {
+            return serialPortAngleTurn(bDatasHaveRead, iBytes, "左旋成功！");
+        }
         /// <summary>
-        /// Looks for the reply to the rotate-right command: it copies iReceiveBytesCount bytes from
-        /// the first 0x02 and accepts them only if bytes 1 and 2 are 0x16 and 0x01; any other reply
+        /// Looks for the reply to a rotate command: it copies iReceiveBytesCount bytes from the
+        /// first 0x02 and accepts them only if bytes 1 and 2 are 0x16 and 0x01; any other reply
         /// resends the last command in bsnd.
         /// </summary>
-        private bool serialPortAngleRight(byte[] bDatasHaveRead, int iBytes)
+        private bool serialPortAngleTurn(byte[] bDatasHaveRead, int iBytes, string strSuccess)
         {
             bool bReturnValue = false;
             byte[] bReceiveData = new byte[iReceiveBytesCount];
@@ -45,7 +53,7 @@ namespace LaserProtect
                 myDelegateWithoutParameter = InitTools;
                 myDelegateWithoutParameter += delegate ()
                 {
-                    MessageBox.Show("右旋成功！");
+                    MessageBox.Show(strSuccess);
                 };
                 this.Invoke(myDelegateWithoutParameter);
             }
@@ -56,50 +64,6 @@ namespace LaserProtect
                 serialPort1.Write(bsnd, 0, iSendBytesCount);
             }
             // The result is always false, so the caller's loop is never ended through this check.
-            return bReturnValue;
-        }
-        /// <summary>
-        /// Twin of serialPortAngleRight for the rotate-left reply.
-        /// </summary>
-        private bool serialPortAngleLeft(byte[] bDatasHaveRead, int iBytes)
-        {
-            bool bReturnValue = false;
-            byte[] bReceiveData = new byte[iReceiveBytesCount];
-            int iRe = 0;
-            for (int i = 0; i < iBytes; i++)
-            {
-                if (bDatasHaveRead[i] == 0x02)
-                {
-                    for (int j = i; j < iBytes; j++)
-                    {
-                        bReceiveData[j - i] = bDatasHaveRead[j];
-                        iRe++;
-                        if (iRe >= iReceiveBytesCount)
-                        {
-                            break;
-                        }
-                    }
-                    break;
-                }
-            }
-            if (iRe >= iReceiveBytesCount && bReceiveData[1] == 0x16 && bReceiveData[2] == 0x01)
-            {
-                iSendCount = 0;
-                iTimesToBreak = 0;
-                iCommunictionMode = 1;
-                myDelegateWithoutParameter = InitTools;
-                myDelegateWithoutParameter += delegate ()
-                {
-                    MessageBox.Show("左旋成功！");
-                };
-                this.Invoke(myDelegateWithoutParameter);
-            }
-            else
-            {
-                serialPort1.DiscardInBuffer();
-                serialPort1.DiscardOutBuffer();
-                serialPort1.Write(bsnd, 0, iSendBytesCount);
-            }
             return bReturnValue;
         }
         /// <summary>
