@@ -529,6 +529,7 @@ namespace LaserProtect
 
                 }
             }
+            rbOperateMode2.Checked = iOperateMode == 1;
         }
 
         void rbOperateMode3_Click(object sender, System.EventArgs e)
@@ -545,6 +546,7 @@ namespace LaserProtect
 
                 }
             }
+            rbOperateMode3.Checked = iOperateMode == 2;
         }
 
         private void rbOperateMode4_Click(object sender, EventArgs e)
@@ -561,6 +563,7 @@ namespace LaserProtect
 
                 }
             }
+            rbOperateMode4.Checked = iOperateMode == 3;
         }
 
 

@@ -539,17 +539,8 @@ namespace LaserProtect
         public frmMain(int iDvType)
         {
             this.InitializeComponent();
-            this.iDeviceType = iDvType;
+            this.SetDeviceType(iDvType);
             this.ps.iDeviceType = this.iDeviceType;
-            if (this.iDeviceType == 170)
-            {
-                Program.dAngleResolution = 0.5;
-            }
-            else
-            {
-                Program.dAngleResolution = 2d;
-            }
-            Program.iPointCount = (int)(270d / Program.dAngleResolution + 1d);
         }
 
         private void ScanDrawAllField(Graphics g)

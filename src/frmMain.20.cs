@@ -1362,6 +1362,7 @@ namespace LaserProtect
             try
             {
                 ResetZeroPoint();
+                RebuildPoints();
                 picMain.Invalidate();
             }
             catch (Exception)

@@ -23,6 +23,7 @@ namespace LaserProtect
                 {
                     Savefile();
                 }
+                loadfromfile();
 
                 InitialUserData();
 
@@ -147,6 +148,7 @@ namespace LaserProtect
                 ps.iGridWidthReal = ps.iGridWidthReal / 5 * 5;
                 if (ps.iGridWidthReal < 5) ps.iGridWidthReal = 5;
             }
+            RebuildPoints();
             picMain.Invalidate();
         }
 
@@ -275,6 +277,7 @@ namespace LaserProtect
                     // Cancelling returns without touching the current project.
                     if (MessageBox.Show(this, strMessage, "设备类型改变告警", MessageBoxButtons.OKCancel, MessageBoxIcon.Warning) == DialogResult.OK)
                     {
+                        SetDeviceType(psOpenFile.iDeviceType);
                         InitialUserData();
                         ps = psOpenFile;
                     }
@@ -338,6 +341,107 @@ namespace LaserProtect
             {
                 MessageBox.Show("项目数据加载错误！");
             }
+        }
+
+        /// <summary>
+        /// 设置设备类型及其角分辨率和点数：170为0.5°，其他为2°。
+        /// </summary>
+        private void SetDeviceType(int iDvType)
+        {
+            iDeviceType = iDvType;
+            if (iDeviceType == 170)
+            {
+                Program.dAngleResolution = 0.5;
+            }
+            else
+            {
+                Program.dAngleResolution = 2d;
+            }
+            Program.iPointCount = (int)(270d / Program.dAngleResolution + 1d);
+        }
+
+        /// <summary>
+        /// 在设备类型170和58之间切换：确认后按新设备类型新建项目。
+        /// </summary>
+        private void changeDeviceType_Click(object sender, EventArgs e)
+        {
+            int dt = iDeviceType == 170 ? 58 : 170;
+            string s = dt == 170 ? "是否要切换到LSPD-LASER？" : "是否要切换到LSPD-LED？";
+            if (MessageBox.Show(this, strCurDevType + "，" + s, "设备类型改变告警", MessageBoxButtons.OKCancel, MessageBoxIcon.Warning) != DialogResult.OK) return;
+            SetDeviceType(dt);
+            NewProject();
+        }
+
+        private void tsmNew_Click(object sender, EventArgs e)
+        {
+            NewProject();
+        }
+
+        private void tsmOpen_Click(object sender, EventArgs e)
+        {
+            OpenFileDialog dlg = new OpenFileDialog();
+            if (dlg.ShowDialog() == DialogResult.OK)
+            {
+                strfile = dlg.FileName;
+                LoadProject();
+            }
+        }
+
+        private void tsmExport_Click(object sender, EventArgs e)
+        {
+            SaveFileDialog dlg = new SaveFileDialog();
+            if (dlg.ShowDialog() == DialogResult.OK)
+            {
+                SerializeNow();
+                strfile = dlg.FileName;
+                SaveToFile(strfile);
+            }
+        }
+
+        /// <summary>
+        /// 导入另一个项目文件的区域组边界，替换当前项目的区域组。
+        /// </summary>
+        private void tsmImport_Click(object sender, EventArgs e)
+        {
+            OpenFileDialog dlg = new OpenFileDialog();
+            if (dlg.ShowDialog() != DialogResult.OK) return;
+            try
+            {
+                FileStream FStream = new FileStream(dlg.FileName, FileMode.Open, FileAccess.Read, FileShare.Read);
+                psImportBoundary = (ProjectSerialize)new System.Runtime.Serialization.Formatters.Binary.BinaryFormatter().Deserialize(FStream);
+                FStream.Close();
+                ps.alFieldSets = psImportBoundary.alFieldSets;
+                if (iCurrentFieldSet != -1) fsCurrent = (FieldSet)ps.alFieldSets[iCurrentFieldSet];
+                bSaved = false;
+                AllViewWindowsRefresh();
+            }
+            catch (Exception)
+            {
+                MessageBox.Show("导入边界数据错误！");
+            }
+        }
+
+        /// <summary>
+        /// 预览16个区域组，每组一格，由DrawPreview绘制。
+        /// </summary>
+        private void tsmPreview_Click(object sender, EventArgs e)
+        {
+            Form frm = new Form();
+            frm.Text = "打印预览";
+            frm.ClientSize = new Size(800, 400);
+            frm.BackColor = Color.White;
+            frm.Paint += delegate (object s, PaintEventArgs pe)
+            {
+                for (int i = 0; i < 16; i++)
+                {
+                    pe.Graphics.ResetTransform();
+                    pe.Graphics.TranslateTransform(i % 4 * 200, i / 4 * 100);
+                    pe.Graphics.DrawRectangle(Pens.Gray, 0, 0, 199, 99);
+                    pe.Graphics.DrawString(((FieldSet)ps.alFieldSets[i]).field_Name, Font, Brushes.Black, 2, 2);
+                    DrawPreview(pe.Graphics, dScale, i, 100, 80);
+                }
+            };
+            frm.ShowDialog(this);
         }
 
         /// <summary>
@@ -479,6 +583,26 @@ namespace LaserProtect
             statusSystem.Visible = !statusSystem.Visible;
             tsmStatus.Checked = statusSystem.Visible;
             tsbStatus.Checked = statusSystem.Visible;
+        }
+
+        private void tsmInformation_Click(object sender, EventArgs e)
+        {
+            tsbInfor_Click(sender, e);
+        }
+
+        private void tsmTreeView_Click(object sender, EventArgs e)
+        {
+            tsbTreeview_Click(sender, e);
+        }
+
+        private void tsmStatus_Click(object sender, EventArgs e)
+        {
+            tsbStatus_Click(sender, e);
+        }
+
+        private void 退出ToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+            tsbClose_Click(sender, e);
         }
 
         /// <summary>

@@ -936,6 +936,9 @@ namespace LaserProtect
                 label6.Text = strCurDevName;
                 label7.Text = strCurDevType;
                 label15.Text = strCurDevDescription;
+                rbOperateMode2.Checked = iOperateMode == 1;
+                rbOperateMode3.Checked = iOperateMode == 2;
+                rbOperateMode4.Checked = iOperateMode == 3;
 
                 //按实际尺寸缩放
                 dScale = ((double)ps.iGridWidthReal) * 100 / ((double)ps.iGridWidth);

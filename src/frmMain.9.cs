@@ -33,26 +33,22 @@ namespace LaserProtect
                 // or straddle it.
                 if (recFiled.Bottom <= 0 && recFiled.Top < 0)
                 {
-                    // Here the Top extent is divided by 18 and then multiplied by 100, which keeps
-                    // the same units as the width ratio. The branches below divide Bottom by
-                    // (iCenterY - 5) and Top by 18 with no factor of 100, so those two terms are
-                    // on a 100x smaller scale than dRadio.
+                    // The Top extent must fit in the 18 pixels below the origin, the Bottom
+                    // extent in the iCty - 5 pixels above it.
                     if (dRadio < (Math.Abs(recFiled.Top) * 100 / 18))
                         dRadio = (Math.Abs(recFiled.Top) * 100 / 18);
                 }
                 else if (recFiled.Bottom > 0 && recFiled.Top >= 0)
                 {
-                    // If iCenterY equals 5, this divides by zero. In double arithmetic that gives
-                    // Infinity rather than an exception.
-                    if (dRadio < (Math.Abs(recFiled.Bottom) / (iCenterY - 5)))
-                        dRadio = Math.Abs(recFiled.Bottom) / (iCenterY - 5);
+                    if (dRadio < (Math.Abs(recFiled.Bottom) * 100 / (iCty - 5)))
+                        dRadio = Math.Abs(recFiled.Bottom) * 100 / (iCty - 5);
                 }
                 else
                 {
-                    if (dRadio < (Math.Abs(recFiled.Bottom) / (iCenterY - 5)))
-                        dRadio = Math.Abs(recFiled.Bottom) / (iCenterY - 5);
-                    if (dRadio < (Math.Abs(recFiled.Top) / 18))
-                        dRadio = Math.Abs(recFiled.Top) / 18;
+                    if (dRadio < (Math.Abs(recFiled.Bottom) * 100 / (iCty - 5)))
+                        dRadio = Math.Abs(recFiled.Bottom) * 100 / (iCty - 5);
+                    if (dRadio < (Math.Abs(recFiled.Top) * 100 / 18))
+                        dRadio = Math.Abs(recFiled.Top) * 100 / 18;
                 }
                 
                 // Each zone is split into two polygons. The first run of consecutive points goes
@@ -590,6 +586,7 @@ namespace LaserProtect
             // dScale is physical units per cell, times 100, over the pixels per cell. Integer
             // arithmetic truncates it before it is assigned. For example, 100 * 100 / 40 = 250.
             dScale = ps.iGridWidthReal * 100 / ps.iGridWidth;
+            RebuildPoints();
             picMain.Invalidate();
         }
 
@@ -600,6 +597,27 @@ namespace LaserProtect
             if (ps.iGridWidthReal > 1000)
                 ps.iGridWidthReal = 1000;
             dScale = ps.iGridWidthReal * 100 / ps.iGridWidth;
+            RebuildPoints();
+            picMain.Invalidate();
+        }
+
+        private void tsbMove_Click(object sender, EventArgs e)
+        {
+            iToolType = (int)enumToolType.Move;
+            InitTools();
+            picMain.Invalidate();
+        }
+
+        private void tsbSetting_Click(object sender, EventArgs e)
+        {
+            frmSetup dlg = new frmSetup(iRotateAngle);
+            if (dlg.ShowDialog() == DialogResult.OK)
+            {
+                iRotateAngle = dlg.iRotation;
+                ResetZeroPoint();
+                // The zones' screen points follow the new rotation and zero point.
+                RebuildPoints();
+            }
             picMain.Invalidate();
         }
 

@@ -223,12 +223,14 @@ namespace LaserProtect
             this.tsmNew.Name = "tsmNew";
             this.tsmNew.Size = new System.Drawing.Size(124, 22);
             this.tsmNew.Text = "新建";
+            this.tsmNew.Click += new System.EventHandler(this.tsmNew_Click);
             // 
             // tsmOpen
             // 
             this.tsmOpen.Name = "tsmOpen";
             this.tsmOpen.Size = new System.Drawing.Size(124, 22);
             this.tsmOpen.Text = "打开";
+            this.tsmOpen.Click += new System.EventHandler(this.tsmOpen_Click);
             // 
             // toolStripSeparator1
             // 
@@ -240,12 +242,14 @@ namespace LaserProtect
             this.tsmImport.Name = "tsmImport";
             this.tsmImport.Size = new System.Drawing.Size(124, 22);
             this.tsmImport.Text = "导入";
+            this.tsmImport.Click += new System.EventHandler(this.tsmImport_Click);
             // 
             // tsmExport
             // 
             this.tsmExport.Name = "tsmExport";
             this.tsmExport.Size = new System.Drawing.Size(124, 22);
             this.tsmExport.Text = "导出";
+            this.tsmExport.Click += new System.EventHandler(this.tsmExport_Click);
             // 
             // toolStripSeparator2
             // 
@@ -257,6 +261,7 @@ namespace LaserProtect
             this.tsmPreview.Name = "tsmPreview";
             this.tsmPreview.Size = new System.Drawing.Size(124, 22);
             this.tsmPreview.Text = "打印预览";
+            this.tsmPreview.Click += new System.EventHandler(this.tsmPreview_Click);
             // 
             // toolStripSeparator8
             // 
@@ -268,6 +273,7 @@ namespace LaserProtect
             this.退出ToolStripMenuItem.Name = "退出ToolStripMenuItem";
             this.退出ToolStripMenuItem.Size = new System.Drawing.Size(124, 22);
             this.退出ToolStripMenuItem.Text = "退出";
+            this.退出ToolStripMenuItem.Click += new System.EventHandler(this.退出ToolStripMenuItem_Click);
             // 
             // tsmDevice
             // 
@@ -289,6 +295,7 @@ namespace LaserProtect
             this.changeDeviceType.Name = "changeDeviceType";
             this.changeDeviceType.Size = new System.Drawing.Size(148, 22);
             this.changeDeviceType.Text = "更改设备类型";
+            this.changeDeviceType.Click += new System.EventHandler(this.changeDeviceType_Click);
             // 
             // tsmView
             // 
@@ -307,6 +314,7 @@ namespace LaserProtect
             this.tsmInformation.Name = "tsmInformation";
             this.tsmInformation.Size = new System.Drawing.Size(124, 22);
             this.tsmInformation.Text = "设备信息";
+            this.tsmInformation.Click += new System.EventHandler(this.tsmInformation_Click);
             // 
             // tsmTreeView
             // 
@@ -315,6 +323,7 @@ namespace LaserProtect
             this.tsmTreeView.Name = "tsmTreeView";
             this.tsmTreeView.Size = new System.Drawing.Size(124, 22);
             this.tsmTreeView.Text = "导航树";
+            this.tsmTreeView.Click += new System.EventHandler(this.tsmTreeView_Click);
             // 
             // tsmStatus
             // 
@@ -323,6 +332,7 @@ namespace LaserProtect
             this.tsmStatus.Name = "tsmStatus";
             this.tsmStatus.Size = new System.Drawing.Size(124, 22);
             this.tsmStatus.Text = "状态栏";
+            this.tsmStatus.Click += new System.EventHandler(this.tsmStatus_Click);
             // 
             // tsnmHelp
             // 
@@ -458,6 +468,7 @@ namespace LaserProtect
             // 
             // rbOperateMode2
             // 
+            this.rbOperateMode2.AutoCheck = false;
             this.rbOperateMode2.AutoSize = true;
             this.rbOperateMode2.Location = new System.Drawing.Point(660, 10);
             this.rbOperateMode2.Name = "rbOperateMode2";
@@ -469,6 +480,7 @@ namespace LaserProtect
             // 
             // rbOperateMode3
             // 
+            this.rbOperateMode3.AutoCheck = false;
             this.rbOperateMode3.AutoSize = true;
             this.rbOperateMode3.Location = new System.Drawing.Point(660, 32);
             this.rbOperateMode3.Name = "rbOperateMode3";
@@ -480,6 +492,7 @@ namespace LaserProtect
             // 
             // rbOperateMode4
             // 
+            this.rbOperateMode4.AutoCheck = false;
             this.rbOperateMode4.AutoSize = true;
             this.rbOperateMode4.Location = new System.Drawing.Point(660, 54);
             this.rbOperateMode4.Name = "rbOperateMode4";
@@ -959,6 +972,7 @@ namespace LaserProtect
             this.tsbMove.Name = "tsbMove";
             this.tsbMove.Size = new System.Drawing.Size(36, 22);
             this.tsbMove.Text = "平移";
+            this.tsbMove.Click += new System.EventHandler(this.tsbMove_Click);
             // 
             // tsbSelect
             // 
@@ -976,6 +990,7 @@ namespace LaserProtect
             this.tsbSetting.Name = "tsbSetting";
             this.tsbSetting.Size = new System.Drawing.Size(36, 22);
             this.tsbSetting.Text = "设置";
+            this.tsbSetting.Click += new System.EventHandler(this.tsbSetting_Click);
             // 
             // tsbAngleLeft
             // 

@@ -99,10 +99,21 @@ namespace LaserProtect.Tests
         }
 
         /// <summary>
-        /// Clicks a button, tool strip button or menu item of frmMain without waiting for its
-        /// handler, which may open a modal dialog.
+        /// Clicks a button, radio button, tool strip button or menu item of frmMain without
+        /// waiting for its handler, which may open a modal dialog.
         /// </summary>
         public void Click(string control)
+        {
+            Click(control, false);
+        }
+
+        /// <summary>Clicks and returns once the handler has run.</summary>
+        public void ClickAndWait(string control)
+        {
+            Click(control, true);
+        }
+
+        private void Click(string control, bool wait)
         {
             object c = typeof(frmMain).GetField(control, Any).GetValue(Form);
             // As a user would, first bring up the page that holds the control and let it lay out.
@@ -125,20 +136,10 @@ namespace LaserProtect.Tests
                 Thread.Sleep(500);
                 OnUi(() => null);
             }
-            Form.BeginInvoke((Action)(() =>
-            {
-                if (c is ToolStripItem)
-                    ((ToolStripItem)c).PerformClick();
-                else
-                    ((Button)c).PerformClick();
-            }));
-        }
-
-        /// <summary>Clicks and waits until the UI thread has run the handler.</summary>
-        public void ClickAndWait(string control)
-        {
-            Click(control);
-            OnUi(() => null);
+            // The click runs on the UI thread: at once, or queued there behind what is pending (a
+            // BeginInvoke from this thread can run after a later Invoke under Mono).
+            Action click = () => c.GetType().GetMethod("PerformClick").Invoke(c, null);
+            OnUi(() => wait ? click.DynamicInvoke() : Form.BeginInvoke(click));
         }
 
         public T Dialog<T>() where T : Form

@@ -1,0 +1,87 @@
+using System;
+using System.Drawing;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using Xunit;
+
+namespace LaserProtect.Tests
+{
+    /// <summary>frmEdit and frmRectangle, created and shown as a caller would.</summary>
+    public class DialogTests
+    {
+        private const BindingFlags Any = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
+
+        private static T Field<T>(object o, string name)
+        {
+            return (T)o.GetType().GetField(name, Any).GetValue(o);
+        }
+
+        [Fact]
+        public void EditDeletesUndoesAndRedoesAPoint()
+        {
+            using (App app = new App())
+            {
+                ViewTests.ShowBackView(app);
+                app.ClickAndWait("tsbSelect");
+                ViewTests.ClickAt(app, 0, 300);
+                ViewTests.ClickAt(app, 300, 0);
+                frmEdit dlg = (frmEdit)app.OnUi(() =>
+                {
+                    PointF[] ptP = app.Get<FieldSet>("fsCurrent").pfProtectZone1;
+                    PointF[] ptS = app.Get<PointF[]>("pProtectField");
+                    frmEdit f = new frmEdit(ref ptP, ref ptS, app.Form);
+                    f.Show(app.Form);
+                    return f;
+                });
+                ListView list = Field<ListView>(dlg, "lvPoints");
+                Func<int> count = () => (int)dlg.Invoke((Func<int>)(() => list.Items.Count));
+                Action<string> press = b => dlg.Invoke((Action)(() => Field<ToolStripButton>(dlg, b).PerformClick()));
+                Assert.Equal(2, count());
+
+                dlg.Invoke((Action)(() => list.Items.Cast<ListViewItem>().First(i => i.Text == "90").Selected = true));
+                press("tsbDelete");
+                Assert.Equal(1, count());
+                Assert.True(ViewTests.Zone1(app)[90].IsEmpty);
+                press("toolStripButton1");
+                Assert.Equal(2, count());
+                Assert.Equal(300, ViewTests.Zone1(app)[90].X, 0);
+                press("toolStripButton2");
+                Assert.Equal(1, count());
+                Assert.True(ViewTests.Zone1(app)[90].IsEmpty);
+                dlg.Invoke((Action)dlg.Close);
+            }
+        }
+
+        [Fact]
+        public void RectangleRefusesALengthPastTheReach()
+        {
+            using (App app = new App())
+            {
+                frmRectangle dlg = (frmRectangle)app.OnUi(() =>
+                {
+                    frmRectangle f = new frmRectangle(0, 170, 0);
+                    f.Show(app.Form);
+                    return f;
+                });
+                string length = (string)dlg.Invoke((Func<string>)(() =>
+                {
+                    dlg.txtLength.Focus();
+                    dlg.txtLength.Text = "2000";
+                    dlg.txtLeft.Focus();
+                    return dlg.txtLength.Text;
+                }));
+                // The far corners stay within the 1000 of zone 1: sqrt(1000² - 50²).
+                Assert.Equal("998.75", length);
+                string left = (string)dlg.Invoke((Func<string>)(() =>
+                {
+                    dlg.txtLeft.Text = "900";
+                    dlg.txtRight.Focus();
+                    return dlg.txtLeft.Text;
+                }));
+                Assert.Equal("49.98", left);
+                dlg.Invoke((Action)dlg.Close);
+            }
+        }
+    }
+}
