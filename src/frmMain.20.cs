@@ -122,8 +122,7 @@ namespace LaserProtect
                 {
                     int k = 6 + (i - Program.iStartNumber) * iStep;
                     iScanData[i] = bDatasValid[k] * 256 + bDatasValid[k + 1];
-                    ptsScan[i].X = (float)(iScanData[i] * Math.Cos((i * Program.dAngleResolution - 45) * Math.PI / 180));
-                    ptsScan[i].Y = (float)(iScanData[i] * Math.Sin((i * Program.dAngleResolution - 45) * Math.PI / 180));
+                    ptsScan[i] = getPoint(i, iScanData[i]);
                     if (bWithEcho)
                     {
                         bEcho[i] = bDatasValid[k + 2];
