@@ -953,7 +953,7 @@ namespace LaserProtect
             this.tsbZoomin.Overflow = System.Windows.Forms.ToolStripItemOverflow.Always;
             this.tsbZoomin.Name = "tsbZoomin";
             this.tsbZoomin.Size = new System.Drawing.Size(36, 22);
-            this.tsbZoomin.Text = "放大";
+            this.tsbZoomin.Text = "缩小";
             this.tsbZoomin.Click += new System.EventHandler(this.tsbZoomin_Click);
             // 
             // tsbZoomout
@@ -962,7 +962,7 @@ namespace LaserProtect
             this.tsbZoomout.Overflow = System.Windows.Forms.ToolStripItemOverflow.Always;
             this.tsbZoomout.Name = "tsbZoomout";
             this.tsbZoomout.Size = new System.Drawing.Size(36, 22);
-            this.tsbZoomout.Text = "缩小";
+            this.tsbZoomout.Text = "放大";
             this.tsbZoomout.Click += new System.EventHandler(this.tsbZoomout_Click);
             // 
             // tsbMove
