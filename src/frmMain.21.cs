@@ -1252,26 +1252,27 @@ namespace LaserProtect
             catch
             {
             }
-            iSendCountFront = 0;
-            iTimesToBreakFront = 0;
-            iCountFront = 0;
             strFrontSerialPortName = "";
         }
 
         /// <summary>
-        /// 激光雷达旋转命令：02 00 04 LRC 16 方向 03（01左旋，02右旋），应答 02 16 01 方向 03
+        /// 激光雷达旋转命令帧：02 00 04 LRC 16 方向 03（01左旋，02右旋），应答 02 16 01 方向 03
+        /// </summary>
+        private byte[] LSAngleRotateCommand(bool bLeft)
+        {
+            byte[] bCommand = new byte[] { 0x02, 0x00, 0x04, 0, 0x16, (byte)(bLeft ? 0x01 : 0x02), 0x03 };
+            bCommand[3] = (byte)(bCommand[4] + bCommand[5] + bCommand[6]);
+            return bCommand;
+        }
+
+        /// <summary>
+        /// 发送旋转命令，帧留在bsnd中以便重发
         /// </summary>
         private void LSAngleRotateTowardLeftOrRight(bool bLeft)
         {
             iSendCount = 0;
             iTimesToBreak = 0;
-            bsnd[0] = 0x02;
-            bsnd[1] = 0x00;
-            bsnd[2] = 0x04;
-            bsnd[4] = 0x16;
-            bsnd[5] = (byte)(bLeft ? 0x01 : 0x02);
-            bsnd[6] = 0x03;
-            bsnd[3] = (byte)(bsnd[4] + bsnd[5] + bsnd[6]);
+            LSAngleRotateCommand(bLeft).CopyTo(bsnd, 0);
             iSendBytesCount = 7;
             iReceiveBytesCount = 5;
             serialPort1.DiscardInBuffer();
@@ -1284,8 +1285,7 @@ namespace LaserProtect
         /// </summary>
         private void LSAngleRotateTowardLeftOrRight1(bool bLeft)
         {
-            byte[] bCommand = new byte[] { 0x02, 0x00, 0x04, 0, 0x16, (byte)(bLeft ? 0x01 : 0x02), 0x03 };
-            bCommand[3] = (byte)(bCommand[4] + bCommand[5] + bCommand[6]);
+            byte[] bCommand = LSAngleRotateCommand(bLeft);
             serialPort1.Write(bCommand, 0, bCommand.Length);
         }
 

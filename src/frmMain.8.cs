@@ -595,20 +595,19 @@ namespace LaserProtect
         /// </summary>
         private PointF[] GetAllPhysicsPoints(PointF[] vertices)
         {
-            PointF[] pAll = new PointF[Program.iPointCount];
-            for (int i = 0; i < Program.iPointCount; i++)
-            {
-                if (!vertices[i].IsEmpty)
-                    pAll[i] = vertices[i];
-                else
-                    pAll[i] = GetIntersectPoint(new PointF(0, 0), getPoint(i, 1000), GetPreviousPoint(i, vertices), GetNextPoint(i, vertices));
-            }
-            return pAll;
+            return GetAllPoints(vertices, new PointF(0, 0), p => p);
         }
         /// <summary>
         /// 同GetAllPhysicsPoints，用于屏幕点：射线从屏幕中心出发。
         /// </summary>
         private PointF[] GetAllPoints(PointF[] vertices)
+        {
+            return GetAllPoints(vertices, new PointF(iCenterX, iCenterY), PhysicsToScreen);
+        }
+        /// <summary>
+        /// 射线从pOrigin出发，经过toView换到vertices所在坐标的getPoint(i, 1000)。
+        /// </summary>
+        private PointF[] GetAllPoints(PointF[] vertices, PointF pOrigin, Func<PointF, PointF> toView)
         {
             PointF[] pAll = new PointF[Program.iPointCount];
             for (int i = 0; i < Program.iPointCount; i++)
@@ -616,7 +615,7 @@ namespace LaserProtect
                 if (!vertices[i].IsEmpty)
                     pAll[i] = vertices[i];
                 else
-                    pAll[i] = GetIntersectPoint(new PointF(iCenterX, iCenterY), PhysicsToScreen(getPoint(i, 1000)), GetPreviousPoint(i, vertices), GetNextPoint(i, vertices));
+                    pAll[i] = GetIntersectPoint(pOrigin, toView(getPoint(i, 1000)), GetPreviousPoint(i, vertices), GetNextPoint(i, vertices));
             }
             return pAll;
         }
