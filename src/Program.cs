@@ -1,6 +1,7 @@
 using System;
 using System.Collections;
 using System.Drawing;
+using System.Runtime.Serialization;
 using System.Windows.Forms;
 namespace LaserProtect
 {
@@ -476,6 +477,29 @@ namespace LaserProtect
 				result = false;
 			}
 			return result;
+		}
+	}
+
+	/// <summary>
+	/// Lets a project file create only the types that a project is made of; any other type in
+	/// the file makes the read fail.
+	/// </summary>
+	internal class ProjectBinder : SerializationBinder
+	{
+		private static readonly Type[] types = new Type[]
+		{
+			typeof(ProjectSerialize), typeof(Resolution), typeof(FieldSet), typeof(CaseSet), typeof(CaseSet[]),
+			typeof(ArrayList), typeof(object[]), typeof(PointF), typeof(PointF[]), typeof(Color)
+		};
+
+		public override Type BindToType(string assemblyName, string typeName)
+		{
+			Type type = Array.Find(types, t => t.FullName == typeName);
+			if (type == null)
+			{
+				throw new SerializationException(typeName);
+			}
+			return type;
 		}
 	}
 }

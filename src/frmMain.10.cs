@@ -58,6 +58,7 @@ namespace LaserProtect
                             {
                                 Thread.Sleep(1);
                                 iCount++;
+                                iCountToRead = serialPort1.BytesToRead;
                             }
                             iCount = 0;
                             serialPort1.Read(bDatasHaveRead, 0, iCountToRead);                      //处理接收到的数据
@@ -69,6 +70,7 @@ namespace LaserProtect
                             {
                                 Thread.Sleep(1);
                                 iCount++;
+                                iCountToRead = serialPort1.BytesToRead;
                             }
                             iCount = 0;
                             serialPort1.Read(bDatasHaveRead, 0, iCountToRead);

@@ -262,6 +262,7 @@ namespace LaserProtect
                                     {
                                         strContent = "区域组一防区1边界";
                                         iProgressValue = 19;
+                                        serialPort1.ReceivedBytesThreshold = 1086;
                                         serialPortDownloadProtectZone(1, 1);
                                     }
                                     else if (ps.caseset[1].bEnabled)
@@ -372,6 +373,12 @@ namespace LaserProtect
                                         iProgressValue = 49;
                                         serialPort1.ReceivedBytesThreshold = 1086;
                                         serialPortDownloadProtectZone(16, 1);
+                                    }
+                                    else
+                                    {
+                                        strContent = "配置传输完毕！";
+                                        iProgressValue = 51;
+                                        CommunicationClose();
                                     }
                                 }
                                 else CaseAvtice(15);

@@ -1008,14 +1008,16 @@ namespace LaserProtect
         {
             try
             {
-                FileStream stream = new FileStream(Application.StartupPath + @"\cfg.bin", FileMode.Open, FileAccess.Read,
-                                                   FileShare.Read);
-                if (stream.Length > 0L)
+                using (FileStream stream = new FileStream(Application.StartupPath + @"\cfg.bin", FileMode.Open, FileAccess.Read,
+                                                   FileShare.Read))
                 {
-                    BinaryFormatter formatter1 = new BinaryFormatter();
-                    this.aduser = (Adminuser)formatter1.Deserialize(stream);
+                    if (stream.Length > 0L)
+                    {
+                        BinaryFormatter formatter1 = new BinaryFormatter();
+                        this.aduser = (Adminuser)formatter1.Deserialize(stream);
+                    }
+                    stream.Close();
                 }
-                stream.Close();
                 return true;
             }
             catch (Exception exception)

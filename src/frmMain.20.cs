@@ -1118,6 +1118,7 @@ namespace LaserProtect
                     case 5:
                         if (iSendCount > 10)
                         {
+                            iSendCount = 0;
                             iTimesToBreak++;
                             serialPort1.DiscardInBuffer();
                             serialPort1.DiscardOutBuffer();
@@ -1151,6 +1152,7 @@ namespace LaserProtect
                     case 6:
                         if (iSendCount > 10)
                         {
+                            iSendCount = 0;
                             iTimesToBreak++;
                             serialPort1.DiscardInBuffer();
                             serialPort1.DiscardOutBuffer();

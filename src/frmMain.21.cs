@@ -1002,9 +1002,17 @@ namespace LaserProtect
                 serialPort2.Write(bsndFront, 0, iSendBytesCountFront);
 
             }
-            catch
+            catch (Exception ex)
             {
-
+                myDelegateWithoutParameterFront = delegate()
+                {
+                    MessageBox.Show(ex.Message);
+                    iCommunictionModeFront = 2;
+                    bOn = false;
+                    bOff = false;
+                    InitTools();
+                };
+                this.Invoke(myDelegateWithoutParameterFront);
             }
         }
 
@@ -1195,8 +1203,17 @@ namespace LaserProtect
                 serialPort2.Write(bsndFront, 0, iSendBytesCountFront);
 
             }
-            catch
+            catch (Exception ex)
             {
+                myDelegateWithoutParameterFront = delegate()
+                {
+                    MessageBox.Show(ex.Message);
+                    iCommunictionModeFront = 2;
+                    bOn = false;
+                    bOff = false;
+                    InitTools();
+                };
+                this.Invoke(myDelegateWithoutParameterFront);
             }
         }
 
@@ -1356,8 +1373,17 @@ namespace LaserProtect
                 serialPort2.Write(bsndFront, 0, iSendBytesCountFront);
 
             }
-            catch
+            catch (Exception ex)
             {
+                myDelegateWithoutParameterFront = delegate()
+                {
+                    MessageBox.Show(ex.Message);
+                    iCommunictionModeFront = 2;
+                    bOn = false;
+                    bOff = false;
+                    InitTools();
+                };
+                this.Invoke(myDelegateWithoutParameterFront);
             }
         }
 

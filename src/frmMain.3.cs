@@ -407,9 +407,11 @@ namespace LaserProtect
             if (dlg.ShowDialog() != DialogResult.OK) return;
             try
             {
-                FileStream FStream = new FileStream(dlg.FileName, FileMode.Open, FileAccess.Read, FileShare.Read);
-                psImportBoundary = (ProjectSerialize)new System.Runtime.Serialization.Formatters.Binary.BinaryFormatter().Deserialize(FStream);
-                FStream.Close();
+                using (FileStream FStream = new FileStream(dlg.FileName, FileMode.Open, FileAccess.Read, FileShare.Read))
+                {
+                    psImportBoundary = (ProjectSerialize)new System.Runtime.Serialization.Formatters.Binary.BinaryFormatter { Binder = new ProjectBinder() }.Deserialize(FStream);
+                    FStream.Close();
+                }
                 ps.alFieldSets = psImportBoundary.alFieldSets;
                 if (iCurrentFieldSet != -1) fsCurrent = (FieldSet)ps.alFieldSets[iCurrentFieldSet];
                 bSaved = false;

@@ -49,13 +49,16 @@ namespace LaserProtect
         {
             if (File.Exists(strfile))
             {
-                FileStream FStream = new FileStream(strfile, FileMode.Open, FileAccess.Read, FileShare.Read);
-                if (FStream.Length > 0)
+                using (FileStream FStream = new FileStream(strfile, FileMode.Open, FileAccess.Read, FileShare.Read))
                 {
-                    System.Runtime.Serialization.Formatters.Binary.BinaryFormatter BFormatter = new System.Runtime.Serialization.Formatters.Binary.BinaryFormatter();
-                    psOpenFile = (ProjectSerialize)BFormatter.Deserialize(FStream);
+                    if (FStream.Length > 0)
+                    {
+                        System.Runtime.Serialization.Formatters.Binary.BinaryFormatter BFormatter = new System.Runtime.Serialization.Formatters.Binary.BinaryFormatter();
+                        BFormatter.Binder = new ProjectBinder();
+                        psOpenFile = (ProjectSerialize)BFormatter.Deserialize(FStream);
+                    }
+                    FStream.Close();
                 }
-                FStream.Close();
                 return true;
             }
             else

@@ -74,15 +74,22 @@ namespace LaserProtect.Tests
         }
 
         [Fact]
-        public void OpenRefusesAnotherProductAndAsksBeforeAnotherDeviceType()
+        public void OpenRefusesAnotherProductOrForeignObjectsAndAsksBeforeAnotherDeviceType()
         {
             string other = WriteProject("lp-other.bin", p => p.sDeviceDescription = "OTHER");
             string led = WriteProject("lp-led.bin", p => p.iDeviceType = 58, 136);
+            string foreign = WriteProject("lp-foreign.bin", p => p.alFieldSets.Add(new Version(1, 0)));
             using (App app = new App())
             {
                 ProjectSerialize before = app.Get<ProjectSerialize>("ps");
                 Open(app, other);
                 Assert.Equal("文件类型错误！", app.Message());
+                // An object of a type that no project holds refuses the file, and the file is
+                // not left open.
+                Open(app, foreign);
+                Assert.Equal("项目数据加载错误！", app.Message());
+                Assert.Same(before, app.Get<ProjectSerialize>("ps"));
+                File.WriteAllBytes(foreign, new byte[0]);
                 Open(app, led);
                 Assert.Equal("当前设备类型：LS-1027，是否要切换到LSPD-LED？", app.Message(DialogResult.Cancel));
                 Assert.Same(before, app.Get<ProjectSerialize>("ps"));
