@@ -694,11 +694,12 @@ namespace LaserProtect
                 lvItem.SubItems[4].Text = Math.Round((id * Program.dAngleResolution - 45), 2).ToString("F2");
                 pTemp = frmParent.PhysicsToScreen(new PointF((float)lvx, (float)lvy));
                 lvItem.Tag = pTemp;
-                // The old screen slot is cleared before the new id is written, so when the id did
-                // not change, the new screen point is kept.
+                // The old slots are cleared before the new id is written, so when the id did not
+                // change, the new point is kept.
                 ptScreen[(int)x] = PointF.Empty;
                 ptScreen[id] = pTemp;
                 ptPhysics[(int)x] = PointF.Empty;
+                ptPhysics[id] = new PointF((float)lvx, (float)lvy);
                 // Moving a point onto an angle that another item already holds drops that other
                 // item. pf skips the item just edited, and only the first match is removed.
                 pf = lvPoints.Items.IndexOf(lvItem);
@@ -721,9 +722,8 @@ namespace LaserProtect
                 {
                     bGetX = double.TryParse(txtX.Text, out x);
                     bGetY = double.TryParse(txtY.Text, out lvxy);
-                    // Reports an error only when X parses and Y does not. A failed parse leaves 0,
-                    // so an unparsable X is read as 0.
-                    if (bGetX && !bGetY)
+                    // Reports an error when X or Y does not parse.
+                    if (!bGetX || !bGetY)
                     {
                         MessageBox.Show("坐标输入错误请重行输入");
                         return;
@@ -1075,9 +1075,10 @@ namespace LaserProtect
             bEdit = false;
             bSaved = true;
             // ArrayList.Add returns the new index, so after a save iCurstep points at the newest
-            // snapshot.
+            // snapshot and there is nothing left to redo.
             iCurstep = alEdit.Add(es);
             toolStripButton1.Enabled = true; toolStripButton1.Image = Resources.撤销;
+            toolStripButton2.Enabled = false; toolStripButton2.Image = Resources.恢复禁;
         }
 
         private void lvPoints_ColumnClick(object sender, ColumnClickEventArgs e)
@@ -1175,7 +1176,7 @@ namespace LaserProtect
         }
 
         /// <summary>
-        /// Clamps at -45° and disables - there.
+        /// Clamps at -45° and disables - there. Stepping down re-enables +.
         /// </summary>
         private void btSubAgl_Click(object sender, EventArgs e)
         {
@@ -1184,6 +1185,10 @@ namespace LaserProtect
             double a = 0;
             double.TryParse(txtAgl.Text, out a);
             a -= Program.dAngleResolution;
+            if (!btAddAgl.Enabled)
+            {
+                btAddAgl.Enabled = true;
+            }
             if (a <= -45)
             {
                 a = -45;

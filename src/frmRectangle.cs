@@ -92,6 +92,8 @@ namespace LaserProtect
                 p[4].Y = rect3.Bottom;
                 p[5].X = rect3.Right;
                 p[5].Y = rect3.Bottom;
+                // Both widths 0 make the split above 0/0, so it is then drawn in the middle.
+                if (iLeftWidth + iRightWidth == 0) p[1].X = p[4].X = p[0].X + rect3.Width / 2;
                 Color clr = System.Drawing.Color.Red;
                 // Alpha 128 makes the fill half transparent. Field 2 in a mode other than 2 or 3
                 // keeps the opaque red.
@@ -118,6 +120,7 @@ namespace LaserProtect
                 //绘制矩形的颜色
                 SolidBrush MyBrush = new SolidBrush(clr);
                 g.FillRectangle(MyBrush, rect3);
+                MyBrush.Dispose();
                 //绘制矩形的边框
                 g.DrawRectangle(Pens.Black, rect3);
                 for (int i = 0; i < 6; i++)
@@ -129,6 +132,7 @@ namespace LaserProtect
                 pe.DashStyle = System.Drawing.Drawing2D.DashStyle.Custom;
                 pe.DashPattern = new float[] { 1, 4 };
                 g.DrawLine(pe, new Point(p[1].X, p[1].Y - 20), new Point(p[4].X, p[4].Y + 20));
+                pe.Dispose();
                 Pen pe2 = new Pen(Brushes.Green, 4);
                 Rectangle rect2 = new Rectangle(p[0].X - 4, p[0].Y - 4, 8, 8);
                 // 0 means no highlight, 1 the length (both vertical edges), 2 the left segments,
@@ -181,6 +185,7 @@ namespace LaserProtect
                         }
                         break;
                 }
+                pe2.Dispose();
 
 
             }
@@ -414,7 +419,7 @@ namespace LaserProtect
                         {
                             ar = 300;
                         }
-                        else if (iCurrentField == 1)
+                        else
                         {
                             ar = 600;
                         }

@@ -49,6 +49,53 @@ namespace LaserProtect.Tests
                 press("toolStripButton2");
                 Assert.Equal(1, count());
                 Assert.True(ViewTests.Zone1(app)[90].IsEmpty);
+
+                // A save after an undo leaves nothing to redo.
+                press("toolStripButton1");
+                Func<bool> redo = () => (bool)dlg.Invoke((Func<bool>)(() => Field<ToolStripButton>(dlg, "toolStripButton2").Enabled));
+                Assert.True(redo());
+                dlg.Invoke((Action)(() =>
+                {
+                    list.Items.Cast<ListViewItem>().First(i => i.Text == "90").Selected = true;
+                    Field<Button>(dlg, "btSubX").PerformClick();
+                    Field<Button>(dlg, "btSave").PerformClick();
+                }));
+                Assert.False(redo());
+                dlg.Invoke((Action)dlg.Close);
+            }
+        }
+
+        [Fact]
+        public void EditMovesAPointToTheSlotOfItsNewAngle()
+        {
+            using (App app = new App())
+            {
+                ViewTests.ShowBackView(app);
+                app.ClickAndWait("tsbSelect");
+                ViewTests.ClickAt(app, 0, 300);
+                ViewTests.ClickAt(app, 300, 0);
+                // With no field set enabled, the dialog's physics points are the only copy.
+                app.Set("iCurrentFieldSet", -1);
+                frmEdit dlg = (frmEdit)app.OnUi(() =>
+                {
+                    PointF[] ptP = app.Get<FieldSet>("fsCurrent").pfProtectZone1;
+                    PointF[] ptS = app.Get<PointF[]>("pProtectField");
+                    frmEdit f = new frmEdit(ref ptP, ref ptS, app.Form);
+                    f.Show(app.Form);
+                    return f;
+                });
+                ListView list = Field<ListView>(dlg, "lvPoints");
+                dlg.Invoke((Action)(() =>
+                {
+                    list.Items.Cast<ListViewItem>().First(i => i.Text == "90").Selected = true;
+                    Field<Button>(dlg, "btSubX").PerformClick();
+                    Field<TextBox>(dlg, "txtX").Text = "200";
+                    Field<TextBox>(dlg, "txtY").Text = "200";
+                    Field<Button>(dlg, "btSave").PerformClick();
+                }));
+                PointF[] physics = (PointF[])dlg.Invoke((Func<PointF[]>)(() => dlg.ptPhysics));
+                Assert.True(physics[90].IsEmpty);
+                Assert.Equal(new PointF(200, 200), physics[180]);
                 dlg.Invoke((Action)dlg.Close);
             }
         }
@@ -80,6 +127,23 @@ namespace LaserProtect.Tests
                     return dlg.txtLeft.Text;
                 }));
                 Assert.Equal("49.98", left);
+                dlg.Invoke((Action)dlg.Close);
+
+                // Field 2 of another device type in mode 0 reaches 600: sqrt(600² - 200²).
+                dlg = (frmRectangle)app.OnUi(() =>
+                {
+                    frmRectangle f = new frmRectangle(2, 58, 0);
+                    f.Show(app.Form);
+                    return f;
+                });
+                left = (string)dlg.Invoke((Func<string>)(() =>
+                {
+                    dlg.txtLeft.Focus();
+                    dlg.txtLeft.Text = "900";
+                    dlg.txtRight.Focus();
+                    return dlg.txtLeft.Text;
+                }));
+                Assert.Equal("565.69", left);
                 dlg.Invoke((Action)dlg.Close);
             }
         }
