@@ -718,6 +718,7 @@ namespace LaserProtect
                         brush = new SolidBrush(color3);
                     }
                     g.FillPolygon(brush, ptsZ2);
+                    brush.Dispose();
                 }
                 if ((num15 > 1) && (this.psScan.iOperateMode > 1))
                 {
@@ -735,6 +736,7 @@ namespace LaserProtect
                         brush = new SolidBrush(color3);
                     }
                     g.FillPolygon(brush, ptsZ5);
+                    brush.Dispose();
                 }
                 if (num11 > 1)
                 {
@@ -752,6 +754,7 @@ namespace LaserProtect
                         brush = new SolidBrush(color3);
                     }
                     g.FillPolygon(brush, ptsZ1);
+                    brush.Dispose();
                 }
                 if (num14 > 1)
                 {
@@ -769,6 +772,7 @@ namespace LaserProtect
                         brush = new SolidBrush(color3);
                     }
                     g.FillPolygon(brush, ptsZ4);
+                    brush.Dispose();
                 }
                 if (num10 > 1)
                 {
@@ -777,6 +781,7 @@ namespace LaserProtect
                     Color color3 = Color.FromArgb(0x80, Color.DarkRed);
                     brush = new SolidBrush(color3);
                     g.FillPolygon(brush, ptsZ0);
+                    brush.Dispose();
                 }
                 if (num13 > 1)
                 {
@@ -785,6 +790,7 @@ namespace LaserProtect
                     Color color3 = Color.FromArgb(0x80, Color.DarkRed);
                     brush = new SolidBrush(color3);
                     g.FillPolygon(brush, ptsZ3);
+                    brush.Dispose();
                 }
             }
             catch (Exception exception)

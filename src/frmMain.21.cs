@@ -568,7 +568,7 @@ namespace LaserProtect
 
         private void picMainFront_Resize(object sender, EventArgs e)            //窗口大小改变时，重定位导航按钮
         {
-            btUpFront.Top = tsTool.Height;
+            btUpFront.Top = tsToolFront.Height;
             btUpFront.Left = (picMainFront.Width - btUpFront.Width) / 2;
             btLeftFront.Left = 0;
             btLeftFront.Top = (picMainFront.Height - btLeftFront.Height) / 2 + tsToolFront.Height;

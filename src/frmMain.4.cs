@@ -112,10 +112,12 @@ namespace LaserProtect
                                                 pid = sp.id;
                                                 sp.id = tmpId;
                                                 // The old slot is cleared before the new one is
-                                                // written. If two selected points land in the same
-                                                // slot, the later one in alSelected overwrites the
-                                                // earlier one in the field array.
-                                                pProtectField[pid] = PointF.Empty;
+                                                // written, unless the grabbed point or a point
+                                                // moved earlier in this pass already holds it
+                                                // (IsSlotTaken). If two selected points
+                                                // land in the same slot, the later one in
+                                                // alSelected overwrites the earlier one.
+                                                if (pid != curId && !IsSlotTaken(pid, flag1)) pProtectField[pid] = PointF.Empty;
                                                 pProtectField[tmpId] = sp.p;
                                                 alSelected[flag1] = sp;
                                             }
@@ -146,7 +148,7 @@ namespace LaserProtect
                                             sp.p.X += xOffset;
                                             sp.p.Y += yOffset;
                                             sp.id = tmpId;
-                                            pProtectField[pid] = PointF.Empty;
+                                            if (!IsSlotTaken(pid, flag2)) pProtectField[pid] = PointF.Empty;
                                             pProtectField[tmpId] = sp.p;
                                             alSelected[flag2] = sp;
                                         }
@@ -185,7 +187,7 @@ namespace LaserProtect
                                                 sp.p.X += xOffset;
                                                 sp.p.Y += yOffset;
                                                 sp.id = tmpId;
-                                                pProtectField[pid] = PointF.Empty;
+                                                if (pid != curId && !IsSlotTaken(pid, flag1)) pProtectField[pid] = PointF.Empty;
                                                 pProtectField[tmpId] = sp.p;
                                                 alSelected[flag1] = sp;
                                             }
@@ -210,7 +212,7 @@ namespace LaserProtect
                                             sp.p.X += xOffset;
                                             sp.p.Y += yOffset;
                                             sp.id = tmpId;
-                                            pProtectField[pid] = PointF.Empty;
+                                            if (!IsSlotTaken(pid, flag2)) pProtectField[pid] = PointF.Empty;
                                             pProtectField[tmpId] = sp.p;
                                             alSelected[flag2] = sp;
                                         }
@@ -253,7 +255,7 @@ namespace LaserProtect
                                                     sp.p.X += xOffset;
                                                     sp.p.Y += yOffset;
                                                     sp.id = tmpId;
-                                                    pAlarmField[pid] = PointF.Empty;
+                                                    if (pid != curId && !IsSlotTaken(pid, flag1)) pAlarmField[pid] = PointF.Empty;
                                                     pAlarmField[tmpId] = sp.p;
                                                     alSelected[flag1] = sp;
                                                 }
@@ -278,7 +280,7 @@ namespace LaserProtect
                                                 sp.p.X += xOffset;
                                                 sp.p.Y += yOffset;
                                                 sp.id = tmpId;
-                                                pAlarmField[pid] = PointF.Empty;
+                                                if (!IsSlotTaken(pid, flag2)) pAlarmField[pid] = PointF.Empty;
                                                 pAlarmField[tmpId] = sp.p;
                                                 alSelected[flag2] = sp;
                                             }
@@ -313,7 +315,7 @@ namespace LaserProtect
                                                     sp.p.X += xOffset;
                                                     sp.p.Y += yOffset;
                                                     sp.id = tmpId;
-                                                    pAlarmField[pid] = PointF.Empty;
+                                                    if (pid != curId && !IsSlotTaken(pid, flag1)) pAlarmField[pid] = PointF.Empty;
                                                     pAlarmField[tmpId] = sp.p;
                                                     alSelected[flag1] = sp;
                                                 }
@@ -338,7 +340,7 @@ namespace LaserProtect
                                                 sp.p.X += xOffset;
                                                 sp.p.Y += yOffset;
                                                 sp.id = tmpId;
-                                                pAlarmField[pid] = PointF.Empty;
+                                                if (!IsSlotTaken(pid, flag2)) pAlarmField[pid] = PointF.Empty;
                                                 pAlarmField[tmpId] = sp.p;
                                                 alSelected[flag2] = sp;
                                             }
@@ -378,7 +380,7 @@ namespace LaserProtect
                                                     sp.p.X += xOffset;
                                                     sp.p.Y += yOffset;
                                                     sp.id = tmpId;
-                                                    pAlarmField[pid] = PointF.Empty;
+                                                    if (pid != curId && !IsSlotTaken(pid, flag1)) pAlarmField[pid] = PointF.Empty;
                                                     pAlarmField[tmpId] = sp.p;
                                                     alSelected[flag1] = sp;
                                                 }
@@ -403,7 +405,7 @@ namespace LaserProtect
                                                 sp.p.X += xOffset;
                                                 sp.p.Y += yOffset;
                                                 sp.id = tmpId;
-                                                pAlarmField[pid] = PointF.Empty;
+                                                if (!IsSlotTaken(pid, flag2)) pAlarmField[pid] = PointF.Empty;
                                                 pAlarmField[tmpId] = sp.p;
                                                 alSelected[flag2] = sp;
                                             }
@@ -438,7 +440,7 @@ namespace LaserProtect
                                                     sp.p.X += xOffset;
                                                     sp.p.Y += yOffset;
                                                     sp.id = tmpId;
-                                                    pAlarmField[pid] = PointF.Empty;
+                                                    if (pid != curId && !IsSlotTaken(pid, flag1)) pAlarmField[pid] = PointF.Empty;
                                                     pAlarmField[tmpId] = sp.p;
                                                     alSelected[flag1] = sp;
                                                 }
@@ -463,7 +465,7 @@ namespace LaserProtect
                                                 sp.p.X += xOffset;
                                                 sp.p.Y += yOffset;
                                                 sp.id = tmpId;
-                                                pAlarmField[pid] = PointF.Empty;
+                                                if (!IsSlotTaken(pid, flag2)) pAlarmField[pid] = PointF.Empty;
                                                 pAlarmField[tmpId] = sp.p;
                                                 alSelected[flag2] = sp;
                                             }
@@ -504,7 +506,7 @@ namespace LaserProtect
                                                 sp.p.X += xOffset;
                                                 sp.p.Y += yOffset;
                                                 sp.id = tmpId;
-                                                pProtectZone3[pid] = PointF.Empty;
+                                                if (pid != curId && !IsSlotTaken(pid, flag1)) pProtectZone3[pid] = PointF.Empty;
                                                 pProtectZone3[tmpId] = sp.p;
                                                 alSelected[flag1] = sp;
                                             }
@@ -532,7 +534,7 @@ namespace LaserProtect
                                             sp.p.X += xOffset;
                                             sp.p.Y += yOffset;
                                             sp.id = tmpId;
-                                            pProtectZone3[pid] = PointF.Empty;
+                                            if (!IsSlotTaken(pid, flag2)) pProtectZone3[pid] = PointF.Empty;
                                             pProtectZone3[tmpId] = sp.p;
                                             alSelected[flag2] = sp;
                                         }
@@ -567,7 +569,7 @@ namespace LaserProtect
                                                 sp.p.X += xOffset;
                                                 sp.p.Y += yOffset;
                                                 sp.id = tmpId;
-                                                pProtectZone3[pid] = PointF.Empty;
+                                                if (pid != curId && !IsSlotTaken(pid, flag1)) pProtectZone3[pid] = PointF.Empty;
                                                 pProtectZone3[tmpId] = sp.p;
                                                 alSelected[flag1] = sp;
                                             }
@@ -592,7 +594,7 @@ namespace LaserProtect
                                             sp.p.X += xOffset;
                                             sp.p.Y += yOffset;
                                             sp.id = tmpId;
-                                            pProtectZone3[pid] = PointF.Empty;
+                                            if (!IsSlotTaken(pid, flag2)) pProtectZone3[pid] = PointF.Empty;
                                             pProtectZone3[tmpId] = sp.p;
                                             alSelected[flag2] = sp;
                                         }
@@ -609,14 +611,18 @@ namespace LaserProtect
                 else
                 {
                     // The width and height come from the anchor corner pSelRectLeft. The origin
-                    // moves to the cursor when the drag goes left or up, so the rectangle stays
-                    // normalised with positive size.
+                    // is the cursor when the drag goes left or up and the anchor otherwise, so the
+                    // rectangle stays normalised with positive size.
                     recSelected.Width = Math.Abs(e.X - pSelRectLeft.X);
                     recSelected.Height = Math.Abs(e.Y - pSelRectLeft.Y);
                     if (e.X < pSelRectLeft.X)
                         recSelected.X = e.X;
+                    else
+                        recSelected.X = pSelRectLeft.X;
                     if (e.Y < pSelRectLeft.Y)
                         recSelected.Y = e.Y;
+                    else
+                        recSelected.Y = pSelRectLeft.Y;
                 }
                 picMain.Invalidate();
             }

@@ -87,10 +87,10 @@ namespace LaserProtect
                     iCenterY - ((Program.iMaxDistance * ps.iGridWidth) / ps.iGridWidthReal),
                     2 * Program.iMaxDistance * ps.iGridWidth / ps.iGridWidthReal,
                     2 * Program.iMaxDistance * ps.iGridWidth / ps.iGridWidthReal);
-                UpLine = (int)(iCenterY - picMain.Top) / ps.iGridWidth;
-                BottomLine = (int)(iCenterY - picMain.Bottom) / ps.iGridWidth;
-                LeftLine = (int)(picMain.Left - iCenterX) / ps.iGridWidth;
-                RightLine = (int)(picMain.Right - iCenterX) / ps.iGridWidth;
+                UpLine = (int)(iCenterY) / ps.iGridWidth;
+                BottomLine = (int)(iCenterY - pic.Height) / ps.iGridWidth;
+                LeftLine = (int)(-iCenterX) / ps.iGridWidth;
+                RightLine = (int)(pic.Width - iCenterX) / ps.iGridWidth;
                 if (iCoordinateMode == 0)
                 {
                     if (iRotateAngle == 0)
@@ -98,7 +98,7 @@ namespace LaserProtect
                         for (int i = BottomLine; i <= UpLine; i++)
                         {
                             g.DrawLine(drawPen, 0, iCenterY - (i * ps.iGridWidth), pic.Width, iCenterY - (i * ps.iGridWidth));
-                            g.DrawString((i * ps.iGridWidthReal).ToString(), Font, new SolidBrush(Color.Gray), iCenterX, iCenterY - (i * ps.iGridWidth));
+                            g.DrawString((i * ps.iGridWidthReal).ToString(), Font, Brushes.Gray, iCenterX, iCenterY - (i * ps.iGridWidth));
                         }
                         for (int i = LeftLine; i <= RightLine; i++)
                         {
@@ -106,7 +106,7 @@ namespace LaserProtect
                                 0, iCenterX + (i * ps.iGridWidth), pic.Height);
                             if (i != 0)
                             {
-                                g.DrawString((i * ps.iGridWidthReal).ToString(), Font, new SolidBrush(Color.Gray),
+                                g.DrawString((i * ps.iGridWidthReal).ToString(), Font, Brushes.Gray,
                                     iCenterX + (i * ps.iGridWidth), iCenterY + 2);
                             }
 
@@ -117,7 +117,7 @@ namespace LaserProtect
                         for (int i = BottomLine; i <= UpLine; i++)
                         {
                             g.DrawLine(drawPen, 0, iCenterY - (i * ps.iGridWidth), pic.Width, iCenterY - (i * ps.iGridWidth));
-                            g.DrawString((-i * ps.iGridWidthReal).ToString(), Font, new SolidBrush(Color.Gray), iCenterX, iCenterY - (i * ps.iGridWidth));
+                            g.DrawString((-i * ps.iGridWidthReal).ToString(), Font, Brushes.Gray, iCenterX, iCenterY - (i * ps.iGridWidth));
                         }
                         for (int i = LeftLine; i <= RightLine; i++)
                         {
@@ -125,7 +125,7 @@ namespace LaserProtect
                                 0, iCenterX + (i * ps.iGridWidth), pic.Height);
                             if (i != 0)
                             {
-                                g.DrawString((i * ps.iGridWidthReal).ToString(), Font, new SolidBrush(Color.Gray),
+                                g.DrawString((i * ps.iGridWidthReal).ToString(), Font, Brushes.Gray,
                                     iCenterX + (i * ps.iGridWidth), iCenterY + 2);
                             }
                         }
@@ -135,7 +135,7 @@ namespace LaserProtect
                         for (int i = BottomLine; i <= UpLine; i++)
                         {
                             g.DrawLine(drawPen, 0, iCenterY - (i * ps.iGridWidth), pic.Width, iCenterY - (i * ps.iGridWidth));
-                            g.DrawString((-i * ps.iGridWidthReal).ToString(), Font, new SolidBrush(Color.Gray), iCenterX, iCenterY - (i * ps.iGridWidth));
+                            g.DrawString((-i * ps.iGridWidthReal).ToString(), Font, Brushes.Gray, iCenterX, iCenterY - (i * ps.iGridWidth));
                         }
                         for (int i = LeftLine; i <= RightLine; i++)
                         {
@@ -143,7 +143,7 @@ namespace LaserProtect
                                 0, iCenterX + (i * ps.iGridWidth), pic.Height);
                             if (i != 0)
                             {
-                                g.DrawString((-i * ps.iGridWidthReal).ToString(), Font, new SolidBrush(Color.Gray),
+                                g.DrawString((-i * ps.iGridWidthReal).ToString(), Font, Brushes.Gray,
                                     iCenterX + (i * ps.iGridWidth), iCenterY + 2);
                             }
                         }
@@ -153,7 +153,7 @@ namespace LaserProtect
                         for (int i = BottomLine; i <= UpLine; i++)
                         {
                             g.DrawLine(drawPen, 0, iCenterY - (i * ps.iGridWidth), pic.Width, iCenterY - (i * ps.iGridWidth));
-                            g.DrawString((i * ps.iGridWidthReal).ToString(), Font, new SolidBrush(Color.Gray), iCenterX, iCenterY - (i * ps.iGridWidth));
+                            g.DrawString((i * ps.iGridWidthReal).ToString(), Font, Brushes.Gray, iCenterX, iCenterY - (i * ps.iGridWidth));
                         }
                         for (int i = LeftLine; i <= RightLine; i++)
                         {
@@ -161,7 +161,7 @@ namespace LaserProtect
                                 0, iCenterX + (i * ps.iGridWidth), pic.Height);
                             if (i != 0)
                             {
-                                g.DrawString((-i * ps.iGridWidthReal).ToString(), Font, new SolidBrush(Color.Gray),
+                                g.DrawString((-i * ps.iGridWidthReal).ToString(), Font, Brushes.Gray,
                                     iCenterX + (i * ps.iGridWidth), iCenterY + 2);
                             }
                         }
@@ -176,10 +176,12 @@ namespace LaserProtect
                     {
                         g.FillPie(sBrush, zoom1.X, zoom1.Y, zoom1.Width, zoom1.Height, (float)135 + iRotateAngle, 270);
                     }
+                    sBrush.Dispose();
                     c = Color.FromArgb(128, Color.LightGray);
                     sBrush = new SolidBrush(c);
                     RectangleF p = new RectangleF((float)(iCenterX - (Program.dLaserZone1Distance * 100 / dScale)), (float)(iCenterY - (Program.dLaserZone1Distance * 100 / dScale)), (float)(Program.dLaserZone1Distance * 2 * 100 / dScale), (float)(Program.dLaserZone1Distance * 2 * 100 / dScale));
                     g.DrawEllipse(Pens.Red, p);
+                    sBrush.Dispose();
                 }
                 else
                 {
@@ -194,6 +196,7 @@ namespace LaserProtect
                     {
                         g.FillPie(sBrush, zoom1.X, zoom1.Y, zoom1.Width, zoom1.Height, (float)135 + iRotateAngle, 270);
                     }
+                    sBrush.Dispose();
 
                     #region 画圆以及十字线。
                     double maxDistance = Math.Sqrt((iCenterX * iCenterX) + (iCenterY * iCenterY));
@@ -247,15 +250,17 @@ namespace LaserProtect
                     {
                         minDistance1 = Math.Sqrt((iCenterX - pic.Width) * (iCenterX - pic.Width) + (iCenterY - pic.Height) * (iCenterY - pic.Height));
                     }
+                    SolidBrush sbGrid = new SolidBrush(ps.colorGrid);
                     for (int i = (int)minDistance1 / ps.iGridWidth; i <= maxDistance / ps.iGridWidth; i++)
                     {
                         RectangleF rect = new RectangleF((int)(iCenterX - ps.iGridWidth * i), (int)(iCenterY - ps.iGridWidth * i), ps.iGridWidth * 2 * i, ps.iGridWidth * 2 * i);
                         g.DrawEllipse(drawPen, rect);
-                        g.DrawString((i * ps.iGridWidthReal).ToString(), Font, new SolidBrush(ps.colorGrid), iCenterX, iCenterY + i * ps.iGridWidth);
-                        g.DrawString((i * ps.iGridWidthReal).ToString(), Font, new SolidBrush(ps.colorGrid), iCenterX, iCenterY - i * ps.iGridWidth);
-                        g.DrawString((i * ps.iGridWidthReal).ToString(), Font, new SolidBrush(ps.colorGrid), iCenterX - i * ps.iGridWidth, iCenterY);
-                        g.DrawString((i * ps.iGridWidthReal).ToString(), Font, new SolidBrush(ps.colorGrid), iCenterX + i * ps.iGridWidth, iCenterY);
+                        g.DrawString((i * ps.iGridWidthReal).ToString(), Font, sbGrid, iCenterX, iCenterY + i * ps.iGridWidth);
+                        g.DrawString((i * ps.iGridWidthReal).ToString(), Font, sbGrid, iCenterX, iCenterY - i * ps.iGridWidth);
+                        g.DrawString((i * ps.iGridWidthReal).ToString(), Font, sbGrid, iCenterX - i * ps.iGridWidth, iCenterY);
+                        g.DrawString((i * ps.iGridWidthReal).ToString(), Font, sbGrid, iCenterX + i * ps.iGridWidth, iCenterY);
                     }
+                    sbGrid.Dispose();
 
                     PointF p1 = PhysicsToScreen(new PointF((float)(Program.iMaxDistance * Math.Cos(-45 * Math.PI / 180)), (float)(Program.iMaxDistance * Math.Sin(-45 * Math.PI / 180))));
                     PointF p2 = PhysicsToScreen(new PointF((float)(Program.iMaxDistance * Math.Cos(-30 * Math.PI / 180)), (float)(Program.iMaxDistance * Math.Sin(-30 * Math.PI / 180))));
@@ -285,6 +290,7 @@ namespace LaserProtect
                     #endregion
                 }
                 g.FillPie(Brushes.LightGray, rec.X, rec.Y, rec.Width, rec.Height, 45 + iRotateAngle, 90);
+                drawPen.Dispose();
             }
             catch (Exception)
             {

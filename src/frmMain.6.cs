@@ -27,15 +27,15 @@ namespace LaserProtect
                 RectangleF rect = new RectangleF(this.iCenterXFront - Program.iMaxDistance * this.iGridWidthFront/iGridWidthRealFront, this.iCenterYFront - Program.iMaxDistance * this.iGridWidthFront / iGridWidthRealFront
                 , 2 * Program.iMaxDistance * this.iGridWidthFront / iGridWidthRealFront, 2 * Program.iMaxDistance * this.iGridWidthFront / iGridWidthRealFront);
                 // Number of whole grid steps from the centre up to the picture's top edge. With
-                // centre Y 300, top 0 and grid 50, this is 6.
-                UpLineF = (int)(this.iCenterYFront - this.picMainFront.Top) / this.iGridWidthFront;
+                // centre Y 300 and grid 50, this is 6.
+                UpLineF = (int)(this.iCenterYFront) / this.iGridWidthFront;
                 // Negative when the centre lies above the bottom edge, so the horizontal-line loop
                 // runs from below the centre to above it.
-                BottomLineF = (int)(this.iCenterYFront - this.picMainFront.Bottom) / this.iGridWidthFront;
+                BottomLineF = (int)(this.iCenterYFront - pic.Height) / this.iGridWidthFront;
                 // Negative when the centre lies right of the left edge. Together with RightLineF
                 // this bounds the vertical-line loop.
-                LeftLineF = (int)(this.picMainFront.Left - this.iCenterXFront) / this.iGridWidthFront;
-                RightLineF = (int)(this.picMainFront.Right - this.iCenterXFront) / this.iGridWidthFront;
+                LeftLineF = (int)(-this.iCenterXFront) / this.iGridWidthFront;
+                RightLineF = (int)(pic.Width - this.iCenterXFront) / this.iGridWidthFront;
                 // Mode 0 draws the Cartesian grid; any other value draws the polar rings and
                 // spokes.
                 if (iCoordinateModeFront == 0)
@@ -48,7 +48,7 @@ namespace LaserProtect
                         for (int j = BottomLineF; j <= UpLineF; j++)
                         {
                             g.DrawLine(pen, 0, this.iCenterYFront - j * this.iGridWidthFront, pic.Width, this.iCenterYFront - j * this.iGridWidthFront);
-                            g.DrawString((j * this.iGridWidthRealFront).ToString(), this.Font, new SolidBrush(Color.Gray), this.iCenterXFront, this.iCenterYFront - j * this.iGridWidthFront);
+                            g.DrawString((j * this.iGridWidthRealFront).ToString(), this.Font, Brushes.Gray, this.iCenterXFront, this.iCenterYFront - j * this.iGridWidthFront);
                         }
                         for (int j = LeftLineF; j <= RightLineF; j++)
                         {
@@ -57,7 +57,7 @@ namespace LaserProtect
                             // loop already printed its 0 at the centre.
                             if (j != 0)
                             {
-                                g.DrawString((j * this.iGridWidthRealFront).ToString(), this.Font, new SolidBrush(Color.Gray), this.iCenterXFront + j * this.iGridWidthFront, this.iCenterYFront + 2);
+                                g.DrawString((j * this.iGridWidthRealFront).ToString(), this.Font, Brushes.Gray, this.iCenterXFront + j * this.iGridWidthFront, this.iCenterYFront + 2);
                             }
                         }
                     }
@@ -66,14 +66,14 @@ namespace LaserProtect
                         for (int j = BottomLineF; j <= UpLineF; j++)
                         {
                             g.DrawLine(pen, 0, this.iCenterYFront - j * this.iGridWidthFront, pic.Width, this.iCenterYFront - j * this.iGridWidthFront);
-                            g.DrawString((-j * this.iGridWidthRealFront).ToString(), this.Font, new SolidBrush(Color.Gray), this.iCenterXFront, this.iCenterYFront - j * this.iGridWidthFront);
+                            g.DrawString((-j * this.iGridWidthRealFront).ToString(), this.Font, Brushes.Gray, this.iCenterXFront, this.iCenterYFront - j * this.iGridWidthFront);
                         }
                         for (int j = LeftLineF; j <= RightLineF; j++)
                         {
                             g.DrawLine(pen, this.iCenterXFront + j * this.iGridWidthFront, 0, this.iCenterXFront + j * this.iGridWidthFront, pic.Height);
                             if (j != 0)
                             {
-                                g.DrawString((j * this.iGridWidthRealFront).ToString(), this.Font, new SolidBrush(Color.Gray), this.iCenterXFront + j * this.iGridWidthFront, this.iCenterYFront + 2);
+                                g.DrawString((j * this.iGridWidthRealFront).ToString(), this.Font, Brushes.Gray, this.iCenterXFront + j * this.iGridWidthFront, this.iCenterYFront + 2);
                             }
                         }
                     }
@@ -82,14 +82,14 @@ namespace LaserProtect
                         for (int j = BottomLineF; j <= UpLineF; j++)
                         {
                             g.DrawLine(pen, 0, this.iCenterYFront - j * this.iGridWidthFront, pic.Width, this.iCenterYFront - j * this.iGridWidthFront);
-                            g.DrawString((-j * this.iGridWidthRealFront).ToString(), this.Font, new SolidBrush(Color.Gray), this.iCenterXFront, this.iCenterYFront - j * this.iGridWidthFront);
+                            g.DrawString((-j * this.iGridWidthRealFront).ToString(), this.Font, Brushes.Gray, this.iCenterXFront, this.iCenterYFront - j * this.iGridWidthFront);
                         }
                         for (int j = LeftLineF; j <= RightLineF; j++)
                         {
                             g.DrawLine(pen, this.iCenterXFront + j * this.iGridWidthFront, 0, this.iCenterXFront + j * this.iGridWidthFront, pic.Height);
                             if (j != 0)
                             {
-                                g.DrawString((-j * this.iGridWidthRealFront).ToString(), this.Font, new SolidBrush(Color.Gray), this.iCenterXFront + j * this.iGridWidthFront, this.iCenterYFront + 2);
+                                g.DrawString((-j * this.iGridWidthRealFront).ToString(), this.Font, Brushes.Gray, this.iCenterXFront + j * this.iGridWidthFront, this.iCenterYFront + 2);
                             }
                         }
                     }
@@ -98,14 +98,14 @@ namespace LaserProtect
                         for (int j = BottomLineF; j <= UpLineF; j++)
                         {
                             g.DrawLine(pen, 0, this.iCenterYFront - j * this.iGridWidthFront, pic.Width, this.iCenterYFront - j * this.iGridWidthFront);
-                            g.DrawString((j * this.iGridWidthRealFront).ToString(), this.Font, new SolidBrush(Color.Gray), this.iCenterXFront, this.iCenterYFront - j * this.iGridWidthFront);
+                            g.DrawString((j * this.iGridWidthRealFront).ToString(), this.Font, Brushes.Gray, this.iCenterXFront, this.iCenterYFront - j * this.iGridWidthFront);
                         }
                         for (int j = LeftLineF; j <= RightLineF; j++)
                         {
                             g.DrawLine(pen, this.iCenterXFront + j * this.iGridWidthFront, 0, this.iCenterXFront + j * this.iGridWidthFront, pic.Height);
                             if (j != 0)
                             {
-                                g.DrawString((-j * this.iGridWidthRealFront).ToString(), this.Font, new SolidBrush(Color.Gray), this.iCenterXFront + j * this.iGridWidthFront, this.iCenterYFront + 2);
+                                g.DrawString((-j * this.iGridWidthRealFront).ToString(), this.Font, Brushes.Gray, this.iCenterXFront + j * this.iGridWidthFront, this.iCenterYFront + 2);
                             }
                         }
                     }
@@ -164,10 +164,10 @@ namespace LaserProtect
                     g.SmoothingMode = SmoothingMode.AntiAlias;
                     if (iR > 0)
                     {
-                        // Offsets the sector by iRotateAngle, where the Cartesian branch uses
-                        // iRotateAngleFront.
+                        // Offsets the sector by the front view's rotation, as the Cartesian branch
+                        // does.
                         g.FillPie(sb1, (rectDeadCircle.X), (rectDeadCircle.Y),
-                        rectDeadCircle.Width, rectDeadCircle.Height, 135 + iRotateAngle, 270);
+                        rectDeadCircle.Width, rectDeadCircle.Height, 135 + iRotateAngleFront, 270);
                     }
 
 
@@ -246,25 +246,25 @@ namespace LaserProtect
                         g.DrawEllipse(pen, rect1);
                         // Each ring gets a label on all four axes, holding the real distance i *
                         // iGridWidthRealFront.
-                        g.DrawString((i * this.iGridWidthRealFront).ToString(), this.Font, new SolidBrush(Color.Gray), this.iCenterXFront, this.iCenterYFront + i * (this.iGridWidthFront));
-                        g.DrawString((i * this.iGridWidthRealFront).ToString(), this.Font, new SolidBrush(Color.Gray), this.iCenterXFront, this.iCenterYFront - i * (this.iGridWidthFront));
-                        g.DrawString((i * this.iGridWidthRealFront).ToString(), this.Font, new SolidBrush(Color.Gray), this.iCenterXFront - i * (this.iGridWidthFront), this.iCenterYFront);
-                        g.DrawString((i * this.iGridWidthRealFront).ToString(), this.Font, new SolidBrush(Color.Gray), this.iCenterXFront + i * (this.iGridWidthFront), this.iCenterYFront);
+                        g.DrawString((i * this.iGridWidthRealFront).ToString(), this.Font, Brushes.Gray, this.iCenterXFront, this.iCenterYFront + i * (this.iGridWidthFront));
+                        g.DrawString((i * this.iGridWidthRealFront).ToString(), this.Font, Brushes.Gray, this.iCenterXFront, this.iCenterYFront - i * (this.iGridWidthFront));
+                        g.DrawString((i * this.iGridWidthRealFront).ToString(), this.Font, Brushes.Gray, this.iCenterXFront - i * (this.iGridWidthFront), this.iCenterYFront);
+                        g.DrawString((i * this.iGridWidthRealFront).ToString(), this.Font, Brushes.Gray, this.iCenterXFront + i * (this.iGridWidthFront), this.iCenterYFront);
                     }
 
                     // Spoke end points at iMaxDistance: every 30 degrees from -30 to 210, plus -45
                     // and 225. The 0, 90 and 180 degree spokes are drawn red.
-                    PointF p1 = PhysicsToScreen(new PointF((float)(Program.iMaxDistance * System.Math.Cos(-Math.PI / 4)), (float)(Program.iMaxDistance * System.Math.Sin(-Math.PI / 4)))),
-                    p2 = PhysicsToScreen(new PointF((float)(Program.iMaxDistance * System.Math.Cos(-Math.PI / 6)), (float)(Program.iMaxDistance * System.Math.Sin(-Math.PI / 6)))),
-                    p3 = PhysicsToScreen(new PointF((float)(Program.iMaxDistance * System.Math.Cos(0)), (float)(Program.iMaxDistance * System.Math.Sin(0)))),
-                    p4 = PhysicsToScreen(new PointF((float)(Program.iMaxDistance * System.Math.Cos(Math.PI / 6)), (float)(Program.iMaxDistance * System.Math.Sin(Math.PI / 6)))),
-                    p5 = PhysicsToScreen(new PointF((float)(Program.iMaxDistance * System.Math.Cos(Math.PI / 3)), (float)(Program.iMaxDistance * System.Math.Sin(Math.PI / 3)))),
-                    p6 = PhysicsToScreen(new PointF(0, (float)Program.iMaxDistance)),
-                    p7 = PhysicsToScreen(new PointF((float)(Program.iMaxDistance * System.Math.Cos(2 * Math.PI / 3)), (float)(Program.iMaxDistance * System.Math.Sin(2 * Math.PI / 3)))),
-                    p8 = PhysicsToScreen(new PointF((float)(Program.iMaxDistance * System.Math.Cos(5 * Math.PI / 6)), (float)(Program.iMaxDistance * System.Math.Sin(5 * Math.PI / 6)))),
-                    p9 = PhysicsToScreen(new PointF((float)(Program.iMaxDistance * System.Math.Cos(Math.PI)), (float)(Program.iMaxDistance * System.Math.Sin(Math.PI)))),
-                    p10 = PhysicsToScreen(new PointF((float)(Program.iMaxDistance * System.Math.Cos(7 * Math.PI / 6)), (float)(Program.iMaxDistance * System.Math.Sin(7 * Math.PI / 6)))),
-                    p11 = PhysicsToScreen(new PointF((float)(Program.iMaxDistance * System.Math.Cos(5 * Math.PI / 4)), (float)(Program.iMaxDistance * System.Math.Sin(5 * Math.PI / 4))));
+                    PointF p1 = PhysicsToScreenFront(new PointF((float)(Program.iMaxDistance * System.Math.Cos(-Math.PI / 4)), (float)(Program.iMaxDistance * System.Math.Sin(-Math.PI / 4)))),
+                    p2 = PhysicsToScreenFront(new PointF((float)(Program.iMaxDistance * System.Math.Cos(-Math.PI / 6)), (float)(Program.iMaxDistance * System.Math.Sin(-Math.PI / 6)))),
+                    p3 = PhysicsToScreenFront(new PointF((float)(Program.iMaxDistance * System.Math.Cos(0)), (float)(Program.iMaxDistance * System.Math.Sin(0)))),
+                    p4 = PhysicsToScreenFront(new PointF((float)(Program.iMaxDistance * System.Math.Cos(Math.PI / 6)), (float)(Program.iMaxDistance * System.Math.Sin(Math.PI / 6)))),
+                    p5 = PhysicsToScreenFront(new PointF((float)(Program.iMaxDistance * System.Math.Cos(Math.PI / 3)), (float)(Program.iMaxDistance * System.Math.Sin(Math.PI / 3)))),
+                    p6 = PhysicsToScreenFront(new PointF(0, (float)Program.iMaxDistance)),
+                    p7 = PhysicsToScreenFront(new PointF((float)(Program.iMaxDistance * System.Math.Cos(2 * Math.PI / 3)), (float)(Program.iMaxDistance * System.Math.Sin(2 * Math.PI / 3)))),
+                    p8 = PhysicsToScreenFront(new PointF((float)(Program.iMaxDistance * System.Math.Cos(5 * Math.PI / 6)), (float)(Program.iMaxDistance * System.Math.Sin(5 * Math.PI / 6)))),
+                    p9 = PhysicsToScreenFront(new PointF((float)(Program.iMaxDistance * System.Math.Cos(Math.PI)), (float)(Program.iMaxDistance * System.Math.Sin(Math.PI)))),
+                    p10 = PhysicsToScreenFront(new PointF((float)(Program.iMaxDistance * System.Math.Cos(7 * Math.PI / 6)), (float)(Program.iMaxDistance * System.Math.Sin(7 * Math.PI / 6)))),
+                    p11 = PhysicsToScreenFront(new PointF((float)(Program.iMaxDistance * System.Math.Cos(5 * Math.PI / 4)), (float)(Program.iMaxDistance * System.Math.Sin(5 * Math.PI / 4))));
 
                     g.DrawLine(pen, new PointF(this.iCenterXFront, this.iCenterYFront), p1);
                     g.DrawLine(pen, new PointF(this.iCenterXFront, this.iCenterYFront), p2);
@@ -288,6 +288,7 @@ namespace LaserProtect
 
                 // Fills the 90-degree sector from 45 plus the rotation, on top of the grid.
                 g.FillPie(Brushes.LightGray, rect.X, rect.Y, rect.Width, rect.Height, 45 + iRotateAngleFront, 90);
+                pen.Dispose();
             }
             catch (Exception)
             {
@@ -669,6 +670,7 @@ namespace LaserProtect
 
                 }
             }
+            pen.Dispose();
         }
 
         private void tsbLine_Click(object sender, EventArgs e)
@@ -679,6 +681,20 @@ namespace LaserProtect
         {
         }
 
+
+        /// <summary>
+        /// True when a selected point other than the one at index self stands in slot id. During a
+        /// drag the points already moved in this pass carry their new ids, so a slot one of them
+        /// has taken is not cleared as another point's old slot.
+        /// </summary>
+        private bool IsSlotTaken(int id, int self)
+        {
+            for (int i = 0; i < alSelected.Count; i++)
+            {
+                if (i != self && ((Selectedpoint)alSelected[i]).id == id) return true;
+            }
+            return false;
+        }
 
         /// <summary>
         /// Sets iRight to the nearest set point below the lowest selected id, and iLeft to the
@@ -978,6 +994,7 @@ namespace LaserProtect
                         RectangleF r = new RectangleF(p.X - 2, p.Y - 2, 4, 4);
                         SolidBrush sb = new SolidBrush(cls[bEcho[i]]);
                         g.FillRectangle(sb, r);
+                        sb.Dispose();
                     }
 
                 }

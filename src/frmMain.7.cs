@@ -88,7 +88,7 @@ namespace LaserProtect
                     if (pSelected[i].X - iCenterX == 0 && pSelected[i].Y - iCenterY == 0) continue;
                     // A 6x6 box centred on the point, slightly larger than the front-view dots.
                     RectangleF rect = new RectangleF(pSelected[i].X - 3, pSelected[i].Y - 3, 6, 6);
-                    g.DrawRectangle(new Pen(new SolidBrush(Color.Blue), 1), rect.X, rect.Y, rect.Width, rect.Height);
+                    g.DrawRectangle(Pens.Blue, rect.X, rect.Y, rect.Width, rect.Height);
                 }
             }
             catch (Exception e)
@@ -286,6 +286,7 @@ namespace LaserProtect
                             color = Color.FromArgb(128, Color.Gray);
                             brush = new SolidBrush(color);
                             g.FillPolygon(brush, p2);
+                            brush.Dispose();
                         }
                         if (iCount5 > 1)
                         {
@@ -293,6 +294,7 @@ namespace LaserProtect
                             color = Color.FromArgb(128, Color.Gray);
                             brush = new SolidBrush(color);
                             g.FillPolygon(brush, p5);
+                            brush.Dispose();
                         }
                     }
                     if (iCount1 > 1)
@@ -301,6 +303,7 @@ namespace LaserProtect
                         color = Color.FromArgb(128, Color.Gray);
                         brush = new SolidBrush(color);
                         g.FillPolygon(brush, p1);
+                        brush.Dispose();
                     }
                     if (iCount4 > 1)
                     {
@@ -308,6 +311,7 @@ namespace LaserProtect
                         color = Color.FromArgb(128, Color.Gray);
                         brush = new SolidBrush(color);
                         g.FillPolygon(brush, p4);
+                        brush.Dispose();
                     }
                     // With field 0 selected, the alAlarmField lists are the ones drawn in dark
                     // red.
@@ -317,6 +321,7 @@ namespace LaserProtect
                         color = Color.FromArgb(128, Color.DarkRed);
                         brush = new SolidBrush(color);
                         g.FillPolygon(brush, p);
+                        brush.Dispose();
                     }
                     if (iCount3 > 1)
                     {
@@ -324,6 +329,7 @@ namespace LaserProtect
                         color = Color.FromArgb(128, Color.DarkRed);
                         brush = new SolidBrush(color);
                         g.FillPolygon(brush, p3);
+                        brush.Dispose();
                     }
                 }
                 else if (iFieldSelected == 1)
@@ -334,6 +340,7 @@ namespace LaserProtect
                         color = Color.FromArgb(128, Color.Gray);
                         brush = new SolidBrush(color);
                         g.FillPolygon(brush, p);
+                        brush.Dispose();
                     }
 
                     if (iCount3 > 1)
@@ -342,6 +349,7 @@ namespace LaserProtect
                         color = Color.FromArgb(128, Color.Gray);
                         brush = new SolidBrush(color);
                         g.FillPolygon(brush, p3);
+                        brush.Dispose();
                     }
 
                     if (iOperateMode == 2 || iOperateMode == 3)
@@ -352,6 +360,7 @@ namespace LaserProtect
                             color = Color.FromArgb(128, Color.Gray);
                             brush = new SolidBrush(color);
                             g.FillPolygon(brush, p2);
+                            brush.Dispose();
                         }
                         if (iCount5 > 1)
                         {
@@ -359,6 +368,7 @@ namespace LaserProtect
                             color = Color.FromArgb(128, Color.Gray);
                             brush = new SolidBrush(color);
                             g.FillPolygon(brush, p5);
+                            brush.Dispose();
                         }
                     }
 
@@ -372,6 +382,7 @@ namespace LaserProtect
                             color = Color.FromArgb(128, Color.DarkOrange);
                             brush = new SolidBrush(color);
                             g.FillPolygon(brush, p1);
+                            brush.Dispose();
                         }
                         else
                         {
@@ -379,6 +390,7 @@ namespace LaserProtect
                             color = Color.FromArgb(128, Color.DarkRed);
                             brush = new SolidBrush(color);
                             g.FillPolygon(brush, p1);
+                            brush.Dispose();
                         }
                     }
                     if (iCount4 > 1)
@@ -389,6 +401,7 @@ namespace LaserProtect
                             color = Color.FromArgb(128, Color.DarkOrange);
                             brush = new SolidBrush(color);
                             g.FillPolygon(brush, p4);
+                            brush.Dispose();
                         }
                         else
                         {
@@ -396,6 +409,7 @@ namespace LaserProtect
                             color = Color.FromArgb(128, Color.DarkRed);
                             brush = new SolidBrush(color);
                             g.FillPolygon(brush, p4);
+                            brush.Dispose();
                         }
                     }
                 }
@@ -407,6 +421,7 @@ namespace LaserProtect
                         color = Color.FromArgb(128, Color.Gray);
                         brush = new SolidBrush(color);
                         g.FillPolygon(brush, p);
+                        brush.Dispose();
                     }
                     if (iCount3 > 1)
                     {
@@ -414,6 +429,7 @@ namespace LaserProtect
                         color = Color.FromArgb(128, Color.Gray);
                         brush = new SolidBrush(color);
                         g.FillPolygon(brush, p3);
+                        brush.Dispose();
                     }
                     if (iCount1 > 1)
                     {
@@ -421,6 +437,7 @@ namespace LaserProtect
                         color = Color.FromArgb(128, Color.Gray);
                         brush = new SolidBrush(color);
                         g.FillPolygon(brush, p1);
+                        brush.Dispose();
                     }
                     if (iCount4 > 1)
                     {
@@ -428,6 +445,7 @@ namespace LaserProtect
                         color = Color.FromArgb(128, Color.Gray);
                         brush = new SolidBrush(color);
                         g.FillPolygon(brush, p4);
+                        brush.Dispose();
                     }
                     // With field 2 selected, the third zone is yellow in mode 2 and dark red in
                     // mode 3. In any other mode it is not drawn at all.
@@ -440,6 +458,7 @@ namespace LaserProtect
                             color = Color.FromArgb(128, Color.Yellow);
                             brush = new SolidBrush(color);
                             g.FillPolygon(brush, p2);
+                            brush.Dispose();
                         }
                         else if (iOperateMode == 3)
                         {
@@ -447,6 +466,7 @@ namespace LaserProtect
                             color = Color.FromArgb(128, Color.DarkRed);
                             brush = new SolidBrush(color);
                             g.FillPolygon(brush, p2);
+                            brush.Dispose();
                         }
                     }
                     if (iCount5 > 1)
@@ -458,6 +478,7 @@ namespace LaserProtect
                             color = Color.FromArgb(128, Color.Yellow);
                             brush = new SolidBrush(color);
                             g.FillPolygon(brush, p5);
+                            brush.Dispose();
                         }
                         else if (iOperateMode == 3)
                         {
@@ -465,6 +486,7 @@ namespace LaserProtect
                             color = Color.FromArgb(128, Color.DarkRed);
                             brush = new SolidBrush(color);
                             g.FillPolygon(brush, p5);
+                            brush.Dispose();
                         }
                     }
                 }
@@ -1026,10 +1048,10 @@ namespace LaserProtect
             {
                 dAngel = getAngel(x, y);
                 // The mouse position is first clamped by getPoint, and the angle is taken again
-                // from the clamped point, so the stored index matches the stored point. If the
-                // point fell in the blind radius, pTemp is empty and its angle is measured from
-                // the screen origin.
+                // from the clamped point, so the stored index matches the stored point. A click in
+                // the blind radius gives no point and is ignored.
                 PointF pTemp = getPoint(dAngel, x, y);
+                if (pTemp.IsEmpty) return;
                 dAngel = getAngel(pTemp.X, pTemp.Y);
                 int iIdTemp = getAngleID(dAngel);
                 // Indices past the array but at most 315 degrees go to the last slot. Indices

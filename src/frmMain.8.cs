@@ -58,7 +58,7 @@ namespace LaserProtect
                             if (rTmp * dScale / 100 > 2000)
                             {
                                 rTmp = (double)(200000 / dScale);
-                                iRadiusTmp = 200000;
+                                iRadiusTmp = (int)(200000 / dScale);
                             }
                         }
                     }
@@ -345,12 +345,12 @@ namespace LaserProtect
                 else
                 {
                     // Builds the rectangle from the press anchor pSelRectLeft. If the drag went up
-                    // or left, the origin moves to the release point, so the width and height stay
-                    // positive.
+                    // or left, the origin moves to the release point, otherwise it is the anchor,
+                    // so the width and height stay positive.
                     recSelected.Width = Math.Abs(e.X - pSelRectLeft.X);
                     recSelected.Height = Math.Abs(e.Y - pSelRectLeft.Y);
-                    if (e.X < pSelRectLeft.X) recSelected.X = e.X;
-                    if (e.Y < pSelRectLeft.Y) recSelected.Y = e.Y;
+                    if (e.X < pSelRectLeft.X) recSelected.X = e.X; else recSelected.X = pSelRectLeft.X;
+                    if (e.Y < pSelRectLeft.Y) recSelected.Y = e.Y; else recSelected.Y = pSelRectLeft.Y;
 
                     if (iFieldSelected == 0)
                     {

@@ -216,6 +216,7 @@ namespace LaserProtect
                         cl = Color.FromArgb(128, Color.Yellow);
                         SolidBrush b1 = new SolidBrush(cl);
                         g.FillPolygon(b1, pPre2);
+                        b1.Dispose();
                     }
                     else if (iOperateMode == 3)
                     {
@@ -224,6 +225,7 @@ namespace LaserProtect
                         cl = Color.FromArgb(128, Color.DarkRed);
                         SolidBrush b1 = new SolidBrush(cl);
                         g.FillPolygon(b1, pPre2);
+                        b1.Dispose();
                     }
                 }
                 
@@ -236,6 +238,7 @@ namespace LaserProtect
                         cl = Color.FromArgb(128, Color.Yellow);
                         SolidBrush b1 = new SolidBrush(cl);
                         g.FillPolygon(b1, pPre6);
+                        b1.Dispose();
                     }
                     else if (iOperateMode == 3)
                     {
@@ -244,6 +247,7 @@ namespace LaserProtect
                         cl = Color.FromArgb(128, Color.DarkRed);
                         SolidBrush b1 = new SolidBrush(cl);
                         g.FillPolygon(b1, pPre6);
+                        b1.Dispose();
                     }
                 }
 
@@ -258,6 +262,7 @@ namespace LaserProtect
                         cl = Color.FromArgb(128, Color.DarkRed);
                     SolidBrush b1 = new SolidBrush(cl);
                     g.FillPolygon(b1, pPre);
+                    b1.Dispose();
                 }
 
                 if (n5 > 1)
@@ -270,6 +275,7 @@ namespace LaserProtect
                         cl = Color.FromArgb(128, Color.DarkRed);
                     SolidBrush b1 = new SolidBrush(cl);
                     g.FillPolygon(b1, pPre5);
+                    b1.Dispose();
                 }
 
                 // The protect zone is always dark red, in every mode.
@@ -280,6 +286,7 @@ namespace LaserProtect
                     cl = Color.FromArgb(128, Color.DarkRed);
                     SolidBrush b1 = new SolidBrush(cl);
                     g.FillPolygon(b1, pPre1);
+                    b1.Dispose();
                 }
                 if (n4 > 1)
                 {
@@ -288,6 +295,7 @@ namespace LaserProtect
                     cl = Color.FromArgb(128, Color.DarkRed);
                     SolidBrush b1 = new SolidBrush(cl);
                     g.FillPolygon(b1, pPre3);
+                    b1.Dispose();
                 }
             }
             catch (Exception)
@@ -549,18 +557,27 @@ namespace LaserProtect
         {
             try
             {
+                float dx = picMain.Width / 2 + ps.iX0 - iCenterX, dy = picMain.Height - ps.iY0 - iCenterY;
                 iCenterX = picMain.Width / 2 + ps.iX0;  //中心点X坐标
                 iCenterY = picMain.Height - ps.iY0;     //中心点Y坐标
-                // Moves the cached alarm and protect points one grid step right. Zone 3 points are
-                // left unchanged here.
+                // Moves the cached points of all three zones by the same step as the centre.
                 for (int i = 0; i < Program.iPointCount; i++)
                 {
                     if (!pAlarmField[i].IsEmpty)
                     {
-                        pAlarmField[i].X += ps.iGridWidth;
+                        pAlarmField[i].X += dx;
+                        pAlarmField[i].Y += dy;
                     }
                     if (!pProtectField[i].IsEmpty)
-                        pProtectField[i].X += ps.iGridWidth;
+                    {
+                        pProtectField[i].X += dx;
+                        pProtectField[i].Y += dy;
+                    }
+                    if (!pProtectZone3[i].IsEmpty)
+                    {
+                        pProtectZone3[i].X += dx;
+                        pProtectZone3[i].Y += dy;
+                    }
                 }
                 picMain.Invalidate();
             }
@@ -652,6 +669,7 @@ namespace LaserProtect
                 Pen myPen = new Pen(Color.Blue, 1);
                 myPen.DashStyle = System.Drawing.Drawing2D.DashStyle.Dash;
                 g.DrawRectangle(myPen, recSelected.X, recSelected.Y, recSelected.Width, recSelected.Height);
+                myPen.Dispose();
             }
             catch (Exception)
             {
@@ -668,7 +686,7 @@ namespace LaserProtect
                     PointF p = temp.p;
                     // The marker is a 6x6 square centred on the point, drawn with a 3-pixel pen.
                     RectangleF r = new RectangleF(p.X - 3, p.Y - 3, 6, 6);//以当前Point为圆心，画点区分
-                    g.DrawRectangle(new Pen(new SolidBrush(Color.Green), 3), r.X, r.Y, r.Width, r.Height);
+                    using (Pen pen = new Pen(Color.Green, 3)) g.DrawRectangle(pen, r.X, r.Y, r.Width, r.Height);
                 }
             }
             catch (Exception)

@@ -820,7 +820,7 @@ namespace LaserProtect
             {
                 int iWidth = pic.Width;
                 int iHeight = pic.Height;
-                Pen pen = new Pen(Brushes.Gray);
+                Pen pen = Pens.Gray;
 
                 // p is real distance units per pixel, times 100, computed in integer arithmetic
                 // before widening to double. For example, iGridWidthReal 5 and iGridWidth 50 give
@@ -829,6 +829,7 @@ namespace LaserProtect
 
                 // Draws 100 grid lines in each direction from the scan centre. Each label is the
                 // real distance i * iGridWidthReal.
+                SolidBrush brushGrid = new SolidBrush(psScan.colorGrid);
                 for (int i = 0; i < 100; i++)//上
                 {
                     g.DrawLine(pen, 0, iScanCenterY + i * psScan.iGridWidth, pic.Width, iScanCenterY + i * psScan.iGridWidth);
@@ -839,11 +840,12 @@ namespace LaserProtect
                     g.DrawLine(pen, iScanCenterX + i * psScan.iGridWidth, 0, iScanCenterX + i * psScan.iGridWidth, iHeight);
                     // The vertical-line labels sit 2 pixels below the centre line so they do not
                     // overlap the horizontal labels drawn at the centre.
-                    g.DrawString((i * psScan.iGridWidthReal).ToString(), this.Font, new SolidBrush(psScan.colorGrid), iScanCenterX + i * psScan.iGridWidth, iScanCenterY + 2);
+                    g.DrawString((i * psScan.iGridWidthReal).ToString(), this.Font, brushGrid, iScanCenterX + i * psScan.iGridWidth, iScanCenterY + 2);
 
                     g.DrawLine(pen, iScanCenterX - i * psScan.iGridWidth, 0, iScanCenterX - i * psScan.iGridWidth, iHeight);
-                    g.DrawString((i * psScan.iGridWidthReal).ToString(), this.Font, new SolidBrush(ps.colorGrid), iScanCenterX - i * psScan.iGridWidth, iScanCenterY + 2);
+                    g.DrawString((i * psScan.iGridWidthReal).ToString(), this.Font, brushGrid, iScanCenterX - i * psScan.iGridWidth, iScanCenterY + 2);
                 }
+                brushGrid.Dispose();
 
 
                 // iR is the pixel radius for 5 real units. With grid 50 px and real width 5, that
@@ -852,9 +854,9 @@ namespace LaserProtect
                 int iR = 5 * psScan.iGridWidth / psScan.iGridWidthReal;
                 Rectangle rect = new Rectangle(iScanCenterX - iR, iScanCenterY - iR, iR * 2, iR * 2);
                 if (psScan.dEnd == 0)
-                    ps.dEnd = 225;
+                    psScan.dEnd = 225;
                 if (psScan.dStart == 0)
-                    ps.dStart = -45;
+                    psScan.dStart = -45;
                 g.SmoothingMode = SmoothingMode.AntiAlias;
                 Color color = Color.FromArgb(128, ps.colorGrid);
                 SolidBrush aBrush = new SolidBrush(color);
@@ -870,6 +872,7 @@ namespace LaserProtect
                 // This default rectangle is replaced in every branch that draws with it, and again
                 // before the outer range is drawn.
                 RectangleF rectf = new RectangleF(iScanCenterX - 1500, iScanCenterY - 1500, 3000, 3000);
+                aBrush.Dispose();
                 color = Color.FromArgb(128, Color.LightGray);
                 aBrush = new SolidBrush(color);
                 if (psScan.iDeviceType == 0)//ls-d2
@@ -912,7 +915,7 @@ namespace LaserProtect
                 // open, which marks the unscanned sector below the centre.
                 g.FillPie(Brushes.LightGray, (float)(iScanCenterX - 1000000 / p), (float)(iScanCenterY - 1000000 / p), (float)(2000000 / p), (float)(2000000 / p), 45, 90);
                 g.DrawEllipse(Pens.LightGray, rectf);
-
+                aBrush.Dispose();
             }
             catch (Exception )
             {

@@ -67,6 +67,17 @@ namespace LaserProtect.Tests
                 app.Call("picMain_PreviewKeyDown", pic, new PreviewKeyDownEventArgs(Keys.Escape));
                 Assert.True(app.Get<PointF>("pStart").IsEmpty);
                 Assert.True(app.Get<PointF[]>("pProtectField")[270].IsEmpty);
+
+                // A line end in the blind radius is ignored; the slot its screen angle would give
+                // keeps its point and the line waits for its end.
+                double stray = (double)app.Call("getAngel", 0f, 0f);
+                app.Set("iToolType", 1);
+                ClickAt(app, (float)(700 * Math.Cos(stray * Math.PI / 180)), (float)(700 * Math.Sin(stray * Math.PI / 180)));
+                app.Set("iToolType", 2);
+                ClickAt(app, 0, 500);
+                ClickAt(app, 1, 0);
+                Assert.False(app.Get<PointF[]>("pProtectField")[(int)app.Call("getAngleID", stray)].IsEmpty);
+                Assert.False(app.Get<PointF>("pStart").IsEmpty);
             }
         }
 
@@ -153,6 +164,37 @@ namespace LaserProtect.Tests
                 ClickAt(app, 1000, 1000);
                 AssertNear(new PointF(707.1f, 707.1f), Zone1(app)[180]);
                 Assert.Equal(2, app.Get<ArrayList>("alEdit1").Count);
+            }
+        }
+
+        [Fact]
+        public void SelectionBoxAndDragOfSelectedPoints()
+        {
+            using (App app = new App())
+            {
+                PictureBox pic = app.Get<PictureBox>("picMain");
+                ShowBackView(app);
+                app.ClickAndWait("tsbSelect");
+                foreach (double d in new[] { 80.0, 90, 91, 100 })
+                    ClickAt(app, (float)(900 * Math.Cos(d * Math.PI / 180)), (float)(900 * Math.Sin(d * Math.PI / 180)));
+                app.Set("iToolType", 0);
+                PointF[] field = app.Get<PointF[]>("pProtectField");
+                Point a = Point.Round(field[270]), b = Point.Round(field[272]);
+                Action<string, int, int> mouse = (handler, x, y) => app.Call(handler, pic, new MouseEventArgs(MouseButtons.Left, 1, x, y, 0));
+
+                // A box dragged left of its anchor and back to the right starts at the anchor.
+                mouse("picMain_MouseDown", b.X - 10, a.Y - 10);
+                mouse("picMain_MouseMove", b.X - 40, a.Y + 10);
+                mouse("picMain_MouseMove", a.X + 10, a.Y + 10);
+                Assert.Equal(b.X - 10, app.Get<RectangleF>("recSelected").X);
+                mouse("picMain_MouseUp", a.X + 10, a.Y + 10);
+                Assert.Equal(2, app.Get<ArrayList>("alSelected").Count);
+
+                // The 90° point dragged onto the 91° point's place keeps it: that point moves on.
+                mouse("picMain_MouseDown", a.X, a.Y);
+                mouse("picMain_MouseMove", b.X, b.Y);
+                mouse("picMain_MouseUp", b.X, b.Y);
+                Assert.Equal(4, Array.FindAll(app.Get<PointF[]>("pProtectField"), p => !p.IsEmpty).Length);
             }
         }
 
