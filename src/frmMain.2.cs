@@ -168,9 +168,9 @@ namespace LaserProtect
 
         private int iCurrentSelectPointId = 0;
 
-        private int iLeft = 0;
+        private int iLeft = Program.iPointCount;
 
-        private int iRight = 0;
+        private int iRight = -1;
 
         private bool bFirstMove = true;
 

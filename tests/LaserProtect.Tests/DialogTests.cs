@@ -17,23 +17,29 @@ namespace LaserProtect.Tests
             return (T)o.GetType().GetField(name, Any).GetValue(o);
         }
 
+        /// <summary>Sets points at 90° and 0° in zone 1 and opens frmEdit on them, as a caller would.</summary>
+        private static frmEdit OpenEdit(App app)
+        {
+            ViewTests.ShowBackView(app);
+            app.ClickAndWait("tsbSelect");
+            ViewTests.ClickAt(app, 0, 300);
+            ViewTests.ClickAt(app, 300, 0);
+            return (frmEdit)app.OnUi(() =>
+            {
+                PointF[] ptP = app.Get<FieldSet>("fsCurrent").pfProtectZone1;
+                PointF[] ptS = app.Get<PointF[]>("pProtectField");
+                frmEdit f = new frmEdit(ref ptP, ref ptS, app.Form);
+                f.Show(app.Form);
+                return f;
+            });
+        }
+
         [Fact]
         public void EditDeletesUndoesAndRedoesAPoint()
         {
             using (App app = new App())
             {
-                ViewTests.ShowBackView(app);
-                app.ClickAndWait("tsbSelect");
-                ViewTests.ClickAt(app, 0, 300);
-                ViewTests.ClickAt(app, 300, 0);
-                frmEdit dlg = (frmEdit)app.OnUi(() =>
-                {
-                    PointF[] ptP = app.Get<FieldSet>("fsCurrent").pfProtectZone1;
-                    PointF[] ptS = app.Get<PointF[]>("pProtectField");
-                    frmEdit f = new frmEdit(ref ptP, ref ptS, app.Form);
-                    f.Show(app.Form);
-                    return f;
-                });
+                frmEdit dlg = OpenEdit(app);
                 ListView list = Field<ListView>(dlg, "lvPoints");
                 Func<int> count = () => (int)dlg.Invoke((Func<int>)(() => list.Items.Count));
                 Action<string> press = b => dlg.Invoke((Action)(() => Field<ToolStripButton>(dlg, b).PerformClick()));
@@ -70,20 +76,9 @@ namespace LaserProtect.Tests
         {
             using (App app = new App())
             {
-                ViewTests.ShowBackView(app);
-                app.ClickAndWait("tsbSelect");
-                ViewTests.ClickAt(app, 0, 300);
-                ViewTests.ClickAt(app, 300, 0);
+                frmEdit dlg = OpenEdit(app);
                 // With no field set enabled, the dialog's physics points are the only copy.
                 app.Set("iCurrentFieldSet", -1);
-                frmEdit dlg = (frmEdit)app.OnUi(() =>
-                {
-                    PointF[] ptP = app.Get<FieldSet>("fsCurrent").pfProtectZone1;
-                    PointF[] ptS = app.Get<PointF[]>("pProtectField");
-                    frmEdit f = new frmEdit(ref ptP, ref ptS, app.Form);
-                    f.Show(app.Form);
-                    return f;
-                });
                 ListView list = Field<ListView>(dlg, "lvPoints");
                 dlg.Invoke((Action)(() =>
                 {

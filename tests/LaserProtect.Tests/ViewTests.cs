@@ -196,6 +196,24 @@ namespace LaserProtect.Tests
                 mouse("picMain_MouseUp", b.X, b.Y);
                 Assert.Equal(4, Array.FindAll(app.Get<PointF[]>("pProtectField"), p => !p.IsEmpty).Length);
             }
+            // The first drag after start moves a zone that is selected whole.
+            using (App app = new App())
+            {
+                PictureBox pic = app.Get<PictureBox>("picMain");
+                ShowBackView(app);
+                app.ClickAndWait("tsbSelect");
+                ClickAt(app, 0, 300);
+                app.Set("iToolType", 0);
+                Point a = Point.Round(app.Get<PointF[]>("pProtectField")[270]);
+                Action<string, int, int> mouse = (handler, x, y) => app.Call(handler, pic, new MouseEventArgs(MouseButtons.Left, 1, x, y, 0));
+                mouse("picMain_MouseDown", a.X - 10, a.Y - 10);
+                mouse("picMain_MouseMove", a.X + 10, a.Y + 10);
+                mouse("picMain_MouseUp", a.X + 10, a.Y + 10);
+                mouse("picMain_MouseDown", a.X, a.Y);
+                mouse("picMain_MouseMove", a.X + 20, a.Y);
+                mouse("picMain_MouseUp", a.X + 20, a.Y);
+                Assert.True(app.Get<PointF[]>("pProtectField")[270].IsEmpty);
+            }
         }
 
         [Fact]
