@@ -957,8 +957,8 @@ namespace LaserProtect
         {
             try
             {
-                // bOn blocks a second request while one is pending. The catch blocks in the reply
-                // handlers below clear it on error.
+                // bOn blocks a second request while one is pending. FrontRequestFailed clears it
+                // when the send or the reply handling fails.
                 if (bOn) return;            //防止快速重复点击
 
                 bOn = true;
@@ -1004,15 +1004,7 @@ namespace LaserProtect
             }
             catch (Exception ex)
             {
-                myDelegateWithoutParameterFront = delegate()
-                {
-                    MessageBox.Show(ex.Message);
-                    iCommunictionModeFront = 2;
-                    bOn = false;
-                    bOff = false;
-                    InitTools();
-                };
-                this.Invoke(myDelegateWithoutParameterFront);
+                FrontRequestFailed(ex);
             }
         }
 
@@ -1053,6 +1045,24 @@ namespace LaserProtect
             {
 
             }
+        }
+
+        /// <summary>
+        /// Shows a failed front request and frees the front buttons: mode 2, no request pending.
+        /// The reset goes through Invoke so it runs on the UI thread, and Invoke blocks the caller
+        /// until it finishes.
+        /// </summary>
+        private void FrontRequestFailed(Exception ex)
+        {
+            myDelegateWithoutParameterFront = delegate()
+            {
+                MessageBox.Show(ex.Message);
+                iCommunictionModeFront = 2;
+                bOn = false;
+                bOff = false;
+                InitTools();
+            };
+            this.Invoke(myDelegateWithoutParameterFront);
         }
 
         private Boolean RecoveryDefaultAngleHandleFront(byte[] bDatasHaveRead, int iBytes)
@@ -1102,18 +1112,9 @@ namespace LaserProtect
             }
             catch (Exception ex)
             {
-                // The UI reset goes through Invoke so it runs on the UI thread, and Invoke blocks
-                // the caller until it finishes. Returning true tells the caller the exchange
-                // failed; every other path returns false.
-                myDelegateWithoutParameterFront = delegate()
-                {
-                    MessageBox.Show(ex.Message);
-                    iCommunictionModeFront = 2;
-                    bOn = false;
-                    bOff = false;
-                    InitTools();
-                };
-                this.Invoke(myDelegateWithoutParameterFront);
+                // Returning true tells the caller the exchange failed; every other path returns
+                // false.
+                FrontRequestFailed(ex);
 
                 return true;
             }
@@ -1161,15 +1162,7 @@ namespace LaserProtect
             }
             catch (Exception ex)
             {
-                myDelegateWithoutParameterFront = delegate()
-                {
-                    MessageBox.Show(ex.Message);
-                    iCommunictionModeFront = 2;
-                    bOn = false;
-                    bOff = false;
-                    InitTools();
-                };
-                this.Invoke(myDelegateWithoutParameterFront);
+                FrontRequestFailed(ex);
 
                 return true;
             }
@@ -1205,15 +1198,7 @@ namespace LaserProtect
             }
             catch (Exception ex)
             {
-                myDelegateWithoutParameterFront = delegate()
-                {
-                    MessageBox.Show(ex.Message);
-                    iCommunictionModeFront = 2;
-                    bOn = false;
-                    bOff = false;
-                    InitTools();
-                };
-                this.Invoke(myDelegateWithoutParameterFront);
+                FrontRequestFailed(ex);
             }
         }
 
@@ -1375,15 +1360,7 @@ namespace LaserProtect
             }
             catch (Exception ex)
             {
-                myDelegateWithoutParameterFront = delegate()
-                {
-                    MessageBox.Show(ex.Message);
-                    iCommunictionModeFront = 2;
-                    bOn = false;
-                    bOff = false;
-                    InitTools();
-                };
-                this.Invoke(myDelegateWithoutParameterFront);
+                FrontRequestFailed(ex);
             }
         }
 
