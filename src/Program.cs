@@ -381,37 +381,36 @@ namespace LaserProtect
 				// CRC-16 with the reflected polynomial 0xA001 and start value 0xFFFF, the form
 				// used by Modbus RTU. An empty packet leaves the register untouched and yields FF
 				// FF.
-				ushort flag = 65535;
-				byte b = 255;
-				byte b2 = 255;
-				int num = 0;
-				while (num < packet.Length)
+				ushort uCrc = 65535;
+				byte bHigh = 255;
+				byte bLow = 255;
+				int iIndex = 0;
+				while (iIndex < packet.Length)
 				{
-					flag ^= packet[num];
+					uCrc ^= packet[iIndex];
 					for (int i = 0; i < 8; i++)
 					{
-						byte b3 = (byte)(flag & 1);
+						byte bLowBit = (byte)(uCrc & 1);
 						// The mask keeps the shift logical, so bit 15 is always zero before the
 						// polynomial is applied.
-						flag = (ushort)(flag >> 1 & 32767);
-						bool flag2 = b3 == 1;
-						if (flag2)
+						uCrc = (ushort)(uCrc >> 1 & 32767);
+						if (bLowBit == 1)
 						{
-							flag ^= 40961;
+							uCrc ^= 40961;
 						}
 					}
-					num++;
+					iIndex++;
 				}
-				byte[] array = new byte[]
+				byte[] bCheckSum = new byte[]
 				{
-					b2,
-					b
+					bLow,
+					bHigh
 				};
 				// The result is stored low byte at index 0 and high byte at index 1; CheckRecieve
 				// compares in the same order, so both must change together.
-				array[1] = b = (byte)(flag >> 8 & 255);
-				array[0] = b2 = (byte)(flag & 255);
-				result = array;
+				bCheckSum[1] = bHigh = (byte)(uCrc >> 8 & 255);
+				bCheckSum[0] = bLow = (byte)(uCrc & 255);
+				result = bCheckSum;
 			}
 			catch (Exception ex)
 			{
@@ -430,40 +429,38 @@ namespace LaserProtect
 			bool result;
 			try
 			{
-				ushort flag = 65535;
-				byte b = 255;
-				byte b2 = 255;
+				ushort uCrc = 65535;
+				byte bHigh = 255;
+				byte bLow = 255;
 				// The count comes from the device, so a packet shorter than n+5 bytes raises
 				// IndexOutOfRangeException. The catch below turns that into false, as it does for
 				// a null packet.
-				int num = packet[2];
-				for (int i = 0; i < num + 3; i++)
+				int iCount = packet[2];
+				for (int i = 0; i < iCount + 3; i++)
 				{
 					// This uses the same CRC steps as DoCheckSum. Both must stay identical, or
 					// valid frames will be rejected.
-					flag ^= packet[i];
+					uCrc ^= packet[i];
 					for (int j = 0; j < 8; j++)
 					{
-						char c = (char)(flag & 1);
-						flag = (ushort)(flag >> 1 & 32767);
-						bool flag2 = c == '\u0001';
-						if (flag2)
+						char cLowBit = (char)(uCrc & 1);
+						uCrc = (ushort)(uCrc >> 1 & 32767);
+						if (cLowBit == '\u0001')
 						{
-							flag ^= 40961;
+							uCrc ^= 40961;
 						}
 					}
 				}
-				byte[] array = new byte[]
+				byte[] bCheckSum = new byte[]
 				{
-					b2,
-					b
+					bLow,
+					bHigh
 				};
-				array[1] = b = (byte)(flag >> 8 & 255);
-				array[0] = b2 = (byte)(flag & 255);
+				bCheckSum[1] = bHigh = (byte)(uCrc >> 8 & 255);
+				bCheckSum[0] = bLow = (byte)(uCrc & 255);
 				// Only an exact match of both bytes counts as valid; any other frame returns false
 				// rather than throwing.
-				bool flag3 = array[0] == packet[num + 3] && array[1] == packet[num + 4];
-				if (flag3)
+				if (bCheckSum[0] == packet[iCount + 3] && bCheckSum[1] == packet[iCount + 4])
 				{
 					result = true;
 				}
