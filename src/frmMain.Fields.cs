@@ -547,18 +547,18 @@ namespace LaserProtect
         {
             try
             {
-                ArrayList array = new ArrayList(),
-                          array2 = new ArrayList(),
-                          array3 = new ArrayList(),
-                          array4 = new ArrayList(),
-                          array5 = new ArrayList(),
-                          array6 = new ArrayList();
-                array.Add(new PointF(this.iScanCenterX, this.iScanCenterY));
-                array2.Add(new PointF(this.iScanCenterX, this.iScanCenterY));
-                array3.Add(new PointF(this.iScanCenterX, this.iScanCenterY));
-                array4.Add(new PointF(this.iScanCenterX, this.iScanCenterY));
-                array5.Add(new PointF(this.iScanCenterX, this.iScanCenterY));
-                array6.Add(new PointF(this.iScanCenterX, this.iScanCenterY));
+                ArrayList alZ0 = new ArrayList(),
+                          alZ1 = new ArrayList(),
+                          alZ2 = new ArrayList(),
+                          alZ3 = new ArrayList(),
+                          alZ4 = new ArrayList(),
+                          alZ5 = new ArrayList();
+                alZ0.Add(new PointF(this.iScanCenterX, this.iScanCenterY));
+                alZ1.Add(new PointF(this.iScanCenterX, this.iScanCenterY));
+                alZ2.Add(new PointF(this.iScanCenterX, this.iScanCenterY));
+                alZ3.Add(new PointF(this.iScanCenterX, this.iScanCenterY));
+                alZ4.Add(new PointF(this.iScanCenterX, this.iScanCenterY));
+                alZ5.Add(new PointF(this.iScanCenterX, this.iScanCenterY));
                 int iBegin0 = -1,
                     iBegin1 = -1,
                     iBegin2 = -1;
@@ -584,25 +584,25 @@ namespace LaserProtect
                             if (iBegin0 == -1)
                             {
                                 iBegin0 = i;
-                                array.Add(this.PhysicsToScreen(fsTemp.pfProtectZone1[i], scaleR, this.iScanCenterX, this.iScanCenterY));
+                                alZ0.Add(this.PhysicsToScreen(fsTemp.pfProtectZone1[i], scaleR, this.iScanCenterX, this.iScanCenterY));
                             }
                             else
                             {
                                 if ((i - iBegin0) < 360)
                                 {
                                     iBegin0 = i;
-                                    array.Add(this.PhysicsToScreen(fsTemp.pfProtectZone1[i], scaleR, this.iScanCenterX, this.iScanCenterY));
+                                    alZ0.Add(this.PhysicsToScreen(fsTemp.pfProtectZone1[i], scaleR, this.iScanCenterX, this.iScanCenterY));
                                 }
                                 else
                                 {
                                     bIsArrived0 = true;
-                                    array4.Add(this.PhysicsToScreen(fsTemp.pfProtectZone1[i], scaleR, this.iScanCenterX, this.iScanCenterY));
+                                    alZ3.Add(this.PhysicsToScreen(fsTemp.pfProtectZone1[i], scaleR, this.iScanCenterX, this.iScanCenterY));
                                 }
                             }
                         }
                         else
                         {
-                            array4.Add(this.PhysicsToScreen(fsTemp.pfProtectZone1[i], scaleR, this.iScanCenterX, this.iScanCenterY));
+                            alZ3.Add(this.PhysicsToScreen(fsTemp.pfProtectZone1[i], scaleR, this.iScanCenterX, this.iScanCenterY));
                         }
                     }
                     if (fsTemp.pfProtectZone2[i].IsEmpty == false)
@@ -612,26 +612,26 @@ namespace LaserProtect
                             if (iBegin1 == -1)
                             {
                                 iBegin1 = i;
-                                array2.Add(this.PhysicsToScreen(fsTemp.pfProtectZone2[i], scaleR, this.iScanCenterX, this.iScanCenterY));
+                                alZ1.Add(this.PhysicsToScreen(fsTemp.pfProtectZone2[i], scaleR, this.iScanCenterX, this.iScanCenterY));
                             }
                             else
                             {
                                 if ((i - iBegin1) < 360)
                                 {
                                     iBegin1 = i;
-                                    array2.Add(
+                                    alZ1.Add(
                                         this.PhysicsToScreen(fsTemp.pfProtectZone2[i], scaleR, this.iScanCenterX, this.iScanCenterY));
                                 }
                                 else
                                 {
                                     bIsArrived1 = true;
-                                    array5.Add(this.PhysicsToScreen(fsTemp.pfProtectZone2[i], scaleR, this.iScanCenterX, this.iScanCenterY));
+                                    alZ4.Add(this.PhysicsToScreen(fsTemp.pfProtectZone2[i], scaleR, this.iScanCenterX, this.iScanCenterY));
                                 }
                             }
                         }
                         else
                         {
-                            array5.Add(this.PhysicsToScreen(fsTemp.pfProtectZone2[i], scaleR, this.iScanCenterX, this.iScanCenterY));
+                            alZ4.Add(this.PhysicsToScreen(fsTemp.pfProtectZone2[i], scaleR, this.iScanCenterX, this.iScanCenterY));
                         }
                     }
                     if (fsTemp.pfProtectZone3[i].IsEmpty == false)
@@ -641,159 +641,159 @@ namespace LaserProtect
                             if (iBegin2 == -1)
                             {
                                 iBegin2 = i;
-                                array3.Add(this.PhysicsToScreen(fsTemp.pfProtectZone3[i], scaleR, this.iScanCenterX, this.iScanCenterY));
+                                alZ2.Add(this.PhysicsToScreen(fsTemp.pfProtectZone3[i], scaleR, this.iScanCenterX, this.iScanCenterY));
                             }
                             else
                             {
                                 if ((i - iBegin2) < 360)
                                 {
                                     iBegin2 = i;
-                                    array3.Add(
+                                    alZ2.Add(
                                         this.PhysicsToScreen(fsTemp.pfProtectZone3[i], scaleR, this.iScanCenterX, this.iScanCenterY));
                                 }
                                 else
                                 {
                                     bIsArrived2 = true;
-                                    array6.Add(this.PhysicsToScreen(fsTemp.pfProtectZone3[i], scaleR, this.iScanCenterX, this.iScanCenterY));
+                                    alZ5.Add(this.PhysicsToScreen(fsTemp.pfProtectZone3[i], scaleR, this.iScanCenterX, this.iScanCenterY));
                                 }
                             }
                         }
                         else
                         {
-                            array6.Add(
+                            alZ5.Add(
                                 this.PhysicsToScreen(fsTemp.pfProtectZone3[i], scaleR, this.iScanCenterX, this.iScanCenterY));
                         }
                     }
                 }
-                int num10 = array.Count;
-                int num11 = array2.Count;
-                int num12 = array3.Count;
-                int num13 = array4.Count;
-                int num14 = array5.Count;
-                int num15 = array6.Count;
-                PointF[] ptsZ0 = new PointF[num10];
-                PointF[] ptsZ1 = new PointF[num11];
-                PointF[] ptsZ2 = new PointF[num12];
-                PointF[] ptsZ3 = new PointF[num13];
-                PointF[] ptsZ4 = new PointF[num14];
-                PointF[] ptsZ5 = new PointF[num15];
-                for (int j = 0; j < num10; j++)
+                int iCountZ0 = alZ0.Count;
+                int iCountZ1 = alZ1.Count;
+                int iCountZ2 = alZ2.Count;
+                int iCountZ3 = alZ3.Count;
+                int iCountZ4 = alZ4.Count;
+                int iCountZ5 = alZ5.Count;
+                PointF[] ptsZ0 = new PointF[iCountZ0];
+                PointF[] ptsZ1 = new PointF[iCountZ1];
+                PointF[] ptsZ2 = new PointF[iCountZ2];
+                PointF[] ptsZ3 = new PointF[iCountZ3];
+                PointF[] ptsZ4 = new PointF[iCountZ4];
+                PointF[] ptsZ5 = new PointF[iCountZ5];
+                for (int j = 0; j < iCountZ0; j++)
                 {
-                    ptsZ0[j] = (PointF)array[j];
+                    ptsZ0[j] = (PointF)alZ0[j];
                 }
-                for (int j = 0; j < num13; j++)
+                for (int j = 0; j < iCountZ3; j++)
                 {
-                    ptsZ3[j] = (PointF)array4[j];
+                    ptsZ3[j] = (PointF)alZ3[j];
                 }
-                for (int j = 0; j < num11; j++)
+                for (int j = 0; j < iCountZ1; j++)
                 {
-                    ptsZ1[j] = (PointF)array2[j];
+                    ptsZ1[j] = (PointF)alZ1[j];
                 }
-                for (int j = 0; j < num14; j++)
+                for (int j = 0; j < iCountZ4; j++)
                 {
-                    ptsZ4[j] = (PointF)array5[j];
+                    ptsZ4[j] = (PointF)alZ4[j];
                 }
-                for (int j = 0; j < num12; j++)
+                for (int j = 0; j < iCountZ2; j++)
                 {
-                    ptsZ2[j] = (PointF)array3[j];
+                    ptsZ2[j] = (PointF)alZ2[j];
                 }
-                for (int j = 0; j < num15; j++)
+                for (int j = 0; j < iCountZ5; j++)
                 {
-                    ptsZ5[j] = (PointF)array6[j];
+                    ptsZ5[j] = (PointF)alZ5[j];
                 }
                 g.SmoothingMode = SmoothingMode.AntiAlias;
-                if ((num12 > 1) && (this.psScan.iOperateMode > 1))
+                if ((iCountZ2 > 1) && (this.psScan.iOperateMode > 1))
                 {
                     g.DrawPolygon(Pens.DarkGray, ptsZ2);
                     SolidBrush brush;
-                    Color color3;
+                    Color colorFill;
                     if (this.psScan.iOperateMode == 2)
                     {
-                        color3 = Color.FromArgb(0x80, Color.Yellow);
-                        brush = new SolidBrush(color3);
+                        colorFill = Color.FromArgb(0x80, Color.Yellow);
+                        brush = new SolidBrush(colorFill);
                     }
                     else
                     {
-                        color3 = Color.FromArgb(0x80, Color.DarkRed);
-                        brush = new SolidBrush(color3);
+                        colorFill = Color.FromArgb(0x80, Color.DarkRed);
+                        brush = new SolidBrush(colorFill);
                     }
                     g.FillPolygon(brush, ptsZ2);
                     brush.Dispose();
                 }
-                if ((num15 > 1) && (this.psScan.iOperateMode > 1))
+                if ((iCountZ5 > 1) && (this.psScan.iOperateMode > 1))
                 {
                     g.DrawPolygon(Pens.DarkGray, ptsZ5);
                     SolidBrush brush;
-                    Color color3;
+                    Color colorFill;
                     if (this.psScan.iOperateMode == 2)
                     {
-                        color3 = Color.FromArgb(0x80, Color.Yellow);
-                        brush = new SolidBrush(color3);
+                        colorFill = Color.FromArgb(0x80, Color.Yellow);
+                        brush = new SolidBrush(colorFill);
                     }
                     else
                     {
-                        color3 = Color.FromArgb(0x80, Color.DarkRed);
-                        brush = new SolidBrush(color3);
+                        colorFill = Color.FromArgb(0x80, Color.DarkRed);
+                        brush = new SolidBrush(colorFill);
                     }
                     g.FillPolygon(brush, ptsZ5);
                     brush.Dispose();
                 }
-                if (num11 > 1)
+                if (iCountZ1 > 1)
                 {
                     g.DrawPolygon(Pens.DarkGray, ptsZ1);
                     SolidBrush brush;
-                    Color color3;
+                    Color colorFill;
                     if ((this.psScan.iOperateMode == 0) || (this.psScan.iOperateMode == 2))
                     {
-                        color3 = Color.FromArgb(0x80, Color.DarkOrange);
-                        brush = new SolidBrush(color3);
+                        colorFill = Color.FromArgb(0x80, Color.DarkOrange);
+                        brush = new SolidBrush(colorFill);
                     }
                     else
                     {
-                        color3 = Color.FromArgb(0x80, Color.DarkRed);
-                        brush = new SolidBrush(color3);
+                        colorFill = Color.FromArgb(0x80, Color.DarkRed);
+                        brush = new SolidBrush(colorFill);
                     }
                     g.FillPolygon(brush, ptsZ1);
                     brush.Dispose();
                 }
-                if (num14 > 1)
+                if (iCountZ4 > 1)
                 {
                     g.DrawPolygon(Pens.DarkGray, ptsZ4);
                     SolidBrush brush;
-                    Color color3;
+                    Color colorFill;
                     if ((this.psScan.iOperateMode == 0) || (this.psScan.iOperateMode == 2))
                     {
-                        color3 = Color.FromArgb(0x80, Color.DarkOrange);
-                        brush = new SolidBrush(color3);
+                        colorFill = Color.FromArgb(0x80, Color.DarkOrange);
+                        brush = new SolidBrush(colorFill);
                     }
                     else
                     {
-                        color3 = Color.FromArgb(0x80, Color.DarkRed);
-                        brush = new SolidBrush(color3);
+                        colorFill = Color.FromArgb(0x80, Color.DarkRed);
+                        brush = new SolidBrush(colorFill);
                     }
                     g.FillPolygon(brush, ptsZ4);
                     brush.Dispose();
                 }
-                if (num10 > 1)
+                if (iCountZ0 > 1)
                 {
                     g.DrawPolygon(Pens.DarkGray, ptsZ0);
                     SolidBrush brush;
-                    Color color3 = Color.FromArgb(0x80, Color.DarkRed);
-                    brush = new SolidBrush(color3);
+                    Color colorFill = Color.FromArgb(0x80, Color.DarkRed);
+                    brush = new SolidBrush(colorFill);
                     g.FillPolygon(brush, ptsZ0);
                     brush.Dispose();
                 }
-                if (num13 > 1)
+                if (iCountZ3 > 1)
                 {
                     g.DrawPolygon(Pens.DarkGray, ptsZ3);
                     SolidBrush brush;
-                    Color color3 = Color.FromArgb(0x80, Color.DarkRed);
-                    brush = new SolidBrush(color3);
+                    Color colorFill = Color.FromArgb(0x80, Color.DarkRed);
+                    brush = new SolidBrush(colorFill);
                     g.FillPolygon(brush, ptsZ3);
                     brush.Dispose();
                 }
             }
-            catch (Exception exception)
+            catch (Exception)
             {
             }
         }
@@ -803,27 +803,27 @@ namespace LaserProtect
             try
             {
                 double scaleR = this.psScan.iGridWidthReal * 100 / this.psScan.iGridWidth;
-                PointF[] pointfArray = new PointF[Program.iPointCount];
-                ArrayList array = new ArrayList();
+                PointF[] ptsScreen = new PointF[Program.iPointCount];
+                ArrayList alScreen = new ArrayList();
 
-                array.Add(new PointF(this.iScanCenterX, this.iScanCenterY));
+                alScreen.Add(new PointF(this.iScanCenterX, this.iScanCenterY));
 
                 for (int i = 0; i < Program.iPointCount; i++)
                 {
-                    pointfArray[i] = this.PhysicsToScreen(this.ptsReal[i], scaleR, this.iScanCenterX, this.iScanCenterY);
-                    if (pointfArray[i].IsEmpty != true)
-                        array.Add(pointfArray[i]);
+                    ptsScreen[i] = this.PhysicsToScreen(this.ptsReal[i], scaleR, this.iScanCenterX, this.iScanCenterY);
+                    if (ptsScreen[i].IsEmpty != true)
+                        alScreen.Add(ptsScreen[i]);
                 }
-                int num = array.Count;
-                if (num < 2) return;
-                pointfArray = new PointF[num];
-                for (int j = 0; j < num; j++)
+                int iScreenCount = alScreen.Count;
+                if (iScreenCount < 2) return;
+                ptsScreen = new PointF[iScreenCount];
+                for (int j = 0; j < iScreenCount; j++)
                 {
-                    pointfArray[j] = (PointF)array[j];
+                    ptsScreen[j] = (PointF)alScreen[j];
                 }
-                g.DrawPolygon(Pens.Cyan, pointfArray);
+                g.DrawPolygon(Pens.Cyan, ptsScreen);
             }
-            catch (Exception exception)
+            catch (Exception)
             {
                 MessageBox.Show("选择点绘制错误！");
             }
@@ -834,8 +834,8 @@ namespace LaserProtect
             if (strf != "")
             {
                 FileStream stream = new FileStream(this.strfile, FileMode.Create, FileAccess.Write, FileShare.None);
-                BinaryFormatter formatter1 = new BinaryFormatter();
-                formatter1.Serialize(stream, this.ps);
+                BinaryFormatter formatter = new BinaryFormatter();
+                formatter.Serialize(stream, this.ps);
                 stream.Close();
                 this.bSaved = true;
             }
@@ -863,9 +863,9 @@ namespace LaserProtect
                 DEV_BROADCAST_HDR dvInfo;
                 switch (m.WParam.ToInt32())
                 {
-                    case 0x8004: // 设备已删除
+                    case DBT_DEVICE_REMOVE_COMPLETE: // 设备已删除
                         dvInfo = (DEV_BROADCAST_HDR)Marshal.PtrToStructure(m.LParam, typeof(DEV_BROADCAST_HDR));
-                        if (dvInfo.dbch_devicetype == 3)
+                        if (dvInfo.dbch_devicetype == DBT_DEVTYP_PORT)
                         {
                             this.iCommunictionMode = 0;
                             bUsbOut = true;
@@ -880,9 +880,9 @@ namespace LaserProtect
                            
                         }
                         break; 
-                    case 0x8000: // 设备已插入
+                    case DBT_DEVICEARRIVAL: // 设备已插入
                         dvInfo = (DEV_BROADCAST_HDR)Marshal.PtrToStructure(m.LParam, typeof(DEV_BROADCAST_HDR));
-                        if (dvInfo.dbch_devicetype == 3)
+                        if (dvInfo.dbch_devicetype == DBT_DEVTYP_PORT)
                         {
                           
                         }
@@ -898,21 +898,21 @@ namespace LaserProtect
                 this.iCount = 0;
                 this.iSendCount = 0;
                 this.iTimesToBreak = 0;
-                byte[] first = new byte[2];
-                byte[] buffer2 = new byte[6];
-                buffer2[0] = 0xaa;
-                buffer2[1] = 0xa2;
-                buffer2[3] = 0x00;
-                buffer2.CopyTo(this.bsnd, 0);
-                first = this.ps.DoCheckSum(buffer2);
-                this.bsnd[6] = first[1];
-                this.bsnd[7] = first[0];
+                byte[] bCheckSum = new byte[2];
+                byte[] bCommand = new byte[6];
+                bCommand[0] = 0xaa;
+                bCommand[1] = 0xa2;
+                bCommand[3] = 0x00;
+                bCommand.CopyTo(this.bsnd, 0);
+                bCheckSum = this.ps.DoCheckSum(bCommand);
+                this.bsnd[6] = bCheckSum[1];
+                this.bsnd[7] = bCheckSum[0];
                 this.serialPort1.DiscardInBuffer();
                 this.serialPort1.DiscardOutBuffer();
                 this.serialPort1.Write(this.bsnd, 0, 8);
                 return true;
             }
-            catch (Exception exception)
+            catch (Exception)
             {
                 return false;
             }
@@ -926,21 +926,21 @@ namespace LaserProtect
                 this.iSendCount = 0;
                 this.iTimesToBreak = 0;
 
-                byte[] first = new byte[2];
-                byte[] buffer2 = new byte[6];
-                buffer2[0] = 0xaa;
-                buffer2[1] = 0xa3;
-                buffer2[3] = 0x00;
-                buffer2.CopyTo(this.bsnd, 0);
-                first = this.ps.DoCheckSum(buffer2);
-                this.bsnd[6] = first[1];
-                this.bsnd[7] = first[0];
+                byte[] bCheckSum = new byte[2];
+                byte[] bCommand = new byte[6];
+                bCommand[0] = 0xaa;
+                bCommand[1] = 0xa3;
+                bCommand[3] = 0x00;
+                bCommand.CopyTo(this.bsnd, 0);
+                bCheckSum = this.ps.DoCheckSum(bCommand);
+                this.bsnd[6] = bCheckSum[1];
+                this.bsnd[7] = bCheckSum[0];
                 this.serialPort1.DiscardInBuffer();
                 this.serialPort1.DiscardOutBuffer();
                 this.serialPort1.Write(this.bsnd, 0, 8);
                 return true;
             }
-            catch (Exception exception)
+            catch (Exception)
             {
                 return false;
             }
@@ -953,22 +953,22 @@ namespace LaserProtect
                 this.iSendCount = 0;
                 this.iTimesToBreak = 0;
 
-                byte[] first = new byte[2];
-                byte[] buffer2 = new byte[6];
-                buffer2[0] = 0xaa;
-                buffer2[1] = 0xa1;
-                buffer2[2] = Convert.ToByte(this.ps.resolution.iScanTtimes);
-                buffer2[3] = 0x00;
-                buffer2.CopyTo(this.bsnd, 0);
-                first = this.ps.DoCheckSum(buffer2);
-                this.bsnd[6] = first[0];
-                this.bsnd[7] = first[1];
+                byte[] bCheckSum = new byte[2];
+                byte[] bCommand = new byte[6];
+                bCommand[0] = 0xaa;
+                bCommand[1] = 0xa1;
+                bCommand[2] = Convert.ToByte(this.ps.resolution.iScanTtimes);
+                bCommand[3] = 0x00;
+                bCommand.CopyTo(this.bsnd, 0);
+                bCheckSum = this.ps.DoCheckSum(bCommand);
+                this.bsnd[6] = bCheckSum[0];
+                this.bsnd[7] = bCheckSum[1];
                 this.serialPort1.DiscardInBuffer();
                 this.serialPort1.DiscardOutBuffer();
                 this.serialPort1.Write(this.bsnd, 0, 8);
                 return true;
             }
-            catch (Exception exception)
+            catch (Exception)
             {
                 return false;
             }
@@ -977,16 +977,16 @@ namespace LaserProtect
         {
             this.iSendCount = 0;
             this.iTimesToBreak = 0;
-            byte[] first = new byte[2];
-            byte[] buffer2 = new byte[6];
-            buffer2[0] = 0xaa;
-            buffer2[1] = iInfoRunStatusBit;
-            buffer2[2] = Convert.ToByte((this.ps.iOperateMode + 2) % 4);
+            byte[] bCheckSum = new byte[2];
+            byte[] bCommand = new byte[6];
+            bCommand[0] = 0xaa;
+            bCommand[1] = iInfoRunStatusBit;
+            bCommand[2] = Convert.ToByte((this.ps.iOperateMode + 2) % 4);
 
-            buffer2.CopyTo(this.bsnd, 0);
-            first = this.ps.DoCheckSum(buffer2);
-            this.bsnd[6] = first[0];
-            this.bsnd[7] = first[1];
+            bCommand.CopyTo(this.bsnd, 0);
+            bCheckSum = this.ps.DoCheckSum(bCommand);
+            this.bsnd[6] = bCheckSum[0];
+            this.bsnd[7] = bCheckSum[1];
             this.serialPort1.DiscardInBuffer();
             this.serialPort1.DiscardOutBuffer();
             this.serialPort1.Write(this.bsnd, 0, 8);
@@ -998,12 +998,12 @@ namespace LaserProtect
             {
                 FileStream stream = new FileStream(Application.StartupPath + @"\cfg.bin", FileMode.Create,
                                                    FileAccess.Write, FileShare.None);
-                BinaryFormatter formatter1 = new BinaryFormatter();
-                formatter1.Serialize(stream, this.aduser);
+                BinaryFormatter formatter = new BinaryFormatter();
+                formatter.Serialize(stream, this.aduser);
                 stream.Close();
                 return true;
             }
-            catch (Exception exception)
+            catch (Exception)
             {
                 MessageBox.Show("数据保存错误！");
                 return false;
@@ -1019,14 +1019,14 @@ namespace LaserProtect
                 {
                     if (stream.Length > 0L)
                     {
-                        BinaryFormatter formatter1 = new BinaryFormatter();
-                        this.aduser = (Adminuser)formatter1.Deserialize(stream);
+                        BinaryFormatter formatter = new BinaryFormatter();
+                        this.aduser = (Adminuser)formatter.Deserialize(stream);
                     }
                     stream.Close();
                 }
                 return true;
             }
-            catch (Exception exception)
+            catch (Exception)
             {
                 MessageBox.Show("数据读取错误！");
                 return false;

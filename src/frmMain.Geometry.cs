@@ -49,7 +49,7 @@ namespace LaserProtect
                             // branch below repeats this rule with its own limit.
                             if (rTmp * dScale / 100 > Program.dLaserZone1Distance)
                             {
-                                rTmp = (double)(Program.dLaserZone1Distance * 100 / dScale);
+                                rTmp = Program.dLaserZone1Distance * 100 / dScale;
                                 iRadiusTmp = (int)(Program.dLaserZone1Distance * 100 / dScale);
                             }
                         }
@@ -57,7 +57,7 @@ namespace LaserProtect
                         {
                             if (rTmp * dScale / 100 > 2000)
                             {
-                                rTmp = (double)(200000 / dScale);
+                                rTmp = 200000 / dScale;
                                 iRadiusTmp = (int)(200000 / dScale);
                             }
                         }
@@ -66,7 +66,7 @@ namespace LaserProtect
                     {
                         if (rTmp * dScale / 100 > Program.dLaserZone1Distance)
                         {
-                            rTmp = (double)(Program.dLaserZone1Distance * 100 / dScale);
+                            rTmp = Program.dLaserZone1Distance * 100 / dScale;
                             iRadiusTmp = (int)(Program.dLaserZone1Distance * 100 / dScale);
                         }
                     }
@@ -76,7 +76,7 @@ namespace LaserProtect
                         {
                             if (rTmp * dScale / 100 > Program.dLaserZone1Distance)
                             {
-                                rTmp = (double)(Program.dLaserZone1Distance * 100 / dScale);
+                                rTmp = Program.dLaserZone1Distance * 100 / dScale;
                                 iRadiusTmp = (int)(Program.dLaserZone1Distance * 100 / dScale);
                             }
                         }
@@ -84,7 +84,7 @@ namespace LaserProtect
                         {
                             if (rTmp * dScale / 100 > 2000)
                             {
-                                rTmp = (double)(200000 / dScale);
+                                rTmp = 200000 / dScale;
                                 iRadiusTmp = (int)(200000 / dScale);
                             }
                         }
@@ -92,7 +92,7 @@ namespace LaserProtect
                         {
                             if (rTmp * dScale / 100 > 3000)
                             {
-                                rTmp = (double)(300000 / dScale);
+                                rTmp = 300000 / dScale;
                                 iRadiusTmp = (int)(300000 / dScale);
                             }
                         }
@@ -102,13 +102,13 @@ namespace LaserProtect
                     {
                         if (rTmp * dScale / 100 > Program.dLaserZone1Distance)
                         {
-                            rTmp = (double)(Program.dLaserZone1Distance * 100 / dScale);
+                            rTmp = Program.dLaserZone1Distance * 100 / dScale;
                             iRadiusTmp = (int)(Program.dLaserZone1Distance * 100 / dScale);
                         }
                     }
 
                 }
-                else if (iDeviceType == iInfoSoftVerBit)
+                else if (iDeviceType == 58)
                 {
                     if (iOperateMode == 0)
                     {
@@ -116,7 +116,7 @@ namespace LaserProtect
                         {
                             if (rTmp * dScale / 100 > 300)
                             {
-                                rTmp = (double)(30000 / dScale);
+                                rTmp = 30000 / dScale;
                                 iRadiusTmp = (int)(30000 / dScale);
                             }
                         }
@@ -124,7 +124,7 @@ namespace LaserProtect
                         {
                             if (rTmp * dScale / 100 > 600)
                             {
-                                rTmp = (double)(60000 / dScale);
+                                rTmp = 60000 / dScale;
                                 iRadiusTmp = (int)(60000 / dScale);
                             }
                         }
@@ -133,7 +133,7 @@ namespace LaserProtect
                     {
                         if (rTmp * dScale / 100 > 300)
                         {
-                            rTmp = (double)(30000 / dScale);
+                            rTmp = 30000 / dScale;
                             iRadiusTmp = (int)(30000 / dScale);
                         }
                     }
@@ -173,7 +173,7 @@ namespace LaserProtect
 
                 return rTmp;
             }
-            catch (System.Exception ex)
+            catch (System.Exception)
             {
                 MessageBox.Show("设置扇区终止点错误！");
                 return Double.NaN;
@@ -281,7 +281,7 @@ namespace LaserProtect
                 saveRedoOrUndoStep();
                 bSaved = false;
             }
-            catch (System.Exception ex)
+            catch (System.Exception)
             {
                 MessageBox.Show("插入扇区数据错误！");
             }
@@ -292,7 +292,7 @@ namespace LaserProtect
         /// Its angle snapping matches SetPieEnd, but the stored angle is left as is. The p argument
         /// only gates the insert and is never written.
         /// </summary>
-        private void InsertFreehandPoint(PointF p,PointF[] ps)
+        private void InsertFreehandPoint(PointF p,PointF[] pPoints)
         {
             try
             {
@@ -305,11 +305,11 @@ namespace LaserProtect
 
                 if (!p.IsEmpty && !pStart.IsEmpty)
                 {
-                    ps[iNoTmp] = pEnd;
-                    InsertLine(pStart, pEnd,ps);
+                    pPoints[iNoTmp] = pEnd;
+                    InsertLine(pStart, pEnd,pPoints);
                 }
             }
-            catch (System.Exception ex)
+            catch (System.Exception)
             {
                 MessageBox.Show("插入自由画笔数据错误！");
             }
@@ -501,7 +501,7 @@ namespace LaserProtect
                     }
                 }
             }
-            catch (System.Exception ex)
+            catch (System.Exception)
             {
                 MessageBox.Show("绘制临时弧错误！");
             }
@@ -520,20 +520,20 @@ namespace LaserProtect
                 if (p3.IsEmpty || p4.IsEmpty) return PointF.Empty;
 
                 PointF ptTmp = new PointF();
-                double fValue1 = (p2.Y - p1.Y) * (p4.X - p3.X) - (p4.Y - p3.Y) * (p2.X - p1.X);
-                double fValue2 = (p3.Y - p1.Y) * (p2.X - p1.X) * (p4.X - p3.X) + (p2.Y - p1.Y) * (p4.X - p3.X) * p1.X - (p4.Y - p3.Y) * (p2.X - p1.X) * p3.X;
-                ptTmp.X = (float)(fValue2 / fValue1);
+                double dDenominator = (p2.Y - p1.Y) * (p4.X - p3.X) - (p4.Y - p3.Y) * (p2.X - p1.X);
+                double dNumerator = (p3.Y - p1.Y) * (p2.X - p1.X) * (p4.X - p3.X) + (p2.Y - p1.Y) * (p4.X - p3.X) * p1.X - (p4.Y - p3.Y) * (p2.X - p1.X) * p3.X;
+                ptTmp.X = (float)(dNumerator / dDenominator);
 
-                fValue1 = (p2.X - p1.X) * (p4.Y - p3.Y) - (p4.X - p3.X) * (p2.Y - p1.Y);
-                fValue2 = (p3.X - p1.X) * (p2.Y - p1.Y) * (p4.Y - p3.Y) + (p1.Y) * (p2.X - p1.X) * (p4.Y - p3.Y) - p3.Y * (p4.X - p3.X) * (p2.Y - p1.Y);
-                ptTmp.Y = (float)(fValue2 / fValue1);
+                dDenominator = (p2.X - p1.X) * (p4.Y - p3.Y) - (p4.X - p3.X) * (p2.Y - p1.Y);
+                dNumerator = (p3.X - p1.X) * (p2.Y - p1.Y) * (p4.Y - p3.Y) + (p1.Y) * (p2.X - p1.X) * (p4.Y - p3.Y) - p3.Y * (p4.X - p3.X) * (p2.Y - p1.Y);
+                ptTmp.Y = (float)(dNumerator / dDenominator);
 
                 if (ptTmp.X > 200000 || ptTmp.X < -200000 || ptTmp.Y > 200000 || ptTmp.Y < -200000)
                     ptTmp = PointF.Empty;
 
                 return ptTmp;
             }
-            catch (System.Exception ex)
+            catch (System.Exception)
             {
                 MessageBox.Show("直线段交点计算错误！");
                 return Point.Empty;
@@ -558,7 +558,7 @@ namespace LaserProtect
                 }
                 return pPrevious;
             }
-            catch (System.Exception ex)
+            catch (System.Exception)
             {
                 MessageBox.Show("寻找前一个像素点错误！");
                 return Point.Empty;
@@ -583,7 +583,7 @@ namespace LaserProtect
                 }
                 return pNext;
             }
-            catch (System.Exception ex)
+            catch (System.Exception)
             {
                 MessageBox.Show("寻找前一个像素点错误！");
                 return Point.Empty;
@@ -655,7 +655,7 @@ namespace LaserProtect
 
                 return ptTmp;
             }
-            catch (System.Exception ex)
+            catch (System.Exception)
             {
                 MessageBox.Show("像素点转换物理位置错误！");
                 return Point.Empty;
@@ -693,7 +693,7 @@ namespace LaserProtect
 
                 return ptTmp;
             }
-            catch (System.Exception ex)
+            catch (System.Exception)
             {
                 MessageBox.Show("像素点转换物理位置错误！");
                 return Point.Empty;
@@ -733,7 +733,7 @@ namespace LaserProtect
 
                 return ptTmp;
             }
-            catch (System.Exception ex)
+            catch (System.Exception)
             {
                 MessageBox.Show("物理位置转换像素点错误！");
                 return Point.Empty;
@@ -771,7 +771,7 @@ namespace LaserProtect
 
                 return ptTmp;
             }
-            catch (System.Exception ex)
+            catch (System.Exception)
             {
                 MessageBox.Show("物理位置转换像素点错误！");
                 return Point.Empty;
@@ -793,7 +793,7 @@ namespace LaserProtect
 
                 return ptTmp;
             }
-            catch (System.Exception ex)
+            catch (System.Exception)
             {
                 MessageBox.Show("物理位置转换像素点错误！");
                 return Point.Empty;

@@ -58,7 +58,7 @@ namespace LaserProtect
                     // is its angular slot, so moving a point across slots means clearing the old
                     // index and writing the new one.
                     int curId = getAngleID(angel);
-                    double r1 = Math.Sqrt(Math.Pow(e.X - iCenterX, 2) + Math.Pow(e.Y - iCenterY, 2)) * dScale / 100;
+                    double dCursorRadius = Math.Sqrt(Math.Pow(e.X - iCenterX, 2) + Math.Pow(e.Y - iCenterY, 2)) * dScale / 100;
                     // Offset since the previous accepted move, not since the drag began.
                     // pMoveStart is reset at the end of each pass.
                     float xOffset = e.X - pMoveStart.X;
@@ -75,7 +75,7 @@ namespace LaserProtect
                         if (iDeviceType == 170)
                         {
                             //超出范围或者在中间区域范围内
-                            if (r1 <= Program.dLaserZone1Distance && curId > iRight && curId < iLeft)
+                            if (dCursorRadius <= Program.dLaserZone1Distance && curId > iRight && curId < iLeft)
                             {
                                 // The grabbed point snaps to the cursor's slot. Its old slot is
                                 // emptied before the new one is written, so when curId equals the
@@ -87,21 +87,21 @@ namespace LaserProtect
                                 // moves only if its new position is still inside the radius limit
                                 // and strictly between iRight and iLeft. Otherwise it stays where
                                 // it is, so the selection can change shape at the edges.
-                                for (int flag1 = 0; flag1 < alSelected.Count; flag1++)
+                                for (int iSelIndex = 0; iSelIndex < alSelected.Count; iSelIndex++)
                                 {
-                                    sp = (Selectedpoint)alSelected[flag1];
+                                    sp = (Selectedpoint)alSelected[iSelIndex];
                                     //只修改当前id的那个点
                                     if (sp.id == iCurrentSelectPointId)
                                     {
                                         sp.p = pCurrentSelectPoint;
                                         sp.id = curId;
-                                        alSelected[flag1] = sp;
+                                        alSelected[iSelIndex] = sp;
                                     }
                                     //其它点在板内的转动
                                     else
                                     {
                                         // Radius of the shifted point, in physical units, using
-                                        // the same scaling as r1.
+                                        // the same scaling as dCursorRadius.
                                         if (Math.Sqrt(Math.Pow(sp.p.X + xOffset - iCenterX, 2) + Math.Pow(sp.p.Y + yOffset - iCenterY, 2)) * dScale / 100 <= Program.dLaserZone1Distance)
                                         {
                                             tmpId = getAngleID(getAngel(sp.p.X + xOffset, sp.p.Y + yOffset));
@@ -117,9 +117,9 @@ namespace LaserProtect
                                                 // (IsSlotTaken). If two selected points
                                                 // land in the same slot, the later one in
                                                 // alSelected overwrites the earlier one.
-                                                if (pid != curId && !IsSlotTaken(pid, flag1)) pProtectField[pid] = PointF.Empty;
+                                                if (pid != curId && !IsSlotTaken(pid, iSelIndex)) pProtectField[pid] = PointF.Empty;
                                                 pProtectField[tmpId] = sp.p;
-                                                alSelected[flag1] = sp;
+                                                alSelected[iSelIndex] = sp;
                                             }
                                         }
                                     }
@@ -134,9 +134,9 @@ namespace LaserProtect
                                 // The cursor is outside the allowed radius or angle. The grabbed
                                 // point stays put, but the other selected points still follow the
                                 // mouse within their own limits.
-                                for (int flag2 = 0; flag2 < alSelected.Count; flag2++)
+                                for (int iSelIndex = 0; iSelIndex < alSelected.Count; iSelIndex++)
                                 {
-                                    sp = (Selectedpoint)alSelected[flag2];
+                                    sp = (Selectedpoint)alSelected[iSelIndex];
                                     if (sp.id == iCurrentSelectPointId)
                                         continue;
                                     if (Math.Sqrt(Math.Pow(sp.p.X + xOffset - iCenterX, 2) + Math.Pow(sp.p.Y + yOffset - iCenterY, 2)) * dScale / 100 <= Program.dLaserZone1Distance)
@@ -148,32 +148,32 @@ namespace LaserProtect
                                             sp.p.X += xOffset;
                                             sp.p.Y += yOffset;
                                             sp.id = tmpId;
-                                            if (!IsSlotTaken(pid, flag2)) pProtectField[pid] = PointF.Empty;
+                                            if (!IsSlotTaken(pid, iSelIndex)) pProtectField[pid] = PointF.Empty;
                                             pProtectField[tmpId] = sp.p;
-                                            alSelected[flag2] = sp;
+                                            alSelected[iSelIndex] = sp;
                                         }
                                     }
                                 }
                             }
                         }
-                        else if (iDeviceType == iInfoSoftVerBit)
+                        else if (iDeviceType == 58)
                         {
                             // The limit here is a fixed 300 instead of dLaserZone1Distance, for a
                             // device type that is not 170.
-                            if (r1 <= 300 && curId > iRight && curId < iLeft)
+                            if (dCursorRadius <= 300 && curId > iRight && curId < iLeft)
                             {
                                 pCurrentSelectPoint = getPoint(angel, e.X, e.Y);
                                 pProtectField[iCurrentSelectPointId] = PointF.Empty;
                                 pProtectField[curId] = pCurrentSelectPoint;
-                                for (int flag1 = 0; flag1 < alSelected.Count; flag1++)
+                                for (int iSelIndex = 0; iSelIndex < alSelected.Count; iSelIndex++)
                                 {
-                                    sp = (Selectedpoint)alSelected[flag1];
+                                    sp = (Selectedpoint)alSelected[iSelIndex];
                                     //只修改当前id的那个点
                                     if (sp.id == iCurrentSelectPointId)
                                     {
                                         sp.p = pCurrentSelectPoint;
                                         sp.id = curId;
-                                        alSelected[flag1] = sp;
+                                        alSelected[iSelIndex] = sp;
                                     }
                                     //其它点在板内的转动
                                     else
@@ -187,9 +187,9 @@ namespace LaserProtect
                                                 sp.p.X += xOffset;
                                                 sp.p.Y += yOffset;
                                                 sp.id = tmpId;
-                                                if (pid != curId && !IsSlotTaken(pid, flag1)) pProtectField[pid] = PointF.Empty;
+                                                if (pid != curId && !IsSlotTaken(pid, iSelIndex)) pProtectField[pid] = PointF.Empty;
                                                 pProtectField[tmpId] = sp.p;
-                                                alSelected[flag1] = sp;
+                                                alSelected[iSelIndex] = sp;
                                             }
                                         }
                                     }
@@ -198,9 +198,9 @@ namespace LaserProtect
                             }
                             else
                             {
-                                for (int flag2 = 0; flag2 < alSelected.Count; flag2++)
+                                for (int iSelIndex = 0; iSelIndex < alSelected.Count; iSelIndex++)
                                 {
-                                    sp = (Selectedpoint)alSelected[flag2];
+                                    sp = (Selectedpoint)alSelected[iSelIndex];
                                     if (sp.id == iCurrentSelectPointId)
                                         continue;
                                     if (Math.Sqrt(Math.Pow(sp.p.X + xOffset - iCenterX, 2) + Math.Pow(sp.p.Y + yOffset - iCenterY, 2)) * dScale / 100 <= 300)
@@ -212,9 +212,9 @@ namespace LaserProtect
                                             sp.p.X += xOffset;
                                             sp.p.Y += yOffset;
                                             sp.id = tmpId;
-                                            if (!IsSlotTaken(pid, flag2)) pProtectField[pid] = PointF.Empty;
+                                            if (!IsSlotTaken(pid, iSelIndex)) pProtectField[pid] = PointF.Empty;
                                             pProtectField[tmpId] = sp.p;
-                                            alSelected[flag2] = sp;
+                                            alSelected[iSelIndex] = sp;
                                         }
                                     }
                                 }
@@ -230,19 +230,19 @@ namespace LaserProtect
                             // modes 1 and 3. Any other mode leaves the field unchanged.
                             if (iOperateMode == 0 || iOperateMode == 2)
                             {
-                                if (r1 <= 2000 && curId > iRight && curId < iLeft)
+                                if (dCursorRadius <= 2000 && curId > iRight && curId < iLeft)
                                 {
                                     pCurrentSelectPoint = getPoint(angel, e.X, e.Y);
                                     pAlarmField[iCurrentSelectPointId] = PointF.Empty;
                                     pAlarmField[curId] = pCurrentSelectPoint;
-                                    for (int flag1 = 0; flag1 < alSelected.Count; flag1++)
+                                    for (int iSelIndex = 0; iSelIndex < alSelected.Count; iSelIndex++)
                                     {
-                                        sp = (Selectedpoint)alSelected[flag1];
+                                        sp = (Selectedpoint)alSelected[iSelIndex];
                                         if (sp.id == iCurrentSelectPointId)
                                         {
                                             sp.p = pCurrentSelectPoint;
                                             sp.id = curId;
-                                            alSelected[flag1] = sp;
+                                            alSelected[iSelIndex] = sp;
                                         }
                                         else
                                         {
@@ -255,9 +255,9 @@ namespace LaserProtect
                                                     sp.p.X += xOffset;
                                                     sp.p.Y += yOffset;
                                                     sp.id = tmpId;
-                                                    if (pid != curId && !IsSlotTaken(pid, flag1)) pAlarmField[pid] = PointF.Empty;
+                                                    if (pid != curId && !IsSlotTaken(pid, iSelIndex)) pAlarmField[pid] = PointF.Empty;
                                                     pAlarmField[tmpId] = sp.p;
-                                                    alSelected[flag1] = sp;
+                                                    alSelected[iSelIndex] = sp;
                                                 }
                                             }
                                         }
@@ -266,9 +266,9 @@ namespace LaserProtect
                                 }
                                 else
                                 {
-                                    for (int flag2 = 0; flag2 < alSelected.Count; flag2++)
+                                    for (int iSelIndex = 0; iSelIndex < alSelected.Count; iSelIndex++)
                                     {
-                                        sp = (Selectedpoint)alSelected[flag2];
+                                        sp = (Selectedpoint)alSelected[iSelIndex];
                                         if (sp.id == iCurrentSelectPointId)
                                             continue;
                                         if (Math.Sqrt(Math.Pow(sp.p.X + xOffset - iCenterX, 2) + Math.Pow(sp.p.Y + yOffset - iCenterY, 2)) * dScale / 100 <= 2000)
@@ -280,9 +280,9 @@ namespace LaserProtect
                                                 sp.p.X += xOffset;
                                                 sp.p.Y += yOffset;
                                                 sp.id = tmpId;
-                                                if (!IsSlotTaken(pid, flag2)) pAlarmField[pid] = PointF.Empty;
+                                                if (!IsSlotTaken(pid, iSelIndex)) pAlarmField[pid] = PointF.Empty;
                                                 pAlarmField[tmpId] = sp.p;
-                                                alSelected[flag2] = sp;
+                                                alSelected[iSelIndex] = sp;
                                             }
                                         }
                                     }
@@ -290,19 +290,19 @@ namespace LaserProtect
                             }
                             else if (iOperateMode == 1 || iOperateMode == 3)
                             {
-                                if (r1 <= Program.dLaserZone1Distance && curId > iRight && curId < iLeft)
+                                if (dCursorRadius <= Program.dLaserZone1Distance && curId > iRight && curId < iLeft)
                                 {
                                     pCurrentSelectPoint = getPoint(angel, e.X, e.Y);
                                     pAlarmField[iCurrentSelectPointId] = PointF.Empty;
                                     pAlarmField[curId] = pCurrentSelectPoint;
-                                    for (int flag1 = 0; flag1 < alSelected.Count; flag1++)
+                                    for (int iSelIndex = 0; iSelIndex < alSelected.Count; iSelIndex++)
                                     {
-                                        sp = (Selectedpoint)alSelected[flag1];
+                                        sp = (Selectedpoint)alSelected[iSelIndex];
                                         if (sp.id == iCurrentSelectPointId)
                                         {
                                             sp.p = pCurrentSelectPoint;
                                             sp.id = curId;
-                                            alSelected[flag1] = sp;
+                                            alSelected[iSelIndex] = sp;
                                         }
                                         else
                                         {
@@ -315,9 +315,9 @@ namespace LaserProtect
                                                     sp.p.X += xOffset;
                                                     sp.p.Y += yOffset;
                                                     sp.id = tmpId;
-                                                    if (pid != curId && !IsSlotTaken(pid, flag1)) pAlarmField[pid] = PointF.Empty;
+                                                    if (pid != curId && !IsSlotTaken(pid, iSelIndex)) pAlarmField[pid] = PointF.Empty;
                                                     pAlarmField[tmpId] = sp.p;
-                                                    alSelected[flag1] = sp;
+                                                    alSelected[iSelIndex] = sp;
                                                 }
                                             }
                                         }
@@ -326,9 +326,9 @@ namespace LaserProtect
                                 }
                                 else
                                 {
-                                    for (int flag2 = 0; flag2 < alSelected.Count; flag2++)
+                                    for (int iSelIndex = 0; iSelIndex < alSelected.Count; iSelIndex++)
                                     {
-                                        sp = (Selectedpoint)alSelected[flag2];
+                                        sp = (Selectedpoint)alSelected[iSelIndex];
                                         if (sp.id == iCurrentSelectPointId)
                                             continue;
                                         if (Math.Sqrt(Math.Pow(sp.p.X + xOffset - iCenterX, 2) + Math.Pow(sp.p.Y + yOffset - iCenterY, 2)) * dScale / 100 <= Program.dLaserZone1Distance)
@@ -340,34 +340,34 @@ namespace LaserProtect
                                                 sp.p.X += xOffset;
                                                 sp.p.Y += yOffset;
                                                 sp.id = tmpId;
-                                                if (!IsSlotTaken(pid, flag2)) pAlarmField[pid] = PointF.Empty;
+                                                if (!IsSlotTaken(pid, iSelIndex)) pAlarmField[pid] = PointF.Empty;
                                                 pAlarmField[tmpId] = sp.p;
-                                                alSelected[flag2] = sp;
+                                                alSelected[iSelIndex] = sp;
                                             }
                                         }
                                     }
                                 }
                             }
                         }
-                        else if (iDeviceType == iInfoSoftVerBit)
+                        else if (iDeviceType == 58)
                         {
                             // For the other device type, the alarm field allows 600 in mode 0 and
                             // 300 in mode 1.
                             if (iOperateMode == 0)
                             {
-                                if (r1 <= 600 && curId > iRight && curId < iLeft)
+                                if (dCursorRadius <= 600 && curId > iRight && curId < iLeft)
                                 {
                                     pCurrentSelectPoint = getPoint(angel, e.X, e.Y);
                                     pAlarmField[iCurrentSelectPointId] = PointF.Empty;
                                     pAlarmField[curId] = pCurrentSelectPoint;
-                                    for (int flag1 = 0; flag1 < alSelected.Count; flag1++)
+                                    for (int iSelIndex = 0; iSelIndex < alSelected.Count; iSelIndex++)
                                     {
-                                        sp = (Selectedpoint)alSelected[flag1];
+                                        sp = (Selectedpoint)alSelected[iSelIndex];
                                         if (sp.id == iCurrentSelectPointId)
                                         {
                                             sp.p = pCurrentSelectPoint;
                                             sp.id = curId;
-                                            alSelected[flag1] = sp;
+                                            alSelected[iSelIndex] = sp;
                                         }
                                         else
                                         {
@@ -380,9 +380,9 @@ namespace LaserProtect
                                                     sp.p.X += xOffset;
                                                     sp.p.Y += yOffset;
                                                     sp.id = tmpId;
-                                                    if (pid != curId && !IsSlotTaken(pid, flag1)) pAlarmField[pid] = PointF.Empty;
+                                                    if (pid != curId && !IsSlotTaken(pid, iSelIndex)) pAlarmField[pid] = PointF.Empty;
                                                     pAlarmField[tmpId] = sp.p;
-                                                    alSelected[flag1] = sp;
+                                                    alSelected[iSelIndex] = sp;
                                                 }
                                             }
                                         }
@@ -391,9 +391,9 @@ namespace LaserProtect
                                 }
                                 else
                                 {
-                                    for (int flag2 = 0; flag2 < alSelected.Count; flag2++)
+                                    for (int iSelIndex = 0; iSelIndex < alSelected.Count; iSelIndex++)
                                     {
-                                        sp = (Selectedpoint)alSelected[flag2];
+                                        sp = (Selectedpoint)alSelected[iSelIndex];
                                         if (sp.id == iCurrentSelectPointId)
                                             continue;
                                         if (Math.Sqrt(Math.Pow(sp.p.X + xOffset - iCenterX, 2) + Math.Pow(sp.p.Y + yOffset - iCenterY, 2)) * dScale / 100 <= 600)
@@ -405,9 +405,9 @@ namespace LaserProtect
                                                 sp.p.X += xOffset;
                                                 sp.p.Y += yOffset;
                                                 sp.id = tmpId;
-                                                if (!IsSlotTaken(pid, flag2)) pAlarmField[pid] = PointF.Empty;
+                                                if (!IsSlotTaken(pid, iSelIndex)) pAlarmField[pid] = PointF.Empty;
                                                 pAlarmField[tmpId] = sp.p;
-                                                alSelected[flag2] = sp;
+                                                alSelected[iSelIndex] = sp;
                                             }
                                         }
                                     }
@@ -415,19 +415,19 @@ namespace LaserProtect
                             }
                             else if (iOperateMode == 1)
                             {
-                                if (r1 <= 300 && curId > iRight && curId < iLeft)
+                                if (dCursorRadius <= 300 && curId > iRight && curId < iLeft)
                                 {
                                     pCurrentSelectPoint = getPoint(angel, e.X, e.Y);
                                     pAlarmField[iCurrentSelectPointId] = PointF.Empty;
                                     pAlarmField[curId] = pCurrentSelectPoint;
-                                    for (int flag1 = 0; flag1 < alSelected.Count; flag1++)
+                                    for (int iSelIndex = 0; iSelIndex < alSelected.Count; iSelIndex++)
                                     {
-                                        sp = (Selectedpoint)alSelected[flag1];
+                                        sp = (Selectedpoint)alSelected[iSelIndex];
                                         if (sp.id == iCurrentSelectPointId)
                                         {
                                             sp.p = pCurrentSelectPoint;
                                             sp.id = curId;
-                                            alSelected[flag1] = sp;
+                                            alSelected[iSelIndex] = sp;
                                         }
                                         else
                                         {
@@ -440,9 +440,9 @@ namespace LaserProtect
                                                     sp.p.X += xOffset;
                                                     sp.p.Y += yOffset;
                                                     sp.id = tmpId;
-                                                    if (pid != curId && !IsSlotTaken(pid, flag1)) pAlarmField[pid] = PointF.Empty;
+                                                    if (pid != curId && !IsSlotTaken(pid, iSelIndex)) pAlarmField[pid] = PointF.Empty;
                                                     pAlarmField[tmpId] = sp.p;
-                                                    alSelected[flag1] = sp;
+                                                    alSelected[iSelIndex] = sp;
                                                 }
                                             }
                                         }
@@ -451,9 +451,9 @@ namespace LaserProtect
                                 }
                                 else
                                 {
-                                    for (int flag2 = 0; flag2 < alSelected.Count; flag2++)
+                                    for (int iSelIndex = 0; iSelIndex < alSelected.Count; iSelIndex++)
                                     {
-                                        sp = (Selectedpoint)alSelected[flag2];
+                                        sp = (Selectedpoint)alSelected[iSelIndex];
                                         if (sp.id == iCurrentSelectPointId)
                                             continue;
                                         if (Math.Sqrt(Math.Pow(sp.p.X + xOffset - iCenterX, 2) + Math.Pow(sp.p.Y + yOffset - iCenterY, 2)) * dScale / 100 <= 300)
@@ -465,9 +465,9 @@ namespace LaserProtect
                                                 sp.p.X += xOffset;
                                                 sp.p.Y += yOffset;
                                                 sp.id = tmpId;
-                                                if (!IsSlotTaken(pid, flag2)) pAlarmField[pid] = PointF.Empty;
+                                                if (!IsSlotTaken(pid, iSelIndex)) pAlarmField[pid] = PointF.Empty;
                                                 pAlarmField[tmpId] = sp.p;
-                                                alSelected[flag2] = sp;
+                                                alSelected[iSelIndex] = sp;
                                             }
                                         }
                                     }
@@ -481,19 +481,19 @@ namespace LaserProtect
                         // dragging while it is selected changes nothing.
                         if (iOperateMode == 2)
                         {
-                            if (r1 <= 3000 && curId > iRight && curId < iLeft)
+                            if (dCursorRadius <= 3000 && curId > iRight && curId < iLeft)
                             {
                                 pCurrentSelectPoint = getPoint(angel, e.X, e.Y);
                                 pProtectZone3[iCurrentSelectPointId] = PointF.Empty;
                                 pProtectZone3[curId] = pCurrentSelectPoint;
-                                for (int flag1 = 0; flag1 < alSelected.Count; flag1++)
+                                for (int iSelIndex = 0; iSelIndex < alSelected.Count; iSelIndex++)
                                 {
-                                    sp = (Selectedpoint)alSelected[flag1];
+                                    sp = (Selectedpoint)alSelected[iSelIndex];
                                     if (sp.id == iCurrentSelectPointId)
                                     {
                                         sp.p = pCurrentSelectPoint;
                                         sp.id = curId;
-                                        alSelected[flag1] = sp;
+                                        alSelected[iSelIndex] = sp;
                                     }
                                     else
                                     {
@@ -506,9 +506,9 @@ namespace LaserProtect
                                                 sp.p.X += xOffset;
                                                 sp.p.Y += yOffset;
                                                 sp.id = tmpId;
-                                                if (pid != curId && !IsSlotTaken(pid, flag1)) pProtectZone3[pid] = PointF.Empty;
+                                                if (pid != curId && !IsSlotTaken(pid, iSelIndex)) pProtectZone3[pid] = PointF.Empty;
                                                 pProtectZone3[tmpId] = sp.p;
-                                                alSelected[flag1] = sp;
+                                                alSelected[iSelIndex] = sp;
                                             }
                                         }
                                     }
@@ -517,9 +517,9 @@ namespace LaserProtect
                             }
                             else
                             {
-                                for (int flag2 = 0; flag2 < alSelected.Count; flag2++)
+                                for (int iSelIndex = 0; iSelIndex < alSelected.Count; iSelIndex++)
                                 {
-                                    sp = (Selectedpoint)alSelected[flag2];
+                                    sp = (Selectedpoint)alSelected[iSelIndex];
                                     if (sp.id == iCurrentSelectPointId)
                                         continue;
                                     if (Math.Sqrt(Math.Pow(sp.p.X + xOffset - iCenterX, 2) + Math.Pow(sp.p.Y + yOffset - iCenterY, 2)) * dScale / 100 <= 3000)
@@ -534,9 +534,9 @@ namespace LaserProtect
                                             sp.p.X += xOffset;
                                             sp.p.Y += yOffset;
                                             sp.id = tmpId;
-                                            if (!IsSlotTaken(pid, flag2)) pProtectZone3[pid] = PointF.Empty;
+                                            if (!IsSlotTaken(pid, iSelIndex)) pProtectZone3[pid] = PointF.Empty;
                                             pProtectZone3[tmpId] = sp.p;
-                                            alSelected[flag2] = sp;
+                                            alSelected[iSelIndex] = sp;
                                         }
                                     }
                                 }
@@ -544,19 +544,19 @@ namespace LaserProtect
                         }
                         else if (iOperateMode == 3)
                         {
-                            if (r1 <= Program.dLaserZone1Distance && curId > iRight && curId < iLeft)
+                            if (dCursorRadius <= Program.dLaserZone1Distance && curId > iRight && curId < iLeft)
                             {
                                 pCurrentSelectPoint = getPoint(angel, e.X, e.Y);
                                 pProtectZone3[iCurrentSelectPointId] = PointF.Empty;
                                 pProtectZone3[curId] = pCurrentSelectPoint;
-                                for (int flag1 = 0; flag1 < alSelected.Count; flag1++)
+                                for (int iSelIndex = 0; iSelIndex < alSelected.Count; iSelIndex++)
                                 {
-                                    sp = (Selectedpoint)alSelected[flag1];
+                                    sp = (Selectedpoint)alSelected[iSelIndex];
                                     if (sp.id == iCurrentSelectPointId)
                                     {
                                         sp.p = pCurrentSelectPoint;
                                         sp.id = curId;
-                                        alSelected[flag1] = sp;
+                                        alSelected[iSelIndex] = sp;
                                     }
                                     else
                                     {
@@ -569,9 +569,9 @@ namespace LaserProtect
                                                 sp.p.X += xOffset;
                                                 sp.p.Y += yOffset;
                                                 sp.id = tmpId;
-                                                if (pid != curId && !IsSlotTaken(pid, flag1)) pProtectZone3[pid] = PointF.Empty;
+                                                if (pid != curId && !IsSlotTaken(pid, iSelIndex)) pProtectZone3[pid] = PointF.Empty;
                                                 pProtectZone3[tmpId] = sp.p;
-                                                alSelected[flag1] = sp;
+                                                alSelected[iSelIndex] = sp;
                                             }
                                         }
                                     }
@@ -580,9 +580,9 @@ namespace LaserProtect
                             }
                             else
                             {
-                                for (int flag2 = 0; flag2 < alSelected.Count; flag2++)
+                                for (int iSelIndex = 0; iSelIndex < alSelected.Count; iSelIndex++)
                                 {
-                                    sp = (Selectedpoint)alSelected[flag2];
+                                    sp = (Selectedpoint)alSelected[iSelIndex];
                                     if (sp.id == iCurrentSelectPointId)
                                         continue;
                                     if (Math.Sqrt(Math.Pow(sp.p.X + xOffset - iCenterX, 2) + Math.Pow(sp.p.Y + yOffset - iCenterY, 2)) * dScale / 100 <= Program.dLaserZone1Distance)
@@ -594,9 +594,9 @@ namespace LaserProtect
                                             sp.p.X += xOffset;
                                             sp.p.Y += yOffset;
                                             sp.id = tmpId;
-                                            if (!IsSlotTaken(pid, flag2)) pProtectZone3[pid] = PointF.Empty;
+                                            if (!IsSlotTaken(pid, iSelIndex)) pProtectZone3[pid] = PointF.Empty;
                                             pProtectZone3[tmpId] = sp.p;
-                                            alSelected[flag2] = sp;
+                                            alSelected[iSelIndex] = sp;
                                         }
                                     }
                                 }
@@ -646,49 +646,49 @@ namespace LaserProtect
                     // preview line connects to.
                     if (cid > iNoStart)
                     {
-                        int flag;
+                        int iSlot;
                         if (iFieldSelected == 0)
                         {
-                            flag = cid + 1;
-                            for (; flag < Program.iPointCount; flag++)
+                            iSlot = cid + 1;
+                            for (; iSlot < Program.iPointCount; iSlot++)
                             {
-                                if (pProtectField[flag] != PointF.Empty)
+                                if (pProtectField[iSlot] != PointF.Empty)
                                 {
-                                    pNext = pProtectField[flag];
-                                    iNext = flag;
+                                    pNext = pProtectField[iSlot];
+                                    iNext = iSlot;
                                     break;
                                 }
                             }
                         }
                         else if (iFieldSelected == 1)
                         {
-                            flag = cid + 1;
-                            for (; flag < Program.iPointCount; flag++)
+                            iSlot = cid + 1;
+                            for (; iSlot < Program.iPointCount; iSlot++)
                             {
-                                if (pAlarmField[flag] != PointF.Empty)
+                                if (pAlarmField[iSlot] != PointF.Empty)
                                 {
-                                    pNext = pAlarmField[flag];
-                                    iNext = flag;
+                                    pNext = pAlarmField[iSlot];
+                                    iNext = iSlot;
                                     break;
                                 }
                             }
                         }
                         else
                         {
-                            flag = cid + 1;
-                            for (; flag < Program.iPointCount; flag++)
+                            iSlot = cid + 1;
+                            for (; iSlot < Program.iPointCount; iSlot++)
                             {
-                                if (pProtectZone3[flag] != PointF.Empty)
+                                if (pProtectZone3[iSlot] != PointF.Empty)
                                 {
-                                    pNext = pProtectZone3[flag];
-                                    iNext = flag;
+                                    pNext = pProtectZone3[iSlot];
+                                    iNext = iSlot;
                                     break;
                                 }
                             }
                         }
                         // No filled slot was found, so the preview links to the centre and iNext
                         // is -1.
-                        if (flag == Program.iPointCount)
+                        if (iSlot == Program.iPointCount)
                         {
                             pNext = new PointF(iCenterX, iCenterY);
                             iNext = -1;
@@ -696,47 +696,47 @@ namespace LaserProtect
                     }
                     else
                     {
-                        int flag;
+                        int iSlot;
                         if (iFieldSelected == 0)
                         {
-                            flag = cid - 1;
-                            for (; flag >= 0; flag--)
+                            iSlot = cid - 1;
+                            for (; iSlot >= 0; iSlot--)
                             {
-                                if (pProtectField[flag] != PointF.Empty)
+                                if (pProtectField[iSlot] != PointF.Empty)
                                 {
-                                    pNext = pProtectField[flag];
-                                    iNext = flag;
+                                    pNext = pProtectField[iSlot];
+                                    iNext = iSlot;
                                     break;
                                 }
                             }
                         }
                         else if (iFieldSelected == 1)
                         {
-                            flag = cid - 1;
-                            for (; flag >= 0; flag--)
+                            iSlot = cid - 1;
+                            for (; iSlot >= 0; iSlot--)
                             {
-                                if (pAlarmField[flag] != PointF.Empty)
+                                if (pAlarmField[iSlot] != PointF.Empty)
                                 {
-                                    pNext = pAlarmField[flag];
-                                    iNext = flag;
+                                    pNext = pAlarmField[iSlot];
+                                    iNext = iSlot;
                                     break;
                                 }
                             }
                         }
                         else
                         {
-                            flag = cid - 1;
-                            for (; flag >= 0; flag--)
+                            iSlot = cid - 1;
+                            for (; iSlot >= 0; iSlot--)
                             {
-                                if (pProtectZone3[flag] != PointF.Empty)
+                                if (pProtectZone3[iSlot] != PointF.Empty)
                                 {
-                                    pNext = pProtectZone3[flag];
-                                    iNext = flag;
+                                    pNext = pProtectZone3[iSlot];
+                                    iNext = iSlot;
                                     break;
                                 }
                             }
                         }
-                        if (flag == -1)
+                        if (iSlot == -1)
                         {
                             pNext = new PointF(iCenterX, iCenterY);
                             iNext = -1;
@@ -765,7 +765,7 @@ namespace LaserProtect
                 picMain.Invalidate();
             }
             // Freehand tool: every move with the button down adds a point to the selected field.
-            if (e.Button == MouseButtons.Left && iToolType == 1)
+            if (e.Button == MouseButtons.Left && iToolType == (int)enumToolType.Freehand)
             {
                 double dAngel = getAngel(e.X, e.Y);
                 PointF point = getPoint(dAngel, e.X, e.Y);
@@ -819,7 +819,7 @@ namespace LaserProtect
                 picMain.Invalidate();
             }
             //移动整个板面
-            if (e.Button == MouseButtons.Left && iToolType == 5)
+            if (e.Button == MouseButtons.Left && iToolType == (int)enumToolType.Move)
             {
                 // The first move of a pan only records the anchor. Later moves shift by the
                 // difference from it.

@@ -19,11 +19,10 @@ namespace LaserProtect
 #pragma warning disable IDE1006 // Naming Styles
                 FieldSet fsCurrentSub = (FieldSet)ps.alFieldSets[iCur];
 #pragma warning restore IDE1006 // Naming Styles
-                PointF[] pPre = null;
+                PointF[] pPreAlarm = null;
                 System.Drawing.Color cl;
                 RectangleF recFiled = GetMaxRectangle(fsCurrentSub.pfProtectZone1, fsCurrentSub.pfProtectZone2, fsCurrentSub.pfProtectZone3);
                 double dMaxWidth = Math.Abs(recFiled.Left) > Math.Abs(recFiled.Right) ? Math.Abs(recFiled.Left) : Math.Abs(recFiled.Right);
-                double dMaxHeight = recFiled.Height;
                 // Sets the preview scale from the widest horizontal extent of the three zones:
                 // physical units per screen pixel, times 100. For example, a 3000 extent with iCtx
                 // - iInfoDevTypeBit = 150 gives dRadio = 2000.
@@ -158,144 +157,144 @@ namespace LaserProtect
 
                 // A count of 1 means the list holds only the origin. The drawing checks below
                 // require more than 1 point before drawing.
-                int n1 = alPointsAlarm.Count;
-                int n2 = alPointsProtect.Count;
-                int n3 = alPointsZone3.Count;
-                int n4 = alPointsNonZone3.Count;
-                int n5 = alPointsIn.Count;
-                int n6 = alPointsOut.Count;
+                int iAlarmCount = alPointsAlarm.Count;
+                int iProtectCount = alPointsProtect.Count;
+                int iZone3Count = alPointsZone3.Count;
+                int iNonZone3Count = alPointsNonZone3.Count;
+                int iInCount = alPointsIn.Count;
+                int iOutCount = alPointsOut.Count;
 
                 // ArrayList holds boxed PointF values, so each list is copied into a typed array
                 // for the GDI+ polygon calls.
-                pPre = new PointF[n1];
-                PointF[] pPre1 = new PointF[n2];
-                PointF[] pPre2 = new PointF[n3];
-                PointF[] pPre3 = new PointF[n4];
-                PointF[] pPre5 = new PointF[n5];
-                PointF[] pPre6 = new PointF[n6];
+                pPreAlarm = new PointF[iAlarmCount];
+                PointF[] pPreProtect = new PointF[iProtectCount];
+                PointF[] pPreZone3 = new PointF[iZone3Count];
+                PointF[] pPreNonZone3 = new PointF[iNonZone3Count];
+                PointF[] pPreIn = new PointF[iInCount];
+                PointF[] pPreOut = new PointF[iOutCount];
 
-                for (int i = 0; i < n1; i++)
+                for (int i = 0; i < iAlarmCount; i++)
                 {
-                    pPre[i] = (PointF)alPointsAlarm[i];
+                    pPreAlarm[i] = (PointF)alPointsAlarm[i];
                 }
-                for (int i = 0; i < n4; i++)
+                for (int i = 0; i < iNonZone3Count; i++)
                 {
-                    pPre3[i] = (PointF)alPointsNonZone3[i];
+                    pPreNonZone3[i] = (PointF)alPointsNonZone3[i];
                 }
-                for (int i = 0; i < n2; i++)
+                for (int i = 0; i < iProtectCount; i++)
                 {
-                    pPre1[i] = (PointF)alPointsProtect[i];
+                    pPreProtect[i] = (PointF)alPointsProtect[i];
                 }
-                for (int i = 0; i < n5; i++)
+                for (int i = 0; i < iInCount; i++)
                 {
-                    pPre5[i] = (PointF)alPointsIn[i];
+                    pPreIn[i] = (PointF)alPointsIn[i];
                 }
-                for (int i = 0; i < n3; i++)
+                for (int i = 0; i < iZone3Count; i++)
                 {
-                    pPre2[i] = (PointF)alPointsZone3[i];
+                    pPreZone3[i] = (PointF)alPointsZone3[i];
                 }
-                for (int i = 0; i < n6; i++)
+                for (int i = 0; i < iOutCount; i++)
                 {
-                    pPre6[i] = (PointF)alPointsOut[i];
+                    pPreOut[i] = (PointF)alPointsOut[i];
                 }
 
 
                 // The third zone is drawn only in operating modes 2 and 3. In any other mode it is
                 // skipped even when it has points.
-                if (n3 > 1)
+                if (iZone3Count > 1)
                 {
                     // Drawing order sets which zone ends up on top. Zone 3 is drawn first, then
                     // the alarm zone, then the protect zone last. Each fill is 50% transparent
                     // (alpha 128), so overlapping areas blend.
                     if (iOperateMode == 2)
                     {
-                        g.DrawPolygon(Pens.DarkGray, pPre2);
+                        g.DrawPolygon(Pens.DarkGray, pPreZone3);
                         // Anti-aliasing is switched on only after the first outline. Any polygon
                         // drawn before this point uses whatever smoothing mode g already had.
                         g.SmoothingMode = System.Drawing.Drawing2D.SmoothingMode.AntiAlias;
                         cl = Color.FromArgb(128, Color.Yellow);
-                        SolidBrush b1 = new SolidBrush(cl);
-                        g.FillPolygon(b1, pPre2);
-                        b1.Dispose();
+                        SolidBrush brush = new SolidBrush(cl);
+                        g.FillPolygon(brush, pPreZone3);
+                        brush.Dispose();
                     }
                     else if (iOperateMode == 3)
                     {
-                        g.DrawPolygon(Pens.DarkGray, pPre2);
+                        g.DrawPolygon(Pens.DarkGray, pPreZone3);
                         g.SmoothingMode = System.Drawing.Drawing2D.SmoothingMode.AntiAlias;
                         cl = Color.FromArgb(128, Color.DarkRed);
-                        SolidBrush b1 = new SolidBrush(cl);
-                        g.FillPolygon(b1, pPre2);
-                        b1.Dispose();
+                        SolidBrush brush = new SolidBrush(cl);
+                        g.FillPolygon(brush, pPreZone3);
+                        brush.Dispose();
                     }
                 }
                 
-                if (n6 > 1)
+                if (iOutCount > 1)
                 {
                     if (iOperateMode == 2)
                     {
-                        g.DrawPolygon(Pens.DarkGray, pPre6);
+                        g.DrawPolygon(Pens.DarkGray, pPreOut);
                         g.SmoothingMode = System.Drawing.Drawing2D.SmoothingMode.AntiAlias;
                         cl = Color.FromArgb(128, Color.Yellow);
-                        SolidBrush b1 = new SolidBrush(cl);
-                        g.FillPolygon(b1, pPre6);
-                        b1.Dispose();
+                        SolidBrush brush = new SolidBrush(cl);
+                        g.FillPolygon(brush, pPreOut);
+                        brush.Dispose();
                     }
                     else if (iOperateMode == 3)
                     {
-                        g.DrawPolygon(Pens.DarkGray, pPre6);
+                        g.DrawPolygon(Pens.DarkGray, pPreOut);
                         g.SmoothingMode = System.Drawing.Drawing2D.SmoothingMode.AntiAlias;
                         cl = Color.FromArgb(128, Color.DarkRed);
-                        SolidBrush b1 = new SolidBrush(cl);
-                        g.FillPolygon(b1, pPre6);
-                        b1.Dispose();
+                        SolidBrush brush = new SolidBrush(cl);
+                        g.FillPolygon(brush, pPreOut);
+                        brush.Dispose();
                     }
                 }
 
                 // The alarm zone is orange in modes 0 and 2 and dark red in every other mode.
-                if (n1 > 1)
+                if (iAlarmCount > 1)
                 {
-                    g.DrawPolygon(Pens.DarkGray, pPre);
+                    g.DrawPolygon(Pens.DarkGray, pPreAlarm);
                     g.SmoothingMode = System.Drawing.Drawing2D.SmoothingMode.AntiAlias;
                     if (iOperateMode == 0 || iOperateMode == 2)
                         cl = Color.FromArgb(128, Color.DarkOrange);
                     else
                         cl = Color.FromArgb(128, Color.DarkRed);
-                    SolidBrush b1 = new SolidBrush(cl);
-                    g.FillPolygon(b1, pPre);
-                    b1.Dispose();
+                    SolidBrush brush = new SolidBrush(cl);
+                    g.FillPolygon(brush, pPreAlarm);
+                    brush.Dispose();
                 }
 
-                if (n5 > 1)
+                if (iInCount > 1)
                 {
-                    g.DrawPolygon(Pens.DarkGray, pPre5);
+                    g.DrawPolygon(Pens.DarkGray, pPreIn);
                     g.SmoothingMode = System.Drawing.Drawing2D.SmoothingMode.AntiAlias;
                     if(iOperateMode==0 || iOperateMode == 2)
                         cl = Color.FromArgb(128, Color.DarkOrange);
                     else
                         cl = Color.FromArgb(128, Color.DarkRed);
-                    SolidBrush b1 = new SolidBrush(cl);
-                    g.FillPolygon(b1, pPre5);
-                    b1.Dispose();
+                    SolidBrush brush = new SolidBrush(cl);
+                    g.FillPolygon(brush, pPreIn);
+                    brush.Dispose();
                 }
 
                 // The protect zone is always dark red, in every mode.
-                if (n2 > 1)
+                if (iProtectCount > 1)
                 {
-                    g.DrawPolygon(Pens.DarkGray, pPre1);
+                    g.DrawPolygon(Pens.DarkGray, pPreProtect);
                     g.SmoothingMode = System.Drawing.Drawing2D.SmoothingMode.AntiAlias;
                     cl = Color.FromArgb(128, Color.DarkRed);
-                    SolidBrush b1 = new SolidBrush(cl);
-                    g.FillPolygon(b1, pPre1);
-                    b1.Dispose();
+                    SolidBrush brush = new SolidBrush(cl);
+                    g.FillPolygon(brush, pPreProtect);
+                    brush.Dispose();
                 }
-                if (n4 > 1)
+                if (iNonZone3Count > 1)
                 {
-                    g.DrawPolygon(Pens.DarkGray, pPre3);
+                    g.DrawPolygon(Pens.DarkGray, pPreNonZone3);
                     g.SmoothingMode = System.Drawing.Drawing2D.SmoothingMode.AntiAlias;
                     cl = Color.FromArgb(128, Color.DarkRed);
-                    SolidBrush b1 = new SolidBrush(cl);
-                    g.FillPolygon(b1, pPre3);
-                    b1.Dispose();
+                    SolidBrush brush = new SolidBrush(cl);
+                    g.FillPolygon(brush, pPreNonZone3);
+                    brush.Dispose();
                 }
             }
             catch (Exception)
@@ -341,34 +340,34 @@ namespace LaserProtect
             alSelected.Clear();
             // Probes one grid step below the bottom of the picture box to find whether the next
             // step would go past the limit.
-            PointF p1 = new PointF(10, picMain.Height + ps.iGridWidth);
-            double d;
+            PointF pProbe = new PointF(10, picMain.Height + ps.iGridWidth);
+            double dShift;
             //锁死滚动范围
-            if (Math.Abs(ScreenToPhysics(p1).Y) > Program.iMaxDistance)
+            if (Math.Abs(ScreenToPhysics(pProbe).Y) > Program.iMaxDistance)
             {
                 //系统坐标转为屏幕坐标不随放大倍数而变
-                PointF p = new PointF(10, -Program.iMaxDistance);
-                PointF temp = PhysicsToScreen(p);
+                PointF pLimit = new PointF(10, -Program.iMaxDistance);
+                PointF pLimitScreen = PhysicsToScreen(pLimit);
                 // The shift lands the limit point exactly on the bottom edge.
-                d = picMain.Height - temp.Y;
+                dShift = picMain.Height - pLimitScreen.Y;
             }
             else
             {
-                d = -ps.iGridWidth;
+                dShift = -ps.iGridWidth;
             }
 
             // ps.iY0 and iCenterY must move by the same amount as the cached screen points, or the
             // fields drift relative to the axes.
-            ps.iY0 += (int)d;
-            iCenterY += (float)d;
+            ps.iY0 += (int)dShift;
+            iCenterY += (float)dShift;
 
             for (int i = 0; i < Program.iPointCount; i++)
             {
                 // Empty points stay empty. Shifting them would make them non-empty and turn them
                 // into vertices.
-                if (!pAlarmField[i].IsEmpty) pAlarmField[i].Y += (float)d;
-                if (!pProtectField[i].IsEmpty) pProtectField[i].Y += (float)d;
-                if (!pProtectZone3[i].IsEmpty) pProtectZone3[i].Y += (float)d;
+                if (!pAlarmField[i].IsEmpty) pAlarmField[i].Y += (float)dShift;
+                if (!pProtectField[i].IsEmpty) pProtectField[i].Y += (float)dShift;
+                if (!pProtectZone3[i].IsEmpty) pProtectZone3[i].Y += (float)dShift;
             }
             // Selectedpoint is copied out of the ArrayList, changed, and stored back. This round
             // trip is needed if it is a value type, because the boxed copy would not change
@@ -380,7 +379,7 @@ namespace LaserProtect
                 {
                     temp = (Selectedpoint)alCopied[i];
                     {
-                        temp.p.Y += (float)d;
+                        temp.p.Y += (float)dShift;
                         alCopied[i] = temp;
                     }
                 }
@@ -388,8 +387,8 @@ namespace LaserProtect
             // A line being drawn with tool 2 keeps both of its ends attached to the moved view.
             if (iToolType == 2 && !pStart.IsEmpty)
             {
-                pStart.Y += (float)d;
-                pNext.Y += (float)d;
+                pStart.Y += (float)dShift;
+                pNext.Y += (float)dShift;
             }
             picMain.Invalidate();
         }
@@ -401,30 +400,30 @@ namespace LaserProtect
         private void btDown_Click(object sender, EventArgs e)
         {
             alSelected.Clear();
-            PointF p1 = new PointF(10, -ps.iGridWidth);
+            PointF pProbe = new PointF(10, -ps.iGridWidth);
 
-            double d;
+            double dShift;
             //锁死滚动范围
-            if (Math.Abs(ScreenToPhysics(p1).Y) > Program.iMaxDistance)
+            if (Math.Abs(ScreenToPhysics(pProbe).Y) > Program.iMaxDistance)
             {
                 //系统坐标转为屏幕坐标不随放大倍数而变
-                PointF p = new PointF(10, Program.iMaxDistance);
-                PointF temp = PhysicsToScreen(p);
+                PointF pLimit = new PointF(10, Program.iMaxDistance);
+                PointF pLimitScreen = PhysicsToScreen(pLimit);
                 // The shift puts the limit point at screen Y = 0, the top edge.
-                d = -temp.Y;
+                dShift = -pLimitScreen.Y;
             }
             else
             {
-                d = ps.iGridWidth;
+                dShift = ps.iGridWidth;
             }
 
-            ps.iY0 += (int)d;
-            iCenterY += (float)d;
+            ps.iY0 += (int)dShift;
+            iCenterY += (float)dShift;
             for (int i = 0; i < Program.iPointCount; i++)
             {
-                if (!pAlarmField[i].IsEmpty) pAlarmField[i].Y += (float)d;
-                if (!pProtectField[i].IsEmpty) pProtectField[i].Y += (float)d;
-                if (!pProtectZone3[i].IsEmpty) pProtectZone3[i].Y += (float)d;
+                if (!pAlarmField[i].IsEmpty) pAlarmField[i].Y += (float)dShift;
+                if (!pProtectField[i].IsEmpty) pProtectField[i].Y += (float)dShift;
+                if (!pProtectZone3[i].IsEmpty) pProtectZone3[i].Y += (float)dShift;
             }
             if (alCopied.Count > 0)
             {
@@ -433,15 +432,15 @@ namespace LaserProtect
                 {
                     temp = (Selectedpoint)alCopied[i];
                     {
-                        temp.p.Y += (float)d;
+                        temp.p.Y += (float)dShift;
                         alCopied[i] = temp;
                     }
                 }
             }
             if (iToolType == 2 && !pStart.IsEmpty)
             {
-                pStart.Y += (float)d;
-                pNext.Y += (float)d;
+                pStart.Y += (float)dShift;
+                pNext.Y += (float)dShift;
             }
             // Unlike the other three directions, this one also rebuilds the combined point arrays
             // after the shift.
@@ -457,27 +456,27 @@ namespace LaserProtect
         private void btRight_Click(object sender, EventArgs e)
         {
             alSelected.Clear();
-            PointF p1 = new PointF(-ps.iGridWidth, 10);
-            double d;
-            if (Math.Abs(ScreenToPhysics(p1).X) > Program.iMaxDistance)
+            PointF pProbe = new PointF(-ps.iGridWidth, 10);
+            double dShift;
+            if (Math.Abs(ScreenToPhysics(pProbe).X) > Program.iMaxDistance)
             {
-                PointF p = new PointF((float)-Program.iMaxDistance, 10);
-                PointF temp = PhysicsToScreen(p);
+                PointF pLimit = new PointF(-Program.iMaxDistance, 10);
+                PointF pLimitScreen = PhysicsToScreen(pLimit);
                 // The shift puts the limit point at screen X = 0.
-                d = -temp.X;
+                dShift = -pLimitScreen.X;
             }
             else
             {
-                d = ps.iGridWidth;
+                dShift = ps.iGridWidth;
             }
 
-            ps.iX0 += (int)d;
-            iCenterX += (float)d;
+            ps.iX0 += (int)dShift;
+            iCenterX += (float)dShift;
             for (int i = 0; i < Program.iPointCount; i++)
             {
-                if (!pAlarmField[i].IsEmpty) pAlarmField[i].X += (float)d;
-                if (!pProtectField[i].IsEmpty) pProtectField[i].X += (float)d;
-                if (!pProtectZone3[i].IsEmpty) pProtectZone3[i].X += (float)d;
+                if (!pAlarmField[i].IsEmpty) pAlarmField[i].X += (float)dShift;
+                if (!pProtectField[i].IsEmpty) pProtectField[i].X += (float)dShift;
+                if (!pProtectZone3[i].IsEmpty) pProtectZone3[i].X += (float)dShift;
             }
             if (alCopied.Count > 0)
             {
@@ -486,15 +485,15 @@ namespace LaserProtect
                 {
                     temp = (Selectedpoint)alCopied[i];
                     {
-                        temp.p.X += (float)d;
+                        temp.p.X += (float)dShift;
                         alCopied[i] = temp;
                     }
                 }
             }
             if (iToolType == 2 && !pStart.IsEmpty)
             {
-                pStart.X += (float)d;
-                pNext.X += (float)d;
+                pStart.X += (float)dShift;
+                pNext.X += (float)dShift;
             }
             picMain.Invalidate();
         }
@@ -506,28 +505,28 @@ namespace LaserProtect
         private void btLeft_Click(object sender, EventArgs e)
         {
             alSelected.Clear();
-            PointF p1 = new PointF(picMain.Width + ps.iGridWidth, 10);
+            PointF pProbe = new PointF(picMain.Width + ps.iGridWidth, 10);
 
-            double d;
-            if (Math.Abs(ScreenToPhysics(p1).X) > Program.iMaxDistance)
+            double dShift;
+            if (Math.Abs(ScreenToPhysics(pProbe).X) > Program.iMaxDistance)
             {
-                PointF p = new PointF(Program.iMaxDistance, 10);
-                PointF temp = PhysicsToScreen(p);
+                PointF pLimit = new PointF(Program.iMaxDistance, 10);
+                PointF pLimitScreen = PhysicsToScreen(pLimit);
                 // The shift puts the limit point on the right edge of the picture box.
-                d = picMain.Width - temp.X;
+                dShift = picMain.Width - pLimitScreen.X;
             }
             else
             {
-                d = -ps.iGridWidth;
+                dShift = -ps.iGridWidth;
             }
 
-            ps.iX0 += (int)d;
-            iCenterX += (float)d;
+            ps.iX0 += (int)dShift;
+            iCenterX += (float)dShift;
             for (int i = 0; i < Program.iPointCount; i++)
             {
-                if (!pAlarmField[i].IsEmpty) pAlarmField[i].X += (float)d;
-                if (!pProtectField[i].IsEmpty) pProtectField[i].X += (float)d;
-                if (!pProtectZone3[i].IsEmpty) pProtectZone3[i].X += (float)d;
+                if (!pAlarmField[i].IsEmpty) pAlarmField[i].X += (float)dShift;
+                if (!pProtectField[i].IsEmpty) pProtectField[i].X += (float)dShift;
+                if (!pProtectZone3[i].IsEmpty) pProtectZone3[i].X += (float)dShift;
             }
             if (alCopied.Count > 0)
             {
@@ -536,15 +535,15 @@ namespace LaserProtect
                 {
                     temp = (Selectedpoint)alCopied[i];
                     {
-                        temp.p.X += (float)d;
+                        temp.p.X += (float)dShift;
                         alCopied[i] = temp;
                     }
                 }
             }
             if (iToolType == 2 && !pStart.IsEmpty)
             {
-                pStart.X += (float)d;
-                pNext.X += (float)d;
+                pStart.X += (float)dShift;
+                pNext.X += (float)dShift;
             }
             picMain.Invalidate();
         }
@@ -737,7 +736,7 @@ namespace LaserProtect
             {
                 #region 激光测距仪指针方式
                 // Tool 5 is shown with a hand cursor. Each picture box follows its own tool type.
-                if (iToolType == 5)
+                if (iToolType == (int)enumToolType.Move)
                 {
                     picMain.Cursor = System.Windows.Forms.Cursors.Hand;
                 }
@@ -746,7 +745,7 @@ namespace LaserProtect
                     picMain.Cursor = System.Windows.Forms.Cursors.Arrow;
                 }
 
-                if (iToolTypeFront == 5)
+                if (iToolTypeFront == (int)eToolType.eMove)
                 {
                     picMainFront.Cursor = System.Windows.Forms.Cursors.Hand;
                 }

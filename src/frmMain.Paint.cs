@@ -116,15 +116,15 @@ namespace LaserProtect
                     // larger than zero.
                     float R = (float)(ps.dRadiusDead * this.iGridWidthFront / this.iGridWidthRealFront);
                     RectangleF rectDead = new RectangleF(this.iCenterXFront - R, this.iCenterYFront - R, 2 * R, 2 * R);
-                    Color color1 = Color.FromArgb(128, Color.Gray);
-                    SolidBrush sb1 = new SolidBrush(color1);
+                    Color colorDead = Color.FromArgb(128, Color.Gray);
+                    SolidBrush sbDead = new SolidBrush(colorDead);
                     g.SmoothingMode = SmoothingMode.AntiAlias;
                     if (R > 0)
                     {
                         // Fills 270 degrees starting at 135 plus the rotation. GDI+ measures
                         // angles clockwise from the +X axis, so the unfilled quarter moves with
                         // the rotation.
-                        g.FillPie(sb1, (rectDead.X), (rectDead.Y),
+                        g.FillPie(sbDead, (rectDead.X), (rectDead.Y),
                          rectDead.Width, rectDead.Height, 135 + iRotateAngleFront, 270);
                     }
 
@@ -137,15 +137,15 @@ namespace LaserProtect
                     {
                         // A radius of dLaserZone1Distance * 100 / dScaleFront pixels; with
                         // dScaleFront 800 a distance of 4000 gives 500 px.
-                        RectangleF rect1 = new RectangleF((float)(iCenterXFront - Program.dLaserZone1Distance * 100 / dScaleFront), (float)(iCenterYFront - Program.dLaserZone1Distance * 100 / dScaleFront),
+                        RectangleF rectZone = new RectangleF((float)(iCenterXFront - Program.dLaserZone1Distance * 100 / dScaleFront), (float)(iCenterYFront - Program.dLaserZone1Distance * 100 / dScaleFront),
                             (float)(Program.dLaserZone1Distance * 200 / dScaleFront), (float)(Program.dLaserZone1Distance * 200 / dScaleFront));
-                        g.DrawEllipse(Pens.Red, rect1);
+                        g.DrawEllipse(Pens.Red, rectZone);
                     }
-                    else if (iDeviceType == iInfoSoftVerBit)
+                    else if (iDeviceType == 58)
                     {
-                        RectangleF rect1 = new RectangleF((float)(iCenterXFront - 30000 / dScaleFront), (float)(iCenterYFront  - 30000 / dScaleFront),
+                        RectangleF rectZone = new RectangleF((float)(iCenterXFront - 30000 / dScaleFront), (float)(iCenterYFront  - 30000 / dScaleFront),
                             (float)(60000 / dScaleFront), (float)(60000 / dScaleFront));
-                        g.DrawEllipse(Pens.DarkRed, rect1);
+                        g.DrawEllipse(Pens.DarkRed, rectZone);
                     }
                     #endregion
 
@@ -155,18 +155,18 @@ namespace LaserProtect
                     #region 背景显示
 
                     #region 绘制扇形
-                    float iR = (float)(ps.dRadiusDead * this.iGridWidthFront / this.iGridWidthRealFront);
+                    float fRadiusDead = (float)(ps.dRadiusDead * this.iGridWidthFront / this.iGridWidthRealFront);
 
-                    RectangleF rectDeadCircle = new RectangleF(this.iCenterXFront - iR, this.iCenterYFront - iR, 2 * iR, 2 * iR);
+                    RectangleF rectDeadCircle = new RectangleF(this.iCenterXFront - fRadiusDead, this.iCenterYFront - fRadiusDead, 2 * fRadiusDead, 2 * fRadiusDead);
 
-                    Color color1 = Color.FromArgb(128, Color.Gray);
-                    SolidBrush sb1 = new SolidBrush(color1);
+                    Color colorDead = Color.FromArgb(128, Color.Gray);
+                    SolidBrush sbDead = new SolidBrush(colorDead);
                     g.SmoothingMode = SmoothingMode.AntiAlias;
-                    if (iR > 0)
+                    if (fRadiusDead > 0)
                     {
                         // Offsets the sector by the front view's rotation, as the Cartesian branch
                         // does.
-                        g.FillPie(sb1, (rectDeadCircle.X), (rectDeadCircle.Y),
+                        g.FillPie(sbDead, (rectDeadCircle.X), (rectDeadCircle.Y),
                         rectDeadCircle.Width, rectDeadCircle.Height, 135 + iRotateAngleFront, 270);
                     }
 
@@ -241,9 +241,9 @@ namespace LaserProtect
                     // rings 0 through 8.
                     for (int i = (int)(dMinHypotenuseX / this.iGridWidthFront); i <= dHypotenuse / this.iGridWidthFront; i++)
                     {
-                        RectangleF rect1 = new RectangleF((int)(this.iCenterXFront - this.iGridWidthFront * i), (int)(this.iCenterYFront - this.iGridWidthFront * i),
+                        RectangleF rectRing = new RectangleF((int)(this.iCenterXFront - this.iGridWidthFront * i), (int)(this.iCenterYFront - this.iGridWidthFront * i),
                             this.iGridWidthFront * 2 * i, this.iGridWidthFront * 2 * i);
-                        g.DrawEllipse(pen, rect1);
+                        g.DrawEllipse(pen, rectRing);
                         // Each ring gets a label on all four axes, holding the real distance i *
                         // iGridWidthRealFront.
                         g.DrawString((i * this.iGridWidthRealFront).ToString(), this.Font, Brushes.Gray, this.iCenterXFront, this.iCenterYFront + i * (this.iGridWidthFront));
@@ -259,7 +259,7 @@ namespace LaserProtect
                     p3 = PhysicsToScreenFront(new PointF((float)(Program.iMaxDistance * System.Math.Cos(0)), (float)(Program.iMaxDistance * System.Math.Sin(0)))),
                     p4 = PhysicsToScreenFront(new PointF((float)(Program.iMaxDistance * System.Math.Cos(Math.PI / 6)), (float)(Program.iMaxDistance * System.Math.Sin(Math.PI / 6)))),
                     p5 = PhysicsToScreenFront(new PointF((float)(Program.iMaxDistance * System.Math.Cos(Math.PI / 3)), (float)(Program.iMaxDistance * System.Math.Sin(Math.PI / 3)))),
-                    p6 = PhysicsToScreenFront(new PointF(0, (float)Program.iMaxDistance)),
+                    p6 = PhysicsToScreenFront(new PointF(0, Program.iMaxDistance)),
                     p7 = PhysicsToScreenFront(new PointF((float)(Program.iMaxDistance * System.Math.Cos(2 * Math.PI / 3)), (float)(Program.iMaxDistance * System.Math.Sin(2 * Math.PI / 3)))),
                     p8 = PhysicsToScreenFront(new PointF((float)(Program.iMaxDistance * System.Math.Cos(5 * Math.PI / 6)), (float)(Program.iMaxDistance * System.Math.Sin(5 * Math.PI / 6)))),
                     p9 = PhysicsToScreenFront(new PointF((float)(Program.iMaxDistance * System.Math.Cos(Math.PI)), (float)(Program.iMaxDistance * System.Math.Sin(Math.PI)))),
@@ -704,22 +704,22 @@ namespace LaserProtect
         private void findTwoBoundsNumber()
         {
             Selectedpoint selectedpoint = (Selectedpoint)alSelected[0];
-            // After the loop, iMax holds the smallest selected id and iMin the largest, as the
-            // comparisons show.
-            int iMax = selectedpoint.id;
-            int iMin = selectedpoint.id;
+            // After the loop, iLowestId holds the smallest selected id and iHighestId the
+            // largest.
+            int iLowestId = selectedpoint.id;
+            int iHighestId = selectedpoint.id;
             for (int i = 1; i < alSelected.Count; i++)
             {
                 selectedpoint = (Selectedpoint)alSelected[i];
-                if (iMax > selectedpoint.id) iMax = selectedpoint.id;
-                if (iMin < selectedpoint.id) iMin = selectedpoint.id;
+                if (iLowestId > selectedpoint.id) iLowestId = selectedpoint.id;
+                if (iHighestId < selectedpoint.id) iHighestId = selectedpoint.id;
             }
 
             if (iFieldSelected == 0)
             {
                 // Searches downward from below the smallest id, so the search never reaches a
                 // selected point.
-                for (int j = iMax - 1; j >= 0; j--)
+                for (int j = iLowestId - 1; j >= 0; j--)
                 {
                     if (pProtectField[j] != PointF.Empty)
                     {
@@ -728,7 +728,7 @@ namespace LaserProtect
                     }
                 }
                 // Searches upward from above the largest id, up to iPointCount - 1.
-                for (int k = iMin + 1; k < Program.iPointCount; k++)
+                for (int k = iHighestId + 1; k < Program.iPointCount; k++)
                 {
                     if (pProtectField[k] != PointF.Empty)
                     {
@@ -739,7 +739,7 @@ namespace LaserProtect
             }
             else if (iFieldSelected == 1)
             {
-                for (int j = iMax - 1; j >= 0; j--)
+                for (int j = iLowestId - 1; j >= 0; j--)
                 {
                     if (pAlarmField[j] != PointF.Empty)
                     {
@@ -747,7 +747,7 @@ namespace LaserProtect
                         break;
                     }
                 }
-                for (int k = iMin + 1; k < Program.iPointCount; k++)
+                for (int k = iHighestId + 1; k < Program.iPointCount; k++)
                 {
                     if (pAlarmField[k] != PointF.Empty)
                     {
@@ -759,7 +759,7 @@ namespace LaserProtect
             }
             else if (iFieldSelected == 2)
             {
-                for (int j = iMax - 1; j >= 0; j--)
+                for (int j = iLowestId - 1; j >= 0; j--)
                 {
                     if (pProtectZone3[j] != PointF.Empty)
                     {
@@ -767,7 +767,7 @@ namespace LaserProtect
                         break;
                     }
                 }
-                for (int k = iMin + 1; k < Program.iPointCount; k++)
+                for (int k = iHighestId + 1; k < Program.iPointCount; k++)
                 {
                     if (pProtectZone3[k] != PointF.Empty)
                     {
@@ -893,7 +893,7 @@ namespace LaserProtect
                     InitTools();
                     picMain.Invalidate();
                     break;
-                case 1:
+                case (int)enumToolType.Freehand:
                     if(e.Button == MouseButtons.Left)
                     {
                         pEnd = PointF.Empty;

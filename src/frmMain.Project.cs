@@ -209,16 +209,16 @@ namespace LaserProtect
                 strfile = "Project.bin";
 
                 // Captured before InitialUserData, which resets these values.
-                int ci = iCommunictionMode;
-                int iom = iOperateMode;
-                int dt = iDeviceType;
+                int iSavedCommMode = iCommunictionMode;
+                int iSavedOperateMode = iOperateMode;
+                int iSavedDeviceType = iDeviceType;
 
                 InitialUserData();
                 AllViewWindowsRefresh();
 
-                iCommunictionMode = ci;
-                ps.iOperateMode = iom;
-                ps.iDeviceType = dt;
+                iCommunictionMode = iSavedCommMode;
+                ps.iOperateMode = iSavedOperateMode;
+                ps.iDeviceType = iSavedDeviceType;
 
 
                 GetConfiguration(ps);
@@ -253,17 +253,17 @@ namespace LaserProtect
                 }
 
 
-                string s = "";
+                string strPrompt = "";
 
                 // The prompt names the device type the file belongs to. Any other code leaves the
                 // prompt text empty.
                 switch (psOpenFile.iDeviceType)
                 {
                     case 0xaa:
-                        s = "是否要切换到LSPD-LASER？";
+                        strPrompt = "是否要切换到LSPD-LASER？";
                         break;
                     case 0x3a:
-                        s = "是否要切换到LSPD-LED？";
+                        strPrompt = "是否要切换到LSPD-LED？";
                         break;
                     default: break;
                 }
@@ -272,7 +272,7 @@ namespace LaserProtect
 
                 if (ps.iDeviceType != psOpenFile.iDeviceType)
                 {
-                    string strMessage = strCurDevType + "，" + s;
+                    string strMessage = strCurDevType + "，" + strPrompt;
 
                     // Cancelling returns without touching the current project.
                     if (MessageBox.Show(this, strMessage, "设备类型改变告警", MessageBoxButtons.OKCancel, MessageBoxIcon.Warning) == DialogResult.OK)
@@ -287,9 +287,9 @@ namespace LaserProtect
                 {
                     // On the same device type, the communication mode survives the reset. The
                     // device-switch path above does not keep it.
-                    int ci = iCommunictionMode;
+                    int iSavedCommMode = iCommunictionMode;
                     InitialUserData();
-                    iCommunictionMode = ci;
+                    iCommunictionMode = iSavedCommMode;
                     ps = psOpenFile;
                 }
 
@@ -365,10 +365,10 @@ namespace LaserProtect
         /// </summary>
         private void changeDeviceType_Click(object sender, EventArgs e)
         {
-            int dt = iDeviceType == 170 ? 58 : 170;
-            string s = dt == 170 ? "是否要切换到LSPD-LASER？" : "是否要切换到LSPD-LED？";
-            if (MessageBox.Show(this, strCurDevType + "，" + s, "设备类型改变告警", MessageBoxButtons.OKCancel, MessageBoxIcon.Warning) != DialogResult.OK) return;
-            SetDeviceType(dt);
+            int iNewDeviceType = iDeviceType == 170 ? 58 : 170;
+            string strPrompt = iNewDeviceType == 170 ? "是否要切换到LSPD-LASER？" : "是否要切换到LSPD-LED？";
+            if (MessageBox.Show(this, strCurDevType + "，" + strPrompt, "设备类型改变告警", MessageBoxButtons.OKCancel, MessageBoxIcon.Warning) != DialogResult.OK) return;
+            SetDeviceType(iNewDeviceType);
             NewProject();
         }
 
@@ -620,20 +620,20 @@ namespace LaserProtect
             double angle = getAngel(x, y);
             try
             {
-                double d = Math.Sqrt(
+                double dDistance = Math.Sqrt(
                     Math.Pow((x - iCenterX), 2) +
                     Math.Pow((y - iCenterY), 2));
                 if (iFieldSelected == 0)
                 {
-                    // The distance in physical units is d*dScale/100. It is limited to 400 for
-                    // field 0 and 1500 for the other fields. For example, with dScale 200, d is
+                    // The distance in physical units is dDistance*dScale/100. It is limited to 400 for
+                    // field 0 and 1500 for the other fields. For example, with dScale 200, dDistance is
                     // cut to 200 pixels.
-                    if (d * dScale / 100 > 400) d = 40000 / dScale;
+                    if (dDistance * dScale / 100 > 400) dDistance = 40000 / dScale;
 
                 }
                 else
                 {
-                    if (d * dScale / 100 > 1500) d = 150000 / dScale;
+                    if (dDistance * dScale / 100 > 1500) dDistance = 150000 / dScale;
                 }
 
                 // Pointing into the 225 to 315 degree gap behind the scanner snaps to the nearest
@@ -648,12 +648,12 @@ namespace LaserProtect
                             // Screen Y grows downward, so the sine term is subtracted from the
                             // centre.
                             newOffsetP.X =
-                                (float)(d
+                                (float)(dDistance
                                 * Math.Cos(-Math.PI / 180 * 45))
                                 + iCenterX;
                             newOffsetP.Y =
                                 iCenterY
-                                - (float)(d
+                                - (float)(dDistance
                                 * Math.Sin(-Math.PI / 180 * 45));
                             break;
                         // For rotations of ±90 degrees, sine and cosine swap axes. For 180
@@ -662,31 +662,31 @@ namespace LaserProtect
                         case -90:
                             newOffsetP.X =
                                 iCenterX
-                               - (float)(d
+                               - (float)(dDistance
                               * Math.Sin(-Math.PI / 180 * 45));
                             newOffsetP.Y =
                                 iCenterY
-                                - (float)(d
+                                - (float)(dDistance
                                 * Math.Cos(-Math.PI / 180 * 45));
                             break;
                         case 90:
                             newOffsetP.X =
                                 iCenterX
-                             + (float)(d
+                             + (float)(dDistance
                                * Math.Sin(-Math.PI / 180 * 45));
                             newOffsetP.Y =
                                 iCenterY
-                                + (float)(d
+                                + (float)(dDistance
                                 * Math.Cos(-Math.PI / 180 * 45));
                             break;
                         case 180:
                             newOffsetP.X =
-                                -(float)(d
+                                -(float)(dDistance
                               * Math.Cos(-Math.PI / 180 * 45))
                               + iCenterX;
                             newOffsetP.Y =
                                 iCenterY
-                                + (float)(d
+                                + (float)(dDistance
                                 * Math.Sin(-Math.PI / 180 * 45));
                             break;
                     }
@@ -697,42 +697,42 @@ namespace LaserProtect
                     {
                         case 0:
                             newOffsetP.X =
-                                (float)(d
+                                (float)(dDistance
                                 * Math.Cos(Math.PI / 180 * 225))
                                 + iCenterX;
                             newOffsetP.Y =
                                 iCenterY
-                                - (float)(d
+                                - (float)(dDistance
                                 * Math.Sin(Math.PI / 180 * 225));
                             break;
                         case -90:
                             newOffsetP.X =
                                 iCenterX
-                               - (float)(d
+                               - (float)(dDistance
                               * Math.Sin(Math.PI / 180 * 225));
                             newOffsetP.Y =
                                 iCenterY
-                                - (float)(d
+                                - (float)(dDistance
                                 * Math.Cos(Math.PI / 180 * 225));
                             break;
                         case 90:
                             newOffsetP.X =
                                 iCenterX
-                                + (float)(d
+                                + (float)(dDistance
                                 * Math.Sin(Math.PI / 180 * 225));
                             newOffsetP.Y =
                                 iCenterY
-                                + (float)(d
+                                + (float)(dDistance
                                 * Math.Cos(Math.PI / 180 * 225));
                             break;
                         case 180:
                             newOffsetP.X =
-                                -(float)(d
+                                -(float)(dDistance
                                 * Math.Cos(Math.PI / 180 * 225))
                                 + iCenterX;
                             newOffsetP.Y =
                                 iCenterY
-                                + (float)(d
+                                + (float)(dDistance
                                 * Math.Sin(Math.PI / 180 * 225));
                             break;
                     }
@@ -744,42 +744,42 @@ namespace LaserProtect
                     {
                         case 0:
                             newOffsetP.X =
-                                (float)(d
+                                (float)(dDistance
                                 * Math.Cos(angle * Math.PI / 180))
                                 + iCenterX;
                             newOffsetP.Y =
                                 iCenterY
-                                - (float)(d
+                                - (float)(dDistance
                                 * Math.Sin(angle * Math.PI / 180));
                             break;
                         case -90:
                             newOffsetP.X =
                                 iCenterX
-                                - (float)(d
+                                - (float)(dDistance
                                 * Math.Sin(angle * Math.PI / 180));
                             newOffsetP.Y =
                                 iCenterY
-                                - (float)(d
+                                - (float)(dDistance
                                 * Math.Cos(angle * Math.PI / 180));
                             break;
                         case 90:
                             newOffsetP.X =
                                 iCenterX
-                               + (float)(d
+                               + (float)(dDistance
                                * Math.Sin(angle * Math.PI / 180));
                             newOffsetP.Y =
                                 iCenterY
-                                + (float)(d
+                                + (float)(dDistance
                                 * Math.Cos(angle * Math.PI / 180));
                             break;
                         case 180:
                             newOffsetP.X =
-                                -(float)(d
+                                -(float)(dDistance
                                 * Math.Cos(angle * Math.PI / 180))
                                 + iCenterX;
                             newOffsetP.Y =
                                 iCenterY
-                                + (float)(d
+                                + (float)(dDistance
                                 * Math.Sin(angle * Math.PI / 180));
                             break;
                     }

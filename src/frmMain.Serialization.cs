@@ -168,33 +168,33 @@ namespace LaserProtect
                     }
 
                     float radiusDead = (float)(ps.dRadiusDead * ps.iGridWidth / ps.iGridWidthReal);
-                    RectangleF zoom1 = new RectangleF(iCenterX - radiusDead, iCenterY - radiusDead, radiusDead * 2, radiusDead * 2);
-                    Color c = Color.FromArgb(128, ps.colorGrid);
-                    SolidBrush sBrush = new SolidBrush(c);
+                    RectangleF rectDead = new RectangleF(iCenterX - radiusDead, iCenterY - radiusDead, radiusDead * 2, radiusDead * 2);
+                    Color color = Color.FromArgb(128, ps.colorGrid);
+                    SolidBrush sBrush = new SolidBrush(color);
                     g.SmoothingMode = System.Drawing.Drawing2D.SmoothingMode.AntiAlias;
                     if (radiusDead > 0)
                     {
-                        g.FillPie(sBrush, zoom1.X, zoom1.Y, zoom1.Width, zoom1.Height, (float)135 + iRotateAngle, 270);
+                        g.FillPie(sBrush, rectDead.X, rectDead.Y, rectDead.Width, rectDead.Height, 135 + iRotateAngle, 270);
                     }
                     sBrush.Dispose();
-                    c = Color.FromArgb(128, Color.LightGray);
-                    sBrush = new SolidBrush(c);
-                    RectangleF p = new RectangleF((float)(iCenterX - (Program.dLaserZone1Distance * 100 / dScale)), (float)(iCenterY - (Program.dLaserZone1Distance * 100 / dScale)), (float)(Program.dLaserZone1Distance * 2 * 100 / dScale), (float)(Program.dLaserZone1Distance * 2 * 100 / dScale));
-                    g.DrawEllipse(Pens.Red, p);
+                    color = Color.FromArgb(128, Color.LightGray);
+                    sBrush = new SolidBrush(color);
+                    RectangleF rectZone1 = new RectangleF((float)(iCenterX - (Program.dLaserZone1Distance * 100 / dScale)), (float)(iCenterY - (Program.dLaserZone1Distance * 100 / dScale)), (float)(Program.dLaserZone1Distance * 2 * 100 / dScale), (float)(Program.dLaserZone1Distance * 2 * 100 / dScale));
+                    g.DrawEllipse(Pens.Red, rectZone1);
                     sBrush.Dispose();
                 }
                 else
                 {
                     float radiusDead = (float)(ps.dRadiusDead * ps.iGridWidth / ps.iGridWidthReal);
-                    RectangleF zoom1 = new RectangleF(iCenterX - radiusDead, iCenterY - radiusDead, radiusDead * 2, radiusDead * 2);
-                    Color c = Color.FromArgb(128, ps.colorGrid);
-                    SolidBrush sBrush = new SolidBrush(c);
+                    RectangleF rectDead = new RectangleF(iCenterX - radiusDead, iCenterY - radiusDead, radiusDead * 2, radiusDead * 2);
+                    Color color = Color.FromArgb(128, ps.colorGrid);
+                    SolidBrush sBrush = new SolidBrush(color);
                     g.SmoothingMode = System.Drawing.Drawing2D.SmoothingMode.AntiAlias;
-                    g.FillPie(sBrush, zoom1.X, zoom1.Y, zoom1.Width, zoom1.Height, (float)135 + iRotateAngle, 270);
+                    g.FillPie(sBrush, rectDead.X, rectDead.Y, rectDead.Width, rectDead.Height, 135 + iRotateAngle, 270);
 
                     if (radiusDead > 0)
                     {
-                        g.FillPie(sBrush, zoom1.X, zoom1.Y, zoom1.Width, zoom1.Height, (float)135 + iRotateAngle, 270);
+                        g.FillPie(sBrush, rectDead.X, rectDead.Y, rectDead.Width, rectDead.Height, 135 + iRotateAngle, 270);
                     }
                     sBrush.Dispose();
 
@@ -213,45 +213,45 @@ namespace LaserProtect
                         maxDistance = Math.Sqrt(iCenterX * iCenterX + (iCenterY - pic.Height) * (iCenterY - pic.Height));
                     }
 
-                    double minDistance1 = 0;
+                    double minDistance = 0;
                     if (iCenterX <= 0 && iCenterY <= 0)
                     {
-                        minDistance1 = Math.Sqrt((iCenterX * iCenterX) + (iCenterY * iCenterY));
+                        minDistance = Math.Sqrt((iCenterX * iCenterX) + (iCenterY * iCenterY));
                     }
                     else if (iCenterX <= 0 && iCenterY > 0 && iCenterY <= pic.Height)
                     {
-                        minDistance1 = Math.Abs(iCenterX);
+                        minDistance = Math.Abs(iCenterX);
                     }
                     else if (iCenterX <= 0 && iCenterY > pic.Height)
                     {
-                        minDistance1 = Math.Sqrt(iCenterX * iCenterX + (iCenterY - pic.Height) * (iCenterY - pic.Height));
+                        minDistance = Math.Sqrt(iCenterX * iCenterX + (iCenterY - pic.Height) * (iCenterY - pic.Height));
                     }
                     else if (iCenterX > 0 && iCenterX <= pic.Width && iCenterY <= 0)
                     {
-                        minDistance1 = Math.Abs(iCenterY);
+                        minDistance = Math.Abs(iCenterY);
                     }
                     else if (iCenterX > 0 && iCenterX <= pic.Width && iCenterY > 0 && iCenterY <= pic.Height)
                     {
-                        minDistance1 = 0;
+                        minDistance = 0;
                     }
                     else if (iCenterX > 0 && iCenterX <= pic.Width && iCenterY > pic.Height)
                     {
-                        minDistance1 = Math.Abs(iCenterY - pic.Height);
+                        minDistance = Math.Abs(iCenterY - pic.Height);
                     }
                     else if (iCenterX > pic.Width && iCenterY <= 0)
                     {
-                        minDistance1 = Math.Sqrt((iCenterX - pic.Width) * (iCenterX - pic.Width) + iCenterY * iCenterY);
+                        minDistance = Math.Sqrt((iCenterX - pic.Width) * (iCenterX - pic.Width) + iCenterY * iCenterY);
                     }
                     else if (iCenterX > pic.Width && iCenterY > 0 && iCenterY <= pic.Height)
                     {
-                        minDistance1 = Math.Abs(iCenterX - pic.Width);
+                        minDistance = Math.Abs(iCenterX - pic.Width);
                     }
                     else
                     {
-                        minDistance1 = Math.Sqrt((iCenterX - pic.Width) * (iCenterX - pic.Width) + (iCenterY - pic.Height) * (iCenterY - pic.Height));
+                        minDistance = Math.Sqrt((iCenterX - pic.Width) * (iCenterX - pic.Width) + (iCenterY - pic.Height) * (iCenterY - pic.Height));
                     }
                     SolidBrush sbGrid = new SolidBrush(ps.colorGrid);
-                    for (int i = (int)minDistance1 / ps.iGridWidth; i <= maxDistance / ps.iGridWidth; i++)
+                    for (int i = (int)minDistance / ps.iGridWidth; i <= maxDistance / ps.iGridWidth; i++)
                     {
                         RectangleF rect = new RectangleF((int)(iCenterX - ps.iGridWidth * i), (int)(iCenterY - ps.iGridWidth * i), ps.iGridWidth * 2 * i, ps.iGridWidth * 2 * i);
                         g.DrawEllipse(drawPen, rect);
@@ -267,7 +267,7 @@ namespace LaserProtect
                     PointF p3 = PhysicsToScreen(new PointF((float)(Program.iMaxDistance * Math.Cos(0 * Math.PI / 180)), (float)(Program.iMaxDistance * Math.Sin(0 * Math.PI / 180))));
                     PointF p4 = PhysicsToScreen(new PointF((float)(Program.iMaxDistance * Math.Cos(30 * Math.PI / 180)), (float)(Program.iMaxDistance * Math.Sin(30 * Math.PI / 180))));
                     PointF p5 = PhysicsToScreen(new PointF((float)(Program.iMaxDistance * Math.Cos(60 * Math.PI / 180)), (float)(Program.iMaxDistance * Math.Sin(60 * Math.PI / 180))));
-                    PointF p6 = PhysicsToScreen(new PointF((float)(0), (float)Program.iMaxDistance));
+                    PointF p6 = PhysicsToScreen(new PointF(0, Program.iMaxDistance));
                     PointF p7 = PhysicsToScreen(new PointF((float)(Program.iMaxDistance * Math.Cos(120 * Math.PI / 180)), (float)(Program.iMaxDistance * Math.Sin(120 * Math.PI / 180))));
                     PointF p8 = PhysicsToScreen(new PointF((float)(Program.iMaxDistance * Math.Cos(150 * Math.PI / 180)), (float)(Program.iMaxDistance * Math.Sin(150 * Math.PI / 180))));
                     PointF p9 = PhysicsToScreen(new PointF((float)(Program.iMaxDistance * Math.Cos(180 * Math.PI / 180)), (float)(Program.iMaxDistance * Math.Sin(180 * Math.PI / 180))));
@@ -285,8 +285,8 @@ namespace LaserProtect
                     g.DrawLine(drawPen, new PointF(iCenterX, iCenterY), p10);
                     g.DrawLine(drawPen, new PointF(iCenterX, iCenterY), p11);
 
-                    RectangleF p = new RectangleF((float)(iCenterX - (Program.dLaserZone1Distance * 100 / dScale)), (float)(iCenterY - (Program.dLaserZone1Distance * 100 / dScale)), (float)(Program.dLaserZone1Distance * 2 * 100 / dScale), (float)(Program.dLaserZone1Distance * 2 * 100 / dScale));
-                    g.DrawEllipse(Pens.Red, p);
+                    RectangleF rectZone1 = new RectangleF((float)(iCenterX - (Program.dLaserZone1Distance * 100 / dScale)), (float)(iCenterY - (Program.dLaserZone1Distance * 100 / dScale)), (float)(Program.dLaserZone1Distance * 2 * 100 / dScale), (float)(Program.dLaserZone1Distance * 2 * 100 / dScale));
+                    g.DrawEllipse(Pens.Red, rectZone1);
                     #endregion
                 }
                 g.FillPie(Brushes.LightGray, rec.X, rec.Y, rec.Width, rec.Height, 45 + iRotateAngle, 90);

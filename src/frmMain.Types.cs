@@ -55,6 +55,6 @@ namespace LaserProtect
 
 		public delegate void myDedegateControl();
 
-		private delegate void ChangeTitleHandle(string nValue);
+		private delegate void ChangeTitleHandle(string strText);
 	}
 }

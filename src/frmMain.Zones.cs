@@ -49,19 +49,19 @@ namespace LaserProtect
                 {
                     for (int i = 0; i < Program.iPointCountFront; i++)
                     {
-                        PointF p1 = PhysicsToScreenFront(pts[i]);
+                        PointF pScreen = PhysicsToScreenFront(pts[i]);
 
                         // Points with no screen position are not drawn in dot mode.
-                        if (p1.IsEmpty) continue;
+                        if (pScreen.IsEmpty) continue;
                         // A 4x4 square centred on the point.
-                        RectangleF rect = new RectangleF(p1.X - 2, p1.Y - 2, 4, 4);
+                        RectangleF rect = new RectangleF(pScreen.X - 2, pScreen.Y - 2, 4, 4);
 
                         g.FillRectangle(Brushes.Cyan, rect);
                     }
 
                 }
             }
-            catch (Exception e)
+            catch (Exception)
             {
                 MessageBox.Show("选择点绘制错误！");
                 return;
@@ -91,7 +91,7 @@ namespace LaserProtect
                     g.DrawRectangle(Pens.Blue, rect.X, rect.Y, rect.Width, rect.Height);
                 }
             }
-            catch (Exception e)
+            catch (Exception)
             {
                 MessageBox.Show("选择点绘制错误！");
                 return;
@@ -112,35 +112,34 @@ namespace LaserProtect
             try
             {
                 //正常情况下生成的区域都是封闭区域，未封闭的认为是下位机处理防护区域产生的开口区域，避免连接生成几条直线的错误
-                ArrayList alAlarmField = new ArrayList();
-                // Note the pairing used below: points from pProtectField go into alAlarmField and
-                // points from pAlarmField go into alProtectField. The colour rules further down
-                // follow these list names, not the array names.
-                ArrayList alProtectField = new ArrayList();
-                ArrayList alProtectZone3 = new ArrayList(); //Zone3柔性区域
+                ArrayList alProtect = new ArrayList();
+                // Points from pProtectField go into alProtect and points from pAlarmField go into
+                // alAlarm.
+                ArrayList alAlarm = new ArrayList();
+                ArrayList alZone3 = new ArrayList(); //Zone3柔性区域
 
 
                 //初始化
-                ArrayList arl = new ArrayList();
-                // arl, arl1 and arl2 take the points after a split for the first, second and third
-                // lists in the same order.
-                ArrayList arl1 = new ArrayList();
-                ArrayList arl2 = new ArrayList();
+                ArrayList alProtectRest = new ArrayList();
+                // alProtectRest, alAlarmRest and alZone3Rest take the points after a split for
+                // alProtect, alAlarm and alZone3 in the same order.
+                ArrayList alAlarmRest = new ArrayList();
+                ArrayList alZone3Rest = new ArrayList();
                 // -1 means no point of that zone has been met yet. Afterwards it holds the index
                 // of the last point placed in the first list.
-                int iStart = -1;
-                int iStart1 = -1;
-                int iStart2 = -1;
+                int iLastProtect = -1;
+                int iLastAlarm = -1;
+                int iLastZone3 = -1;
                 
                 // Each list is seeded with the centre, so a list with Count 1 holds no real point
                 // and is skipped when drawing.
-                alAlarmField.Add(new PointF(iCenterX, iCenterY));
-                alProtectField.Add(new PointF(iCenterX, iCenterY));
-                alProtectZone3.Add(new PointF(iCenterX, iCenterY));
+                alProtect.Add(new PointF(iCenterX, iCenterY));
+                alAlarm.Add(new PointF(iCenterX, iCenterY));
+                alZone3.Add(new PointF(iCenterX, iCenterY));
 
-                arl.Add(new PointF(iCenterX, iCenterY));
-                arl1.Add(new PointF(iCenterX, iCenterY));
-                arl2.Add(new PointF(iCenterX, iCenterY));
+                alProtectRest.Add(new PointF(iCenterX, iCenterY));
+                alAlarmRest.Add(new PointF(iCenterX, iCenterY));
+                alZone3Rest.Add(new PointF(iCenterX, iCenterY));
                 for (int i = 0 ; i < Program.iPointCount; i++)
                 {
                     if (!(pProtectField[i].IsEmpty))
@@ -149,79 +148,79 @@ namespace LaserProtect
 
                         // Once the second list has taken a point, every later point goes there
                         // too; a zone is split at most once.
-                        if (!(arl.Count > 1))
+                        if (!(alProtectRest.Count > 1))
                         {
-                            if (iStart == -1)
+                            if (iLastProtect == -1)
                             {
-                                iStart = i;
-                                alAlarmField.Add(pProtectField[i]);
+                                iLastProtect = i;
+                                alProtect.Add(pProtectField[i]);
                             }
-                            else if (i - iStart < 360)
+                            else if (i - iLastProtect < 360)
                             {
-                                iStart = i;
-                                alAlarmField.Add(pProtectField[i]);
+                                iLastProtect = i;
+                                alProtect.Add(pProtectField[i]);
                             }
                             else
                             {
                                 // The first point after a long gap starts the second polygon.
-                                arl.Add(pProtectField[i]);
+                                alProtectRest.Add(pProtectField[i]);
                             }
                         }
                         else
                         {
-                            arl.Add(pProtectField[i]);
+                            alProtectRest.Add(pProtectField[i]);
                         }
                         #endregion
                     }
                     if (!(pAlarmField[i].IsEmpty))
                     {
                         #region "区域判断"
-                        if (!(arl1.Count > 1))
+                        if (!(alAlarmRest.Count > 1))
                         {
-                            if (iStart1 == -1)
+                            if (iLastAlarm == -1)
                             {
-                                iStart1 = i;
-                                alProtectField.Add(pAlarmField[i]);
+                                iLastAlarm = i;
+                                alAlarm.Add(pAlarmField[i]);
                             }
-                            else if (i - iStart1 < 360)
+                            else if (i - iLastAlarm < 360)
                             {
-                                iStart1 = i;
-                                alProtectField.Add(pAlarmField[i]);
+                                iLastAlarm = i;
+                                alAlarm.Add(pAlarmField[i]);
                             }
                             else
                             {
-                                arl1.Add(pAlarmField[i]);
+                                alAlarmRest.Add(pAlarmField[i]);
                             }
                         }
                         else
                         {
-                            arl1.Add(pAlarmField[i]);
+                            alAlarmRest.Add(pAlarmField[i]);
                         }
                         #endregion
                     }
                     if(!(pProtectZone3[i].IsEmpty))
                     {
                         #region "区域判断"
-                        if (!(arl2.Count > 1))
+                        if (!(alZone3Rest.Count > 1))
                         {
-                            if (iStart2 == -1)
+                            if (iLastZone3 == -1)
                             {
-                                iStart2 = i;
-                                alProtectZone3.Add(pProtectZone3[i]);
+                                iLastZone3 = i;
+                                alZone3.Add(pProtectZone3[i]);
                             }
-                            else if (i - iStart2 < 360)
+                            else if (i - iLastZone3 < 360)
                             {
-                                iStart2 = i;
-                                alProtectZone3.Add(pProtectZone3[i]);
+                                iLastZone3 = i;
+                                alZone3.Add(pProtectZone3[i]);
                             }
                             else
                             {
-                                arl2.Add(pProtectZone3[i]);
+                                alZone3Rest.Add(pProtectZone3[i]);
                             }
                         }
                         else
                         {
-                            arl2.Add(pProtectZone3[i]);
+                            alZone3Rest.Add(pProtectZone3[i]);
                         }
                         #endregion
                     }
@@ -229,41 +228,41 @@ namespace LaserProtect
 
                 // The lists are copied into arrays because DrawPolygon and FillPolygon take
                 // PointF[].
-                int iCount = alAlarmField.Count;
-                int iCount1 = alProtectField.Count;
-                int iCount2 = alProtectZone3.Count;
-                int iCount3 = arl.Count;
-                int iCount4 = arl1.Count;
-                int iCount5 = arl2.Count;
-                PointF[] p = new PointF[iCount];
-                PointF[] p1 = new PointF[iCount1];
-                PointF[] p2 = new PointF[iCount2];
-                PointF[] p3 = new PointF[iCount3];
-                PointF[] p4 = new PointF[iCount4];
-                PointF[] p5 = new PointF[iCount5];
-                for (int i = 0; i < iCount; i++)
+                int iCountProtect = alProtect.Count;
+                int iCountAlarm = alAlarm.Count;
+                int iCountZone3 = alZone3.Count;
+                int iCountProtectRest = alProtectRest.Count;
+                int iCountAlarmRest = alAlarmRest.Count;
+                int iCountZone3Rest = alZone3Rest.Count;
+                PointF[] ptsProtect = new PointF[iCountProtect];
+                PointF[] ptsAlarm = new PointF[iCountAlarm];
+                PointF[] ptsZone3 = new PointF[iCountZone3];
+                PointF[] ptsProtectRest = new PointF[iCountProtectRest];
+                PointF[] ptsAlarmRest = new PointF[iCountAlarmRest];
+                PointF[] ptsZone3Rest = new PointF[iCountZone3Rest];
+                for (int i = 0; i < iCountProtect; i++)
                 {
-                    p[i] = (PointF)(alAlarmField[i]);
+                    ptsProtect[i] = (PointF)(alProtect[i]);
                 }
-                for (int i = 0; i < iCount3; i++)
+                for (int i = 0; i < iCountProtectRest; i++)
                 {
-                    p3[i] = (PointF)(arl[i]);
+                    ptsProtectRest[i] = (PointF)(alProtectRest[i]);
                 }
-                for (int i = 0; i < iCount1; i++)
+                for (int i = 0; i < iCountAlarm; i++)
                 {
-                    p1[i] = (PointF)(alProtectField[i]);
+                    ptsAlarm[i] = (PointF)(alAlarm[i]);
                 }
-                for (int i = 0; i < iCount5; i++)
+                for (int i = 0; i < iCountZone3Rest; i++)
                 {
-                    p5[i] = (PointF)(arl2[i]);
+                    ptsZone3Rest[i] = (PointF)(alZone3Rest[i]);
                 }
-                for (int i = 0; i < iCount2; i++)
+                for (int i = 0; i < iCountZone3; i++)
                 {
-                    p2[i] = (PointF)(alProtectZone3[i]);
+                    ptsZone3[i] = (PointF)(alZone3[i]);
                 }
-                for (int i = 0; i < iCount4; i++)
+                for (int i = 0; i < iCountAlarmRest; i++)
                 {
-                    p4[i] = (PointF)(arl1[i]);
+                    ptsAlarmRest[i] = (PointF)(alAlarmRest[i]);
                 }
                 
                 // Antialiasing is set before any fill so that polygon edges are smoothed.
@@ -280,219 +279,219 @@ namespace LaserProtect
                     // The third zone is drawn only in operate modes 2 and 3.
                     if (iOperateMode == 2 || iOperateMode == 3)
                     {
-                        if (iCount2 > 1)
+                        if (iCountZone3 > 1)
                         {
-                            g.DrawPolygon(Pens.DarkGray, p2);
+                            g.DrawPolygon(Pens.DarkGray, ptsZone3);
                             color = Color.FromArgb(128, Color.Gray);
                             brush = new SolidBrush(color);
-                            g.FillPolygon(brush, p2);
+                            g.FillPolygon(brush, ptsZone3);
                             brush.Dispose();
                         }
-                        if (iCount5 > 1)
+                        if (iCountZone3Rest > 1)
                         {
-                            g.DrawPolygon(Pens.DarkGray,p5);
+                            g.DrawPolygon(Pens.DarkGray,ptsZone3Rest);
                             color = Color.FromArgb(128, Color.Gray);
                             brush = new SolidBrush(color);
-                            g.FillPolygon(brush, p5);
+                            g.FillPolygon(brush, ptsZone3Rest);
                             brush.Dispose();
                         }
                     }
-                    if (iCount1 > 1)
+                    if (iCountAlarm > 1)
                     {
-                        g.DrawPolygon(Pens.DarkGray, p1);
+                        g.DrawPolygon(Pens.DarkGray, ptsAlarm);
                         color = Color.FromArgb(128, Color.Gray);
                         brush = new SolidBrush(color);
-                        g.FillPolygon(brush, p1);
+                        g.FillPolygon(brush, ptsAlarm);
                         brush.Dispose();
                     }
-                    if (iCount4 > 1)
+                    if (iCountAlarmRest > 1)
                     {
-                        g.DrawPolygon(Pens.DarkGray, p4);
+                        g.DrawPolygon(Pens.DarkGray, ptsAlarmRest);
                         color = Color.FromArgb(128, Color.Gray);
                         brush = new SolidBrush(color);
-                        g.FillPolygon(brush, p4);
+                        g.FillPolygon(brush, ptsAlarmRest);
                         brush.Dispose();
                     }
-                    // With field 0 selected, the alAlarmField lists are the ones drawn in dark
+                    // With field 0 selected, the alProtect lists are the ones drawn in dark
                     // red.
-                    if (iCount > 1)
+                    if (iCountProtect > 1)
                     {
-                        g.DrawPolygon(Pens.DarkGray, p);
+                        g.DrawPolygon(Pens.DarkGray, ptsProtect);
                         color = Color.FromArgb(128, Color.DarkRed);
                         brush = new SolidBrush(color);
-                        g.FillPolygon(brush, p);
+                        g.FillPolygon(brush, ptsProtect);
                         brush.Dispose();
                     }
-                    if (iCount3 > 1)
+                    if (iCountProtectRest > 1)
                     {
-                        g.DrawPolygon(Pens.DarkGray, p3);
+                        g.DrawPolygon(Pens.DarkGray, ptsProtectRest);
                         color = Color.FromArgb(128, Color.DarkRed);
                         brush = new SolidBrush(color);
-                        g.FillPolygon(brush, p3);
+                        g.FillPolygon(brush, ptsProtectRest);
                         brush.Dispose();
                     }
                 }
                 else if (iFieldSelected == 1)
                 {
-                    if (iCount > 1)
+                    if (iCountProtect > 1)
                     {
-                        g.DrawPolygon(Pens.DarkGray, p);
+                        g.DrawPolygon(Pens.DarkGray, ptsProtect);
                         color = Color.FromArgb(128, Color.Gray);
                         brush = new SolidBrush(color);
-                        g.FillPolygon(brush, p);
+                        g.FillPolygon(brush, ptsProtect);
                         brush.Dispose();
                     }
 
-                    if (iCount3 > 1)
+                    if (iCountProtectRest > 1)
                     {
-                        g.DrawPolygon(Pens.DarkGray, p3);
+                        g.DrawPolygon(Pens.DarkGray, ptsProtectRest);
                         color = Color.FromArgb(128, Color.Gray);
                         brush = new SolidBrush(color);
-                        g.FillPolygon(brush, p3);
+                        g.FillPolygon(brush, ptsProtectRest);
                         brush.Dispose();
                     }
 
                     if (iOperateMode == 2 || iOperateMode == 3)
                     {
-                        if (iCount2 > 1)
+                        if (iCountZone3 > 1)
                         {
-                            g.DrawPolygon(Pens.DarkGray,p2);
+                            g.DrawPolygon(Pens.DarkGray,ptsZone3);
                             color = Color.FromArgb(128, Color.Gray);
                             brush = new SolidBrush(color);
-                            g.FillPolygon(brush, p2);
+                            g.FillPolygon(brush, ptsZone3);
                             brush.Dispose();
                         }
-                        if (iCount5 > 1)
+                        if (iCountZone3Rest > 1)
                         {
-                            g.DrawPolygon(Pens.DarkGray,p5);
+                            g.DrawPolygon(Pens.DarkGray,ptsZone3Rest);
                             color = Color.FromArgb(128, Color.Gray);
                             brush = new SolidBrush(color);
-                            g.FillPolygon(brush, p5);
+                            g.FillPolygon(brush, ptsZone3Rest);
                             brush.Dispose();
                         }
                     }
 
-                    // With field 1 selected, the alProtectField lists are orange in modes 0 and 2
+                    // With field 1 selected, the alAlarm lists are orange in modes 0 and 2
                     // and dark red otherwise.
-                    if (iCount1 > 1)
+                    if (iCountAlarm > 1)
                     {
                         if (iOperateMode == 0 || iOperateMode == 2)
                         {
-                            g.DrawPolygon(Pens.DarkGray, p1);
+                            g.DrawPolygon(Pens.DarkGray, ptsAlarm);
                             color = Color.FromArgb(128, Color.DarkOrange);
                             brush = new SolidBrush(color);
-                            g.FillPolygon(brush, p1);
+                            g.FillPolygon(brush, ptsAlarm);
                             brush.Dispose();
                         }
                         else
                         {
-                            g.DrawPolygon(Pens.DarkGray, p1);
+                            g.DrawPolygon(Pens.DarkGray, ptsAlarm);
                             color = Color.FromArgb(128, Color.DarkRed);
                             brush = new SolidBrush(color);
-                            g.FillPolygon(brush, p1);
+                            g.FillPolygon(brush, ptsAlarm);
                             brush.Dispose();
                         }
                     }
-                    if (iCount4 > 1)
+                    if (iCountAlarmRest > 1)
                     {
                         if (iOperateMode == 0 || iOperateMode == 2)
                         {
-                            g.DrawPolygon(Pens.DarkGray, p4);
+                            g.DrawPolygon(Pens.DarkGray, ptsAlarmRest);
                             color = Color.FromArgb(128, Color.DarkOrange);
                             brush = new SolidBrush(color);
-                            g.FillPolygon(brush, p4);
+                            g.FillPolygon(brush, ptsAlarmRest);
                             brush.Dispose();
                         }
                         else
                         {
-                            g.DrawPolygon(Pens.DarkGray, p4);
+                            g.DrawPolygon(Pens.DarkGray, ptsAlarmRest);
                             color = Color.FromArgb(128, Color.DarkRed);
                             brush = new SolidBrush(color);
-                            g.FillPolygon(brush, p4);
+                            g.FillPolygon(brush, ptsAlarmRest);
                             brush.Dispose();
                         }
                     }
                 }
                 else if (iFieldSelected == 2)
                 {
-                    if (iCount > 1)
+                    if (iCountProtect > 1)
                     {
-                        g.DrawPolygon(Pens.DarkGray, p);
+                        g.DrawPolygon(Pens.DarkGray, ptsProtect);
                         color = Color.FromArgb(128, Color.Gray);
                         brush = new SolidBrush(color);
-                        g.FillPolygon(brush, p);
+                        g.FillPolygon(brush, ptsProtect);
                         brush.Dispose();
                     }
-                    if (iCount3 > 1)
+                    if (iCountProtectRest > 1)
                     {
-                        g.DrawPolygon(Pens.DarkGray, p3);
+                        g.DrawPolygon(Pens.DarkGray, ptsProtectRest);
                         color = Color.FromArgb(128, Color.Gray);
                         brush = new SolidBrush(color);
-                        g.FillPolygon(brush, p3);
+                        g.FillPolygon(brush, ptsProtectRest);
                         brush.Dispose();
                     }
-                    if (iCount1 > 1)
+                    if (iCountAlarm > 1)
                     {
-                        g.DrawPolygon(Pens.DarkGray, p1);
+                        g.DrawPolygon(Pens.DarkGray, ptsAlarm);
                         color = Color.FromArgb(128, Color.Gray);
                         brush = new SolidBrush(color);
-                        g.FillPolygon(brush, p1);
+                        g.FillPolygon(brush, ptsAlarm);
                         brush.Dispose();
                     }
-                    if (iCount4 > 1)
+                    if (iCountAlarmRest > 1)
                     {
-                        g.DrawPolygon(Pens.DarkGray,p4);
+                        g.DrawPolygon(Pens.DarkGray,ptsAlarmRest);
                         color = Color.FromArgb(128, Color.Gray);
                         brush = new SolidBrush(color);
-                        g.FillPolygon(brush, p4);
+                        g.FillPolygon(brush, ptsAlarmRest);
                         brush.Dispose();
                     }
                     // With field 2 selected, the third zone is yellow in mode 2 and dark red in
                     // mode 3. In any other mode it is not drawn at all.
-                    if (iCount2 > 1)
+                    if (iCountZone3 > 1)
                     {
                     
                         if (iOperateMode == 2)
                         {
-                            g.DrawPolygon(Pens.DarkGray,p2);
+                            g.DrawPolygon(Pens.DarkGray,ptsZone3);
                             color = Color.FromArgb(128, Color.Yellow);
                             brush = new SolidBrush(color);
-                            g.FillPolygon(brush, p2);
+                            g.FillPolygon(brush, ptsZone3);
                             brush.Dispose();
                         }
                         else if (iOperateMode == 3)
                         {
-                            g.DrawPolygon(Pens.DarkGray, p2);
+                            g.DrawPolygon(Pens.DarkGray, ptsZone3);
                             color = Color.FromArgb(128, Color.DarkRed);
                             brush = new SolidBrush(color);
-                            g.FillPolygon(brush, p2);
+                            g.FillPolygon(brush, ptsZone3);
                             brush.Dispose();
                         }
                     }
-                    if (iCount5 > 1)
+                    if (iCountZone3Rest > 1)
                     {
                         
                         if (iOperateMode == 2)
                         {
-                            g.DrawPolygon(Pens.DarkGray, p5);
+                            g.DrawPolygon(Pens.DarkGray, ptsZone3Rest);
                             color = Color.FromArgb(128, Color.Yellow);
                             brush = new SolidBrush(color);
-                            g.FillPolygon(brush, p5);
+                            g.FillPolygon(brush, ptsZone3Rest);
                             brush.Dispose();
                         }
                         else if (iOperateMode == 3)
                         {
-                            g.DrawPolygon(Pens.DarkGray, p5);
+                            g.DrawPolygon(Pens.DarkGray, ptsZone3Rest);
                             color = Color.FromArgb(128, Color.DarkRed);
                             brush = new SolidBrush(color);
-                            g.FillPolygon(brush, p5);
+                            g.FillPolygon(brush, ptsZone3Rest);
                             brush.Dispose();
                         }
                     }
                 }
             }
 
-            catch (Exception e)
+            catch (Exception)
             {
                 MessageBox.Show("绘制所有区域错误！");
                 return;
@@ -570,7 +569,7 @@ namespace LaserProtect
                 }
                 return dAngle;
             }
-            catch (Exception ex)
+            catch (Exception)
             {
                 // On failure the angle falls back to 0 after the message.
                 MessageBox.Show("角度计算错误！");
@@ -630,7 +629,7 @@ namespace LaserProtect
                 }
                 return dAngle;
             }
-            catch (Exception ex)
+            catch (Exception)
             {
                 MessageBox.Show("角度计算错误！");
                 return 0;
@@ -661,8 +660,7 @@ namespace LaserProtect
             {
                 PointF p = PointF.Empty;
                 double r = System.Math.Sqrt(System.Math.Pow(x - iCenterX, 2) + System.Math.Pow(y - iCenterY, 2));
-                // The second device branch compares with iInfoSoftVerBit, a field value, not a
-                // constant.
+                // The second device branch is device type 58, the LED model.
                 if (iDeviceType == 170)
                 {
                     if (iOperateMode == 0)
@@ -700,7 +698,7 @@ namespace LaserProtect
                         if (r * this.dScale / 100 > Program.dLaserZone1Distance) r = Program.dLaserZone1Distance * 100 / this.dScale;
                     }
                 }
-                else if (iDeviceType == iInfoSoftVerBit)
+                else if (iDeviceType == 58)
                 {
                     if (iOperateMode == 0)
                     {
@@ -964,7 +962,7 @@ namespace LaserProtect
                 }
                 return p;
             }
-            catch (Exception ex)
+            catch (Exception)
             {
                 MessageBox.Show("计算点坐标错误！");
                 // On failure an empty point is returned, which callers read as "no point".
@@ -983,7 +981,7 @@ namespace LaserProtect
                 if (!(pS.IsEmpty) && !(pE.IsEmpty))
                     g.DrawLine(Pens.DarkGray, pS, pE);
             }
-            catch (Exception e)
+            catch (Exception)
             {
                 MessageBox.Show("绘制临时线错误！");
                 return;
@@ -1027,7 +1025,7 @@ namespace LaserProtect
                 }
 
             }
-            catch (Exception e)
+            catch (Exception)
             {
                 MessageBox.Show("插入直线段数据错误！");
                 return;
@@ -1112,7 +1110,7 @@ namespace LaserProtect
                     bSaved = false;
                 }
             }
-            catch (Exception e)
+            catch (Exception)
             {
                 MessageBox.Show("插入直线段数据错误！");
                 return;
@@ -1168,7 +1166,7 @@ namespace LaserProtect
                             break;
                     }
                 }
-            catch (Exception e)
+            catch (Exception)
             {
                 MessageBox.Show("设置扇区起始点错误！");
                 return;

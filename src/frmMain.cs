@@ -196,7 +196,7 @@ namespace LaserProtect
         /// 向串口发送读白噪声命令
         /// </summary>
         /// <returns></returns>
-        private bool ReadCaseSet(int iad)
+        private bool ReadCaseSet(int iAddress)
         {
             try
             {
@@ -209,11 +209,11 @@ namespace LaserProtect
                 byte[] bCommand = new byte[6];
                 bCommand[0] = 0xaa;
                 bCommand[1] = 0xa5;
-                // Splits iad into a high byte and a low byte, so 300 becomes 0x01, 0x2C. The cast
-                // keeps only the low 8 bits of iad / 256, so values above 65535 lose their upper
+                // Splits iAddress into a high byte and a low byte, so 300 becomes 0x01, 0x2C. The cast
+                // keeps only the low 8 bits of iAddress / 256, so values above 65535 lose their upper
                 // part.
-                bCommand[2] = (byte)(iad / 256);
-                bCommand[3] = (byte)(iad % 256);
+                bCommand[2] = (byte)(iAddress / 256);
+                bCommand[3] = (byte)(iAddress % 256);
                 // The frame in bsnd is always 8 bytes: six command bytes and then two checksum
                 // bytes. Bytes 4 and 5 stay zero here because the array is freshly allocated.
                 bCommand.CopyTo(bsnd, 0);
@@ -460,8 +460,8 @@ namespace LaserProtect
                     // 0x2C give 1*256 + 44 = 300. iValR must hold at least 2 * Program.iPointCount
                     // bytes. An out-of-range read lands in the empty catch, so points from that
                     // index on keep their previous values.
-                    int tmpi = iValR[i * 2] * 256 + iValR[i * 2 + 1];
-                    pts[i] = getPoint(i, tmpi);
+                    int iDistance = iValR[i * 2] * 256 + iValR[i * 2 + 1];
+                    pts[i] = getPoint(i, iDistance);
                 }
             }
             catch
@@ -678,36 +678,36 @@ namespace LaserProtect
                     // The amplitude read is a chain of four stages. 0x71 and 0x72 fill
                     // iADCBase[0..7], and 0x73 and 0x74 fill iADC[0..7]. Each stage requests the
                     // next one, and only 0x74 ends the chain, sets mode 2 and marks bReadAdcDone.
-                    switch ((int)bTemp[1])
+                    switch (bTemp[1])
                     {
                         case 0x71:
-                            iADCBase[0] = (int)bTemp[2];
-                            iADCBase[1] = (int)bTemp[3];
-                            iADCBase[2] = (int)bTemp[4];
-                            iADCBase[3] = (int)bTemp[5];
+                            iADCBase[0] = bTemp[2];
+                            iADCBase[1] = bTemp[3];
+                            iADCBase[2] = bTemp[4];
+                            iADCBase[3] = bTemp[5];
                             // Asks for stage 2. Its reply comes back through this method with
                             // command byte 0x72.
                             ReadSignalAmplitude(2);
                             break;
                         case 0x72:
-                            iADCBase[4] = (int)bTemp[2];
-                            iADCBase[5] = (int)bTemp[3];
-                            iADCBase[6] = (int)bTemp[4];
-                            iADCBase[7] = (int)bTemp[5];
+                            iADCBase[4] = bTemp[2];
+                            iADCBase[5] = bTemp[3];
+                            iADCBase[6] = bTemp[4];
+                            iADCBase[7] = bTemp[5];
                             ReadSignalAmplitude(3);
                             break;
                         case 0x73:
-                            iADC[0] = (int)bTemp[2];
-                            iADC[1] = (int)bTemp[3];
-                            iADC[2] = (int)bTemp[4];
-                            iADC[3] = (int)bTemp[5];
+                            iADC[0] = bTemp[2];
+                            iADC[1] = bTemp[3];
+                            iADC[2] = bTemp[4];
+                            iADC[3] = bTemp[5];
                             ReadSignalAmplitude(4);
                             break;
                         case 0x74:
-                            iADC[4] = (int)bTemp[2];
-                            iADC[5] = (int)bTemp[3];
-                            iADC[6] = (int)bTemp[4];
-                            iADC[7] = (int)bTemp[5];
+                            iADC[4] = bTemp[2];
+                            iADC[5] = bTemp[3];
+                            iADC[6] = bTemp[4];
+                            iADC[7] = bTemp[5];
                             iCommunictionMode = 2;
                             this.bReadAdcDone = true;
                             this.InitTools();
@@ -822,10 +822,10 @@ namespace LaserProtect
                 int iHeight = pic.Height;
                 Pen pen = Pens.Gray;
 
-                // p is real distance units per pixel, times 100, computed in integer arithmetic
+                // dUnitsPerPixel is real distance units per pixel, times 100, computed in integer arithmetic
                 // before widening to double. For example, iGridWidthReal 5 and iGridWidth 50 give
                 // 500 / 50 = 10, and 3 and 40 give 300 / 40 = 7.
-                double p = psScan.iGridWidthReal * 100 / psScan.iGridWidth;
+                double dUnitsPerPixel = psScan.iGridWidthReal * 100 / psScan.iGridWidth;
 
                 // Draws 100 grid lines in each direction from the scan centre. Each label is the
                 // real distance i * iGridWidthReal.
@@ -866,7 +866,7 @@ namespace LaserProtect
                     // down. A pie starting at 135 with a 270 sweep ends at 45 and leaves a
                     // 90-degree gap below the centre. iRotateAngle turns that gap with the device
                     // rotation.
-                    g.FillPie(aBrush, rect, (float)(135 + iRotateAngle), 270);
+                    g.FillPie(aBrush, rect, 135 + iRotateAngle, 270);
                 }
 
                 // This default rectangle is replaced in every branch that draws with it, and again
@@ -879,22 +879,22 @@ namespace LaserProtect
                 {
                     if (psScan.iOperateMode == 0)
                     {
-                    // Zone radii are real distances divided by p. With p = 10, 200000 / 10 gives a
+                    // Zone radii are real distances divided by dUnitsPerPixel. With dUnitsPerPixel = 10, 200000 / 10 gives a
                     // 20000 px radius, and the rectangle side is twice the radius.
-                    rectf = new RectangleF((float)(iScanCenterX - 200000 / p), (float)(iScanCenterY - 200000 / p), (float)(400000 / p), (float)(400000 / p));
+                    rectf = new RectangleF((float)(iScanCenterX - 200000 / dUnitsPerPixel), (float)(iScanCenterY - 200000 / dUnitsPerPixel), (float)(400000 / dUnitsPerPixel), (float)(400000 / dUnitsPerPixel));
                     g.DrawPie(Pens.DarkOrange, rectf, 135, 270);
                     }
                     else if (psScan.iOperateMode == 2)
                     { 
                     // In mode 2, a second, larger arc is drawn in yellow around the orange one.
-                    rectf = new RectangleF((float)(iScanCenterX - 200000 / p), (float)(iScanCenterY - 200000 / p), (float)(400000 / p), (float)(400000 / p));
+                    rectf = new RectangleF((float)(iScanCenterX - 200000 / dUnitsPerPixel), (float)(iScanCenterY - 200000 / dUnitsPerPixel), (float)(400000 / dUnitsPerPixel), (float)(400000 / dUnitsPerPixel));
                     g.DrawPie(Pens.DarkOrange, rectf, 135, 270);
-                    rectf = new RectangleF((float)(iScanCenterX - 300000 / p), (float)(iScanCenterY - 300000 / p), (float)(600000 / p), (float)(600000 / p));
+                    rectf = new RectangleF((float)(iScanCenterX - 300000 / dUnitsPerPixel), (float)(iScanCenterY - 300000 / dUnitsPerPixel), (float)(600000 / dUnitsPerPixel), (float)(600000 / dUnitsPerPixel));
                     g.DrawPie(Pens.Yellow, rectf, 135, 270);
                     }
-                    // dLaserZone1Distance is multiplied by 100 so it uses the same scale as p
+                    // dLaserZone1Distance is multiplied by 100 so it uses the same scale as dUnitsPerPixel
                     // before conversion to pixels. For example, 50 * 100 / 10 = 500 px radius.
-                    rectf = new RectangleF((float)(iScanCenterX - Program.dLaserZone1Distance * 100 / p), (float)(iScanCenterY - Program.dLaserZone1Distance * 100 / p), (float)(2 * Program.dLaserZone1Distance * 100 / p), (float)(2 * Program.dLaserZone1Distance * 100 / p));
+                    rectf = new RectangleF((float)(iScanCenterX - Program.dLaserZone1Distance * 100 / dUnitsPerPixel), (float)(iScanCenterY - Program.dLaserZone1Distance * 100 / dUnitsPerPixel), (float)(2 * Program.dLaserZone1Distance * 100 / dUnitsPerPixel), (float)(2 * Program.dLaserZone1Distance * 100 / dUnitsPerPixel));
                     g.DrawPie(Pens.DarkRed, rectf, 135, 270);
                 }
                 else
@@ -902,18 +902,18 @@ namespace LaserProtect
                     {
                         if (psScan.iOperateMode == 0) 
                         {
-                        rectf = new RectangleF((float)(iScanCenterX - 60000 / p), (float)(iScanCenterY - 60000 / p), (float)(120000 / p), (float)(120000 / p));
+                        rectf = new RectangleF((float)(iScanCenterX - 60000 / dUnitsPerPixel), (float)(iScanCenterY - 60000 / dUnitsPerPixel), (float)(120000 / dUnitsPerPixel), (float)(120000 / dUnitsPerPixel));
                         g.DrawPie(Pens.DarkOrange, rectf, 135, 270);
                         }
                         // For type 1 the dark red arc is drawn in every operate mode. The orange
                         // arc is drawn only in mode 0.
-                        rectf = new RectangleF((float)(iScanCenterX - 30000 / p), (float)(iScanCenterY - 30000 / p), (float)(60000 / p), (float)(60000 / p));
-                        g.DrawPie(Pens.DarkRed, rectf, (float)135, (float)270);
+                        rectf = new RectangleF((float)(iScanCenterX - 30000 / dUnitsPerPixel), (float)(iScanCenterY - 30000 / dUnitsPerPixel), (float)(60000 / dUnitsPerPixel), (float)(60000 / dUnitsPerPixel));
+                        g.DrawPie(Pens.DarkRed, rectf, 135, 270);
                     }
-                rectf = new RectangleF((float)(iScanCenterX - 1000000 / p), (float)(iScanCenterY - 1000000 / p), (float)(2000000 / p), (float)(2000000 / p));
+                rectf = new RectangleF((float)(iScanCenterX - 1000000 / dUnitsPerPixel), (float)(iScanCenterY - 1000000 / dUnitsPerPixel), (float)(2000000 / dUnitsPerPixel), (float)(2000000 / dUnitsPerPixel));
                 // Fills the 90-degree wedge from 45 to 135 that the 270-degree zone arcs leave
                 // open, which marks the unscanned sector below the centre.
-                g.FillPie(Brushes.LightGray, (float)(iScanCenterX - 1000000 / p), (float)(iScanCenterY - 1000000 / p), (float)(2000000 / p), (float)(2000000 / p), 45, 90);
+                g.FillPie(Brushes.LightGray, (float)(iScanCenterX - 1000000 / dUnitsPerPixel), (float)(iScanCenterY - 1000000 / dUnitsPerPixel), (float)(2000000 / dUnitsPerPixel), (float)(2000000 / dUnitsPerPixel), 45, 90);
                 g.DrawEllipse(Pens.LightGray, rectf);
                 aBrush.Dispose();
             }
