@@ -83,15 +83,15 @@ namespace LaserProtect
                 }
             }
             byte[] bCheckSum = new byte[2]; //临时变量，校验和
-            int i32 = 0;
+            int iDistance = 0;
             for (Int32 i = 0; i < Program.iPointCount; i++)
             {
                 // Each point becomes its distance from the origin, truncated and sent high byte
                 // first. For example, (300,400) gives 500, sent as 0x01 0xF4. Distances above
                 // 65535 lose their upper bits.
-                i32 = (int)Math.Sqrt(Math.Pow(pfPoint[i].X, 2) + Math.Pow(pfPoint[i].Y, 2));
-                bnd[i * 2 + 2] = (byte)(i32 >> 8);
-                bnd[i * 2 + 3] = (byte)(i32);
+                iDistance = (int)Math.Sqrt(Math.Pow(pfPoint[i].X, 2) + Math.Pow(pfPoint[i].Y, 2));
+                bnd[i * 2 + 2] = (byte)(iDistance >> 8);
+                bnd[i * 2 + 3] = (byte)(iDistance);
             }
             bnd.CopyTo(bsnd, 0);
             bCheckSum = ps.DoCheckSum(bnd);

@@ -126,7 +126,7 @@ namespace LaserProtect
                         bsnd[1] = 0x00;
                         bsnd[2] = 0x06;
 
-                        bsnd[4] = 0x04;                         //data
+                        bsnd[4] = (Byte)CommandEnum.read_configure;    //data
                         bsnd[5] = 0x00;
                         bsnd[6] = 0x00;
                         bsnd[7] = 0x00;
@@ -251,7 +251,7 @@ namespace LaserProtect
                         bsnd[2] = 0x07;
 
                         //data
-                        bsnd[4] = 0x11;
+                        bsnd[4] = (Byte)CommandEnum.Query_x_times;
                         bsnd[5] = (Byte)(Program.iStartNumber >> 8);
                         bsnd[6] = (Byte)Program.iStartNumber;
                         bsnd[7] = (Byte)(Program.iEndNumber >> 8);
@@ -271,7 +271,7 @@ namespace LaserProtect
                         bsnd[1] = 0x00;
                         bsnd[2] = 0x06;
 
-                        bsnd[4] = 0x04;                         //data
+                        bsnd[4] = (Byte)CommandEnum.read_configure;    //data
                         bsnd[5] = 0x00;
                         bsnd[6] = 0x00;
                         bsnd[7] = 0x00;
@@ -376,7 +376,7 @@ namespace LaserProtect
                         bsnd[2] = 0x07;
 
                         //data
-                        bsnd[4] = 0x22;
+                        bsnd[4] = (Byte)CommandEnum.Query_x_times_echo;
                         bsnd[5] = (Byte)(Program.iStartNumber >> 8);
                         bsnd[6] = (Byte)Program.iStartNumber;
                         bsnd[7] = (Byte)(Program.iEndNumber >> 8);
@@ -401,7 +401,7 @@ namespace LaserProtect
                         bsnd[1] = 0x00;
                         bsnd[2] = 0x06;
 
-                        bsnd[4] = 0x04;                         //data
+                        bsnd[4] = (Byte)CommandEnum.read_configure;    //data
                         bsnd[5] = 0x00;
                         bsnd[6] = 0x00;
                         bsnd[7] = 0x00;
@@ -584,19 +584,19 @@ namespace LaserProtect
             // This probes the physical Y one grid below the bottom edge. If that lies beyond
             // iMaxDistance, the shift is shortened so that -iMaxDistance lands exactly on the
             // bottom edge. Otherwise the view moves one full grid.
-            PointF p = new Point(10, picMainFront.Height + iGridWidthFront);
-            double dTemp;
-            if (Math.Abs(ScreenToPhysicsFront(p).Y) > Program.iMaxDistance)
+            PointF pProbe = new Point(10, picMainFront.Height + iGridWidthFront);
+            double dShift;
+            if (Math.Abs(ScreenToPhysicsFront(pProbe).Y) > Program.iMaxDistance)
             {
-                PointF f = new PointF(10, -Program.iMaxDistance);
-                dTemp = PhysicsToScreenFront(f).Y - picMainFront.Height;
+                PointF pLimit = new PointF(10, -Program.iMaxDistance);
+                dShift = PhysicsToScreenFront(pLimit).Y - picMainFront.Height;
             }
             else
             {
-                dTemp = iGridWidthFront;
+                dShift = iGridWidthFront;
             }
 
-            iCenterYFront -= (float)dTemp;
+            iCenterYFront -= (float)dShift;
             picMainFront.Invalidate();
         }
 
@@ -704,19 +704,19 @@ namespace LaserProtect
                     // the position and pans nothing, and MouseUp clears the anchor again.
                     if (pMoveStartFront != PointF.Empty)
                     {
-                        float fLastX = e.X - pMoveStartFront.X;
-                        float fLeftY = e.Y - pMoveStartFront.Y;
+                        float fDeltaX = e.X - pMoveStartFront.X;
+                        float fDeltaY = e.Y - pMoveStartFront.Y;
 
                         // Each check projects one view edge after the move. If any edge would
                         // reach past iMaxDistance, the move is dropped. The anchor is kept in that
                         // case, so the next event measures from the old position.
-                        if (((iCenterXFront + fLastX) * iGridWidthRealFront / iGridWidthFront) > Program.iMaxDistance) return;
-                        if (((-iCenterXFront - fLastX + picMainFront.Width) * iGridWidthRealFront / iGridWidthFront) > Program.iMaxDistance) return;
-                        if (((-iCenterYFront - fLeftY + picMainFront.Height) * iGridWidthRealFront / iGridWidthFront) > Program.iMaxDistance) return;
-                        if (((iCenterYFront + fLeftY) * iGridWidthRealFront / iGridWidthFront) > Program.iMaxDistance) return;
+                        if (((iCenterXFront + fDeltaX) * iGridWidthRealFront / iGridWidthFront) > Program.iMaxDistance) return;
+                        if (((-iCenterXFront - fDeltaX + picMainFront.Width) * iGridWidthRealFront / iGridWidthFront) > Program.iMaxDistance) return;
+                        if (((-iCenterYFront - fDeltaY + picMainFront.Height) * iGridWidthRealFront / iGridWidthFront) > Program.iMaxDistance) return;
+                        if (((iCenterYFront + fDeltaY) * iGridWidthRealFront / iGridWidthFront) > Program.iMaxDistance) return;
 
-                        iCenterXFront += fLastX;
-                        iCenterYFront += fLeftY;
+                        iCenterXFront += fDeltaX;
+                        iCenterYFront += fDeltaY;
 
 
                         pMoveStartFront.X = e.X;
@@ -872,19 +872,19 @@ namespace LaserProtect
         {
             // Same rule horizontally: probe one grid past the right edge and clamp at
             // +iMaxDistance.
-            PointF p = new Point(picMainFront.Width + iGridWidthFront, 10);
-            double dTemp;
-            if (Math.Abs(ScreenToPhysicsFront(p).X) > Program.iMaxDistance)
+            PointF pProbe = new Point(picMainFront.Width + iGridWidthFront, 10);
+            double dShift;
+            if (Math.Abs(ScreenToPhysicsFront(pProbe).X) > Program.iMaxDistance)
             {
-                PointF f = new PointF(Program.iMaxDistance, 10);
-                dTemp = PhysicsToScreenFront(f).X - picMainFront.Width;
+                PointF pLimit = new PointF(Program.iMaxDistance, 10);
+                dShift = PhysicsToScreenFront(pLimit).X - picMainFront.Width;
             }
             else
             {
-                dTemp = iGridWidthFront;
+                dShift = iGridWidthFront;
             }
 
-            iCenterXFront -= (float)dTemp;
+            iCenterXFront -= (float)dShift;
             picMainFront.Invalidate();
         }
 
@@ -892,38 +892,38 @@ namespace LaserProtect
         {
             // Probe one grid above the top edge. If that lies beyond the limit, shift only as far
             // as puts +iMaxDistance on the top edge.
-            PointF p = new PointF(10, -iGridWidthFront);
-            double dTemp;
-            if (Math.Abs(ScreenToPhysicsFront(p).Y) > Program.iMaxDistance)
+            PointF pProbe = new PointF(10, -iGridWidthFront);
+            double dShift;
+            if (Math.Abs(ScreenToPhysicsFront(pProbe).Y) > Program.iMaxDistance)
             {
-                PointF f = new PointF(10, Program.iMaxDistance);
-                dTemp = -PhysicsToScreenFront(f).Y;
+                PointF pLimit = new PointF(10, Program.iMaxDistance);
+                dShift = -PhysicsToScreenFront(pLimit).Y;
             }
             else
             {
-                dTemp = iGridWidthFront;
+                dShift = iGridWidthFront;
             }
 
-            iCenterYFront += (float)dTemp;
+            iCenterYFront += (float)dShift;
             picMainFront.Invalidate();
         }
 
         private void btRightFront_Click(object sender, EventArgs e)         //向左移动一个栅格
         {
             // Probe one grid left of the left edge and clamp at -iMaxDistance.
-            PointF p = new Point(-iGridWidthFront, 10);
-            double dTemp;
-            if (Math.Abs(ScreenToPhysicsFront(p).X) > Program.iMaxDistance)
+            PointF pProbe = new Point(-iGridWidthFront, 10);
+            double dShift;
+            if (Math.Abs(ScreenToPhysicsFront(pProbe).X) > Program.iMaxDistance)
             {
-                PointF f = new PointF(-Program.iMaxDistance, 10);
-                dTemp = -PhysicsToScreenFront(f).X;
+                PointF pLimit = new PointF(-Program.iMaxDistance, 10);
+                dShift = -PhysicsToScreenFront(pLimit).X;
             }
             else
             {
-                dTemp = iGridWidthFront;
+                dShift = iGridWidthFront;
             }
 
-            iCenterXFront += (float)dTemp;
+            iCenterXFront += (float)dShift;
             picMainFront.Invalidate();
         }
 

@@ -75,18 +75,18 @@ namespace LaserProtect
         {
             try
             {
-                byte[] bDatasHaveRead1 = new byte[iReceiveBytesCountFront];
-                int m = 0;
+                byte[] bFrameBuffer = new byte[iReceiveBytesCountFront];
+                int iCopiedCount = 0;
                 for (int i = 0; i < bDatasHaveRead.Length; i++)
                 {
                     if (bDatasHaveRead[i] == 0xaa)
                     {
                         for (int k = 0; k < bDatasHaveRead.Length - i; k++)
                         {
-                            bDatasHaveRead1[k] = bDatasHaveRead[i + k];
-                            m++;
+                            bFrameBuffer[k] = bDatasHaveRead[i + k];
+                            iCopiedCount++;
 
-                            if (m >= iReceiveBytesCountFront)
+                            if (iCopiedCount >= iReceiveBytesCountFront)
                             {
                                 break;
                             }
@@ -94,10 +94,10 @@ namespace LaserProtect
                         break;
                     }
                 }
-                // m is 0 when no 0xaa was seen, which gives an empty frame. A short frame can make
-                // the index checks below throw, and that ends in the catch.
-                byte[] bDatasValid = new byte[m];
-                Array.Copy(bDatasHaveRead1, bDatasValid, m);
+                // iCopiedCount is 0 when no 0xaa was seen, which gives an empty frame. A short
+                // frame can make the index checks below throw, and that ends in the catch.
+                byte[] bDatasValid = new byte[iCopiedCount];
+                Array.Copy(bFrameBuffer, bDatasValid, iCopiedCount);
                 if (CheckData(bDatasValid))
                 {
                     //***********host连接的设备识别******************//
@@ -110,9 +110,9 @@ namespace LaserProtect
                     {
                         // A reply of 8 bytes or fewer is too short to hold the device information
                         // block, so the type query is sent again. A longer reply is copied from
-                        // offset 6 for 128 bytes, so m must be at least 134, or Array.Copy throws
-                        // and the catch below reports a connection failure.
-                        if (m > 8)
+                        // offset 6 for 128 bytes, so iCopiedCount must be at least 134, or Array.Copy
+                        // throws and the catch below reports a connection failure.
+                        if (iCopiedCount > 8)
                         {
                             // Device information starts at offset 6 of the frame. Every offset
                             // used in the type checks below refers to this copied block, not to
@@ -437,17 +437,17 @@ namespace LaserProtect
         {
             try
             {
-                byte[] bDatasHaveRead1 = new byte[iReceiveBytesCount];
-                int m = 0;
+                byte[] bFrameBuffer = new byte[iReceiveBytesCount];
+                int iCopiedCount = 0;
                 for (int i = 0; i < bDatasHaveRead.Length; i++)
                 {
                     if (bDatasHaveRead[i] == 0xaa)
                     {
                         for (int k = 0; k < bDatasHaveRead.Length - i; k++)
                         {
-                            bDatasHaveRead1[k] = bDatasHaveRead[i + k];
-                            m++;
-                            if (m >= iReceiveBytesCount)
+                            bFrameBuffer[k] = bDatasHaveRead[i + k];
+                            iCopiedCount++;
+                            if (iCopiedCount >= iReceiveBytesCount)
                             {
                                 break;
                             }
@@ -455,8 +455,8 @@ namespace LaserProtect
                         break;
                     }
                 }
-                byte[] bDatasValid = new byte[m];
-                Array.Copy(bDatasHaveRead1, bDatasValid, m);
+                byte[] bDatasValid = new byte[iCopiedCount];
+                Array.Copy(bFrameBuffer, bDatasValid, iCopiedCount);
                 if (CheckData(bDatasValid))
                 {
                     //***********host连接的设备识别******************//
@@ -577,13 +577,13 @@ namespace LaserProtect
         {
             // The int cast truncates toward zero, so this rounding only holds for angles of -45 or
             // more.
-            int iCount = (int)((dAngle + 45) / Program.dAngleResolution);
-            double dOffset = dAngle + 45 - iCount * Program.dAngleResolution;
+            int iSteps = (int)((dAngle + 45) / Program.dAngleResolution);
+            double dOffset = dAngle + 45 - iSteps * Program.dAngleResolution;
             if (dOffset >= Program.dAngleResolution / 2)
             {
-                iCount++;
+                iSteps++;
             }
-            dAngle = iCount * Program.dAngleResolution - 45;
+            dAngle = iSteps * Program.dAngleResolution - 45;
        }
 
         /// <summary>
@@ -597,7 +597,7 @@ namespace LaserProtect
             bool bOperateSuccess = false;
             byte[] bDatasValid = new byte[iReceiveBytesCount];
 
-            int l = 0;
+            int iCopiedCount = 0;
             for (int i = 0; i < iBytes; i++)
             {
                 if (bDatasHaveRead[i] == 2)
@@ -605,8 +605,8 @@ namespace LaserProtect
                     for (int j = i; j < iBytes; j++)
                     {
                         bDatasValid[j - i] = bDatasHaveRead[j];
-                        l++;
-                        if (l >= iReceiveBytesCount)
+                        iCopiedCount++;
+                        if (iCopiedCount >= iReceiveBytesCount)
                         {
                             break;
                         }
@@ -614,7 +614,7 @@ namespace LaserProtect
                     break;
                 }
             }
-            if (l >= iReceiveBytesCount)
+            if (iCopiedCount >= iReceiveBytesCount)
             {
                 if (bDatasValid[4] == (byte)CommandEnum.read_information)
                 {
@@ -854,7 +854,7 @@ namespace LaserProtect
             bool bOperateSuccess = false;
             byte[] bDatasValid = new byte[iReceiveBytesCount];
 
-            int l = 0;
+            int iCopiedCount = 0;
             for (int i = 0; i < iBytes; i++)
             {
                 if (bDatasHaveRead[i] == 2)
@@ -862,8 +862,8 @@ namespace LaserProtect
                     for (int j = i; j < iBytes; j++)
                     {
                         bDatasValid[j - i] = bDatasHaveRead[j];
-                        l++;
-                        if (l >= iReceiveBytesCount)
+                        iCopiedCount++;
+                        if (iCopiedCount >= iReceiveBytesCount)
                         {
                             break;
                         }
@@ -871,7 +871,7 @@ namespace LaserProtect
                     break;
                 }
             }
-            if (l >= iReceiveBytesCount)
+            if (iCopiedCount >= iReceiveBytesCount)
             {
                 if (bDatasValid[4] == (byte)CommandEnum.chang_configure)
                 {
@@ -922,7 +922,7 @@ namespace LaserProtect
             bool bOperateSuccess = false;
             byte[] bDatasValid = new byte[iReceiveBytesCount];
 
-            int l = 0;
+            int iCopiedCount = 0;
             for (int i = 0; i < iBytes; i++)
             {
                 if (bDatasHaveRead[i] == 2)
@@ -930,8 +930,8 @@ namespace LaserProtect
                     for (int j = i; j < iBytes; j++)
                     {
                         bDatasValid[j - i] = bDatasHaveRead[j];
-                        l++;
-                        if (l >= iReceiveBytesCount)
+                        iCopiedCount++;
+                        if (iCopiedCount >= iReceiveBytesCount)
                         {
                             break;
                         }
@@ -939,7 +939,7 @@ namespace LaserProtect
                     break;
                 }
             }
-            if (l >= iReceiveBytesCount)
+            if (iCopiedCount >= iReceiveBytesCount)
             {
                 if (bDatasValid[4] == (byte)CommandEnum.read_configure)
                 {

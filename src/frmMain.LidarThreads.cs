@@ -26,7 +26,7 @@ namespace LaserProtect
         {
             bool bReturnValue = false;
             byte[] bReceiveData = new byte[iReceiveBytesCount];
-            int iRe = 0;
+            int iCopiedCount = 0;
             for (int i = 0; i < iBytes; i++)
             {
                 if (bDatasHaveRead[i] == 0x02)
@@ -34,8 +34,8 @@ namespace LaserProtect
                     for (int j = i; j < iBytes; j++)
                     {
                         bReceiveData[j - i] = bDatasHaveRead[j];
-                        iRe++;
-                        if (iRe >= iReceiveBytesCount)
+                        iCopiedCount++;
+                        if (iCopiedCount >= iReceiveBytesCount)
                         {
                             break;
                         }
@@ -45,7 +45,7 @@ namespace LaserProtect
             }
             // Success returns the link to mode 1 (idle) and clears the retry counters so the loop
             // stops resending.
-            if (iRe >= iReceiveBytesCount && bReceiveData[1] == 0x16 && bReceiveData[2] == 0x01)
+            if (iCopiedCount >= iReceiveBytesCount && bReceiveData[1] == 0x16 && bReceiveData[2] == 0x01)
             {
                 iSendCount = 0;
                 iTimesToBreak = 0;
@@ -92,7 +92,7 @@ namespace LaserProtect
             bool bOperateSuccess = false;
             byte[] bDatasValid = new byte[iReceiveBytesCount];
 
-            int l = 0;
+            int iCopiedCount = 0;
             for (int i = 0; i < iBytes; i++)
             {
                 if (bDatasHaveRead[i] == 2)
@@ -100,8 +100,8 @@ namespace LaserProtect
                     for (int j = i; j < iBytes; j++)
                     {
                         bDatasValid[j - i] = bDatasHaveRead[j];
-                        l++;
-                        if (l >= iReceiveBytesCount)
+                        iCopiedCount++;
+                        if (iCopiedCount >= iReceiveBytesCount)
                         {
                             break;
                         }
@@ -115,17 +115,17 @@ namespace LaserProtect
                 sum += bDatasValid[i];
             }
             byte bCommand = (byte)(bWithEcho ? CommandEnum.Query_once : CommandEnum.Query_ever);
-            if (l >= iReceiveBytesCount && bDatasValid[4] == bCommand && sum == bDatasValid[3])
+            if (iCopiedCount >= iReceiveBytesCount && bDatasValid[4] == bCommand && sum == bDatasValid[3])
             {
                 int iStep = bWithEcho ? 3 : 2;
                 for (int i = Program.iStartNumber; i <= Program.iEndNumber; i++)
                 {
-                    int k = 6 + (i - Program.iStartNumber) * iStep;
-                    iScanData[i] = bDatasValid[k] * 256 + bDatasValid[k + 1];
+                    int iOffset = 6 + (i - Program.iStartNumber) * iStep;
+                    iScanData[i] = bDatasValid[iOffset] * 256 + bDatasValid[iOffset + 1];
                     ptsScan[i] = getPoint(i, iScanData[i]);
                     if (bWithEcho)
                     {
-                        bEcho[i] = bDatasValid[k + 2];
+                        bEcho[i] = bDatasValid[iOffset + 2];
                     }
                 }
                 iSendCount = 0;
@@ -191,7 +191,7 @@ namespace LaserProtect
         {
             bool bReturnValue = false;
             byte[] bReceiveData = new byte[iReceiveBytesCountFront];
-            int iRe = 0;
+            int iCopiedCount = 0;
             for (int i = 0; i < iBytes; i++)
             {
                 if (bDatasHaveRead[i] == 0x02)
@@ -199,8 +199,8 @@ namespace LaserProtect
                     for (int j = i; j < iBytes; j++)
                     {
                         bReceiveData[j - i] = bDatasHaveRead[j];
-                        iRe++;
-                        if (iRe >= iReceiveBytesCountFront)
+                        iCopiedCount++;
+                        if (iCopiedCount >= iReceiveBytesCountFront)
                         {
                             break;
                         }
@@ -208,7 +208,7 @@ namespace LaserProtect
                     break;
                 }
             }
-            if (iRe >= iReceiveBytesCountFront && bReceiveData[1] == 0x16 && bReceiveData[2] == 0x01)
+            if (iCopiedCount >= iReceiveBytesCountFront && bReceiveData[1] == 0x16 && bReceiveData[2] == 0x01)
             {
                 iSendCountFront = 0;
                 iTimesToBreakFront = 0;
@@ -238,7 +238,6 @@ namespace LaserProtect
             try
             {
                 int i = 0;
-                i = 0;
                 while (i < memIndex)
                 {
                     // The index fields act as a parse state: all zero means the header has not
@@ -256,7 +255,7 @@ namespace LaserProtect
                             // big-endian length equal to frameLenth and a command byte of 0x11 or
                             // 0x22; byte i+3 is kept as the checksum and is not verified here.
                             if (datasReceived[i] == 0x02 && datasReceived[i + 1] * 256 + datasReceived[i + 2] == frameLenth &&
-                                (datasReceived[i + 4] == 0x11 || datasReceived[i + 4] == 0x22))
+                                (datasReceived[i + 4] == (byte)CommandEnum.Query_x_times || datasReceived[i + 4] == (byte)CommandEnum.Query_x_times_echo))
                             {
                                 radarFrame.frameLenth[0] = datasReceived[i + 1];
                                 radarFrame.frameLenth[1] = datasReceived[i + 2];
@@ -345,7 +344,6 @@ namespace LaserProtect
             bool bJump = false;
             try
             {
-                bJump = false;
                 byte[] bDatasHaveRead = new byte[1024 * 10];
                 int memIndex = 0;
                 int iBytes;
@@ -1381,7 +1379,7 @@ namespace LaserProtect
                 bsnd[0] = 0x02;
                 bsnd[1] = 0x00;
                 bsnd[2] = 0x03;
-                bsnd[4] = 0x05;
+                bsnd[4] = (byte)CommandEnum.read_information;
                 bsnd[5] = 0x03;
                 // Command frame layout: 0x02, two-byte length, checksum, command, then 0x03; the
                 // checksum is the byte sum of everything after it, here 0x05 + 0x03 = 0x08.
@@ -1411,7 +1409,7 @@ namespace LaserProtect
                 bsnd[0] = 0x02;
                 bsnd[1] = 0x00;
                 bsnd[2] = 0x06;
-                bsnd[4] = 0x04;
+                bsnd[4] = (byte)CommandEnum.read_configure;
                 bsnd[5] = 0x00;
                 bsnd[6] = 0x00;
                 bsnd[7] = 0x00;
@@ -1448,7 +1446,7 @@ namespace LaserProtect
                 bsnd[0] = 0x02;
                 bsnd[1] = 0x00;
                 bsnd[2] = 0x06;
-                bsnd[4] = 0x03;
+                bsnd[4] = (byte)CommandEnum.chang_configure;
                 bsnd[5] = (byte)(cmbBaud.SelectedIndex+1);
                 bsnd[6] = (byte)(cmbResolution.SelectedIndex+1);
                 // The rate code is the list index plus 15, so the first entry sends 15.

@@ -17,18 +17,18 @@ namespace LaserProtect
          /// </summary>
          private void serialPortGetProtectBoundary(byte[] bDatasHaveRead, PointF[] pZoneBoundary)
         {
-            int iAngle;
+            int iDistance;
             double dRadian;
             for (int index = 0; index < Program.iPointCount; ++index)
             {
                 // High byte first: bytes 0x01, 0x2C give 300.
-                iAngle = bDatasHaveRead[2 * index + 2] * 256 + bDatasHaveRead[2 * index + 3];
+                iDistance = bDatasHaveRead[2 * index + 2] * 256 + bDatasHaveRead[2 * index + 3];
                 // Index 0 sits at -45 degrees and each later point steps by
                 // Program.dAngleResolution; with 0.5, index 90 lands at 0 degrees.
-                dRadian = ((double)index * Program.dAngleResolution - 45.0) * Math.PI / 180;
+                dRadian = (index * Program.dAngleResolution - 45.0) * Math.PI / 180;
                 pZoneBoundary[index] =
-                    new PointF((float)(iAngle * Math.Cos(dRadian)),
-                    (float)(iAngle * Math.Sin(dRadian)));
+                    new PointF((float)(iDistance * Math.Cos(dRadian)),
+                    (float)(iDistance * Math.Sin(dRadian)));
             }
         }
 
@@ -37,7 +37,7 @@ namespace LaserProtect
         /// </summary>
         private PointF getPoint(int index, int distance)
         {
-            double dRadian = ((double)index * Program.dAngleResolution - 45.0) * Math.PI / 180;
+            double dRadian = (index * Program.dAngleResolution - 45.0) * Math.PI / 180;
             return new PointF((float)(distance * Math.Cos(dRadian)), (float)(distance * Math.Sin(dRadian)));
         }
     }

@@ -29,7 +29,7 @@ namespace LaserProtect
                 {
                     // If no 0xAA start byte is found, this buffer stays zero-filled. Byte 1 is
                     // then 0, so the 0xA5 test below fails and the request is sent again.
-                    byte[] bData0 = new byte[8];
+                    byte[] bFrame = new byte[8];
                     // The bound keeps i + 7 inside the received array. With exactly 8 bytes only i
                     // = 0 is tried, with 12 bytes start positions 0 to 4 are tried, and with fewer
                     // than 8 bytes the loop does not run at all.
@@ -42,7 +42,7 @@ namespace LaserProtect
                         {
                             for (int j = 0; j < 8; j++)
                             {
-                                bData0[j] = bDatasHaveRead[i + j];
+                                bFrame[j] = bDatasHaveRead[i + j];
                             }
                             // Stopping here means any later frame in the same batch is ignored for
                             // this call.
@@ -52,23 +52,23 @@ namespace LaserProtect
                     // 0xA5 in byte 1 marks the short single-value reply that steps 0 to 66 expect.
                     // CheckData is evaluated first, and both must hold before any field is
                     // touched.
-                    if (CheckData(bData0) && bData0[1] == 0xA5)
+                    if (CheckData(bFrame) && bFrame[1] == 0xA5)
                     {
                         // The address being answered, high byte first. For example, bytes 0x00,
                         // 0x44 give 68 (0x44) and bytes 0x00, 0x10 give 16. Each step compares
                         // this with the address it asked for, so a late reply to an earlier
                         // request is not stored under the wrong field.
-                        int iIndex = bData0[2] * 256 + bData0[3];
+                        int iAddress = bFrame[2] * 256 + bFrame[3];
                         // Each case writes into psScan before changing the step and sending the
                         // next request. The reply to that request is then matched against the new
                         // step.
                         switch (iProgressValue)       
                         {
-                            // This step does not compare iIndex; byte 5 alone decides. The value 1
+                            // This step does not compare iAddress; byte 5 alone decides. The value 1
                             // continues the read, and every other value ends it.
                             case 0:
                                 #region
-                                if (bData0[5] == 1)
+                                if (bFrame[5] == 1)
                                 {
                                     strContent = "读取采用次数配置";
                                     iProgressValue = 1;
@@ -90,11 +90,11 @@ namespace LaserProtect
                             // is missing from the group address run read later.
                             case 1:
                                 #region
-                                if (iIndex == 16)
+                                if (iAddress == 16)
                                 {
                                     // The sample count is a single byte taken from byte 5, so it
                                     // can only be 0 to 255.
-                                    psScan.resolution.iScanTtimes = bData0[5];
+                                    psScan.resolution.iScanTtimes = bFrame[5];
                                     iProgressValue = 2;
                                     strContent = "读取操作模式";
                                     serialPortReadOperateMode();
@@ -107,14 +107,14 @@ namespace LaserProtect
                             // group output address 0x43.
                             case 2:
                                 #region
-                                if (iIndex == 0x44)
+                                if (iAddress == 0x44)
                                 {
                                     // Raw values are rotated by two: 0 becomes 2, 1 becomes 3, 2
                                     // becomes 0 and 3 becomes 1, while 4 wraps back to 2. The
                                     // result is always 0 to 3. Modes 0 and 1 later read only zones
                                     // 1 and 2 of each group, so raw 2 and 3 give two-zone reads
                                     // and raw 0 and 1 give three-zone reads.
-                                    psScan.iOperateMode = (bData0[5] + 2) % 4;
+                                    psScan.iOperateMode = (bFrame[5] + 2) % 4;
                                     iProgressValue = 3;
                                     strContent = "读取区域组一Z1配置";
                                     // Group 1's Z1 lives at address 0x00, which step 3 checks for.
@@ -129,11 +129,11 @@ namespace LaserProtect
                             // takes steps 19 to 22.
                             case 3:
                                 #region
-                                if (iIndex == 0x00)
+                                if (iAddress == 0x00)
                                 {
                                     // The raw output byte is stored unchanged. Only whether it is
                                     // zero matters for the enabled flag below.
-                                    psScan.caseset[0].bZ1 = bData0[5];
+                                    psScan.caseset[0].bZ1 = bFrame[5];
                                     iProgressValue = 4;
                                     strContent = "读取区域组一Z2配置";
                                     ReadCaseSet(0x01);
@@ -144,9 +144,9 @@ namespace LaserProtect
                                 #endregion
                             case 4:
                                 #region
-                                if (iIndex == 0x01)
+                                if (iAddress == 0x01)
                                 {
-                                    psScan.caseset[0].bZ2 = bData0[5];
+                                    psScan.caseset[0].bZ2 = bFrame[5];
                                     iProgressValue = 5;
                                     strContent = "读取区域组一Z3配置";
                                     ReadCaseSet(0x02);
@@ -157,9 +157,9 @@ namespace LaserProtect
                                 #endregion
                             case 5:
                                 #region
-                                if (iIndex == 0x02)
+                                if (iAddress == 0x02)
                                 {
-                                    psScan.caseset[0].bZ3 = bData0[5];
+                                    psScan.caseset[0].bZ3 = bFrame[5];
                                     iProgressValue = 6;
                                     strContent = "读取区域组一Z4配置";
                                     ReadCaseSet(0x03);
@@ -170,9 +170,9 @@ namespace LaserProtect
                                 #endregion
                             case 6:
                                 #region
-                                if (iIndex == 0x03)
+                                if (iAddress == 0x03)
                                 {
-                                    psScan.caseset[0].bZ4 = bData0[5];
+                                    psScan.caseset[0].bZ4 = bFrame[5];
                                     // A group counts as enabled when any of its four outputs is
                                     // non-zero. Outputs 0, 0, 0, 0 leave it disabled, while 0, 2,
                                     // 0, 0 enable it. Disabled groups get no boundary reads later.
@@ -193,9 +193,9 @@ namespace LaserProtect
                             // Group 2 uses steps 7 to 10 and addresses 0x04 to 0x07.
                             case 7:
                                 #region
-                                if (iIndex == 0x04)
+                                if (iAddress == 0x04)
                                 {
-                                    psScan.caseset[1].bZ1 = bData0[5];
+                                    psScan.caseset[1].bZ1 = bFrame[5];
                                     iProgressValue = 8;
                                     strContent = "读取区域组二Z2配置";
                                     ReadCaseSet(0x05);
@@ -206,9 +206,9 @@ namespace LaserProtect
                                 #endregion
                             case 8:
                                 #region
-                                if (iIndex == 0x05)
+                                if (iAddress == 0x05)
                                 {
-                                    psScan.caseset[1].bZ2 = bData0[5];
+                                    psScan.caseset[1].bZ2 = bFrame[5];
                                     iProgressValue = 9;
                                     strContent = "读取区域组二Z3配置";
                                     ReadCaseSet(0x06);
@@ -219,9 +219,9 @@ namespace LaserProtect
                                 #endregion
                             case 9:
                                 #region
-                                if (iIndex == 0x06)
+                                if (iAddress == 0x06)
                                 {
-                                    psScan.caseset[1].bZ3 = bData0[5];
+                                    psScan.caseset[1].bZ3 = bFrame[5];
                                     iProgressValue = 10;
                                     strContent = "读取区域组二Z4配置";
                                     ReadCaseSet(0x07);
@@ -232,11 +232,11 @@ namespace LaserProtect
                                 #endregion
                             case 10:
                                 #region
-                                if (iIndex == 0x07)
+                                if (iAddress == 0x07)
                                 {
                                     // Group 2's enabled flag is settled only once its fourth
                                     // output has arrived. The same holds for every group.
-                                    psScan.caseset[1].bZ4 = bData0[5];
+                                    psScan.caseset[1].bZ4 = bFrame[5];
                                     if (psScan.caseset[1].bZ1 + psScan.caseset[1].bZ2 + psScan.caseset[1].bZ3 + psScan.caseset[1].bZ4 > 0)
                                         psScan.caseset[1].bEnabled = true;
                                     else
@@ -252,9 +252,9 @@ namespace LaserProtect
                             // Group 3 uses steps 11 to 14 and addresses 0x08 to 0x0b.
                             case 11:
                                 #region
-                                if (iIndex == 0x08)
+                                if (iAddress == 0x08)
                                 {
-                                    psScan.caseset[2].bZ1 = bData0[5];
+                                    psScan.caseset[2].bZ1 = bFrame[5];
                                     iProgressValue = 12;
                                     strContent = "读取区域组三Z2配置";
                                     ReadCaseSet(0x09);
@@ -265,9 +265,9 @@ namespace LaserProtect
                                 #endregion
                             case 12:
                                 #region
-                                if (iIndex == 0x09)
+                                if (iAddress == 0x09)
                                 {
-                                    psScan.caseset[2].bZ2 = bData0[5];
+                                    psScan.caseset[2].bZ2 = bFrame[5];
                                     iProgressValue = 13;
                                     strContent = "读取区域组三Z3配置";
                                     ReadCaseSet(0x0a);
@@ -278,9 +278,9 @@ namespace LaserProtect
                                 #endregion
                             case 13:
                                 #region
-                                if (iIndex == 0x0a)
+                                if (iAddress == 0x0a)
                                 {
-                                    psScan.caseset[2].bZ3 = bData0[5];
+                                    psScan.caseset[2].bZ3 = bFrame[5];
                                     iProgressValue = 14;
                                     strContent = "读取区域组三Z4配置";
                                     ReadCaseSet(0x0b);
@@ -291,9 +291,9 @@ namespace LaserProtect
                                 #endregion
                             case 14:
                                 #region
-                                if (iIndex == 0x0b)
+                                if (iAddress == 0x0b)
                                 {
-                                    psScan.caseset[2].bZ4 = bData0[5];
+                                    psScan.caseset[2].bZ4 = bFrame[5];
                                     if (psScan.caseset[2].bZ1 + psScan.caseset[2].bZ2 + psScan.caseset[2].bZ3 + psScan.caseset[2].bZ4 > 0)
                                         psScan.caseset[2].bEnabled = true;
                                     else
@@ -309,9 +309,9 @@ namespace LaserProtect
                             // Group 4 uses steps 15 to 18 and addresses 0x0c to 0x0f.
                             case 15:
                                 #region
-                                if (iIndex == 0x0c)
+                                if (iAddress == 0x0c)
                                 {
-                                    psScan.caseset[3].bZ1 = bData0[5];
+                                    psScan.caseset[3].bZ1 = bFrame[5];
                                     iProgressValue = 16;
                                     strContent = "读取区域组四Z2配置";
                                     ReadCaseSet(0x0d);
@@ -322,9 +322,9 @@ namespace LaserProtect
                                 #endregion
                             case 16:
                                 #region
-                                if (iIndex == 0x0d)
+                                if (iAddress == 0x0d)
                                 {
-                                    psScan.caseset[3].bZ2 = bData0[5];
+                                    psScan.caseset[3].bZ2 = bFrame[5];
                                     iProgressValue = 17;
                                     strContent = "读取区域组四Z3配置";
                                     ReadCaseSet(0x0e);
@@ -335,9 +335,9 @@ namespace LaserProtect
                                 #endregion
                             case 17:
                                 #region
-                                if (iIndex == 0x0e)
+                                if (iAddress == 0x0e)
                                 {
-                                    psScan.caseset[3].bZ3 = bData0[5];
+                                    psScan.caseset[3].bZ3 = bFrame[5];
                                     iProgressValue = 18;
                                     strContent = "读取区域组四Z4配置";
                                     ReadCaseSet(0x0f);
@@ -348,9 +348,9 @@ namespace LaserProtect
                                 #endregion
                             case 18:
                                 #region
-                                if (iIndex == 0x0f)
+                                if (iAddress == 0x0f)
                                 {
-                                    psScan.caseset[3].bZ4 = bData0[5];
+                                    psScan.caseset[3].bZ4 = bFrame[5];
                                     if (psScan.caseset[3].bZ1 + psScan.caseset[3].bZ2 + psScan.caseset[3].bZ3 + psScan.caseset[3].bZ4 > 0)
                                         psScan.caseset[3].bEnabled = true;
                                     else
@@ -370,9 +370,9 @@ namespace LaserProtect
                             // Group 5 uses steps 19 to 22 and addresses 0x13 to 0x16.
                             case 19:
                                 #region
-                                if (iIndex == 0x13)
+                                if (iAddress == 0x13)
                                 {
-                                    psScan.caseset[4].bZ1 = bData0[5];
+                                    psScan.caseset[4].bZ1 = bFrame[5];
                                     iProgressValue = 20;
                                     strContent = "读取区域组五Z2配置";
                                     ReadCaseSet(0x14);
@@ -383,9 +383,9 @@ namespace LaserProtect
                                 #endregion
                             case 20:
                                 #region
-                                if (iIndex == 0x14)
+                                if (iAddress == 0x14)
                                 {
-                                    psScan.caseset[4].bZ2 = bData0[5];
+                                    psScan.caseset[4].bZ2 = bFrame[5];
                                     iProgressValue = 21;
                                     strContent = "读取区域组五Z3配置";
                                     ReadCaseSet(0x15);
@@ -396,9 +396,9 @@ namespace LaserProtect
                                 #endregion
                             case 21:
                                 #region
-                                if (iIndex == 0x15)
+                                if (iAddress == 0x15)
                                 {
-                                    psScan.caseset[4].bZ3 = bData0[5];
+                                    psScan.caseset[4].bZ3 = bFrame[5];
                                     iProgressValue = 22;
                                     strContent = "读取区域组五Z4配置";
                                     ReadCaseSet(0x16);
@@ -409,9 +409,9 @@ namespace LaserProtect
                                 #endregion
                             case 22:
                                 #region
-                                if (iIndex == 0x16)
+                                if (iAddress == 0x16)
                                 {
-                                    psScan.caseset[4].bZ4 = bData0[5];
+                                    psScan.caseset[4].bZ4 = bFrame[5];
                                     if (psScan.caseset[4].bZ1 + psScan.caseset[4].bZ2 + psScan.caseset[4].bZ3 + psScan.caseset[4].bZ4 > 0)
                                         psScan.caseset[4].bEnabled = true;
                                     else
@@ -427,9 +427,9 @@ namespace LaserProtect
                             // Group 6 uses steps 23 to 26 and addresses 0x17 to 0x1a.
                             case 23:
                                 #region
-                                if (iIndex == 0x17)
+                                if (iAddress == 0x17)
                                 {
-                                    psScan.caseset[5].bZ1 = bData0[5];
+                                    psScan.caseset[5].bZ1 = bFrame[5];
                                     iProgressValue = 24;
                                     strContent = "读取区域组六Z2配置";
                                     ReadCaseSet(0x18);
@@ -440,9 +440,9 @@ namespace LaserProtect
                                 #endregion
                             case 24:
                                 #region
-                                if (iIndex == 0x18)
+                                if (iAddress == 0x18)
                                 {
-                                    psScan.caseset[5].bZ2 = bData0[5];
+                                    psScan.caseset[5].bZ2 = bFrame[5];
                                     iProgressValue = 25;
                                     strContent = "读取区域组六Z3配置";
                                     ReadCaseSet(0x19);
@@ -453,9 +453,9 @@ namespace LaserProtect
                                 #endregion
                             case 25:
                                 #region
-                                if (iIndex == 0x19)
+                                if (iAddress == 0x19)
                                 {
-                                    psScan.caseset[5].bZ3 = bData0[5];
+                                    psScan.caseset[5].bZ3 = bFrame[5];
                                     iProgressValue = 26;
                                     strContent = "读取区域组六Z4配置";
                                     ReadCaseSet(0x1a);
@@ -466,9 +466,9 @@ namespace LaserProtect
                                 #endregion
                             case 26:
                                 #region
-                                if (iIndex == 0x1a)
+                                if (iAddress == 0x1a)
                                 {
-                                    psScan.caseset[5].bZ4 = bData0[5];
+                                    psScan.caseset[5].bZ4 = bFrame[5];
                                     if (psScan.caseset[5].bZ1 + psScan.caseset[5].bZ2 + psScan.caseset[5].bZ3 + psScan.caseset[5].bZ4 > 0)
                                         psScan.caseset[5].bEnabled = true;
                                     else
@@ -484,9 +484,9 @@ namespace LaserProtect
                             // Group 7 uses steps 27 to 30 and addresses 0x1b to 0x1e.
                             case 27:
                                 #region
-                                if (iIndex == 0x1b)
+                                if (iAddress == 0x1b)
                                 {
-                                    psScan.caseset[6].bZ1 = bData0[5];
+                                    psScan.caseset[6].bZ1 = bFrame[5];
                                     iProgressValue = 28;
                                     strContent = "读取区域组七Z2配置";
                                     ReadCaseSet(0x1c);
@@ -497,9 +497,9 @@ namespace LaserProtect
                                 #endregion
                             case 28:
                                 #region
-                                if (iIndex == 0x1c)
+                                if (iAddress == 0x1c)
                                 {
-                                    psScan.caseset[6].bZ2 = bData0[5];
+                                    psScan.caseset[6].bZ2 = bFrame[5];
                                     iProgressValue = 29;
                                     strContent = "读取区域组七Z3配置";
                                     ReadCaseSet(0x1d);
@@ -510,9 +510,9 @@ namespace LaserProtect
                                 #endregion
                             case 29:
                                 #region
-                                if (iIndex == 0x1d)
+                                if (iAddress == 0x1d)
                                 {
-                                    psScan.caseset[6].bZ3 = bData0[5];
+                                    psScan.caseset[6].bZ3 = bFrame[5];
                                     iProgressValue = 30;
                                     strContent = "读取区域组七Z4配置";
                                     ReadCaseSet(0x1e);
@@ -523,9 +523,9 @@ namespace LaserProtect
                                 #endregion
                             case 30:
                                 #region
-                                if (iIndex == 0x1e)
+                                if (iAddress == 0x1e)
                                 {
-                                    psScan.caseset[6].bZ4 = bData0[5];
+                                    psScan.caseset[6].bZ4 = bFrame[5];
                                     if (psScan.caseset[6].bZ1 + psScan.caseset[6].bZ2 + psScan.caseset[6].bZ3 + psScan.caseset[6].bZ4 > 0)
                                         psScan.caseset[6].bEnabled = true;
                                     else
@@ -541,9 +541,9 @@ namespace LaserProtect
                             // Group 8 uses steps 31 to 34 and addresses 0x1f to 0x22.
                             case 31:
                                 #region
-                                if (iIndex == 0x1f)
+                                if (iAddress == 0x1f)
                                 {
-                                    psScan.caseset[7].bZ1 = bData0[5];
+                                    psScan.caseset[7].bZ1 = bFrame[5];
                                     iProgressValue = 32;
                                     strContent = "读取区域组八Z2配置";
                                     ReadCaseSet(0x20);
@@ -554,9 +554,9 @@ namespace LaserProtect
                                 #endregion
                             case 32:
                                 #region
-                                if (iIndex == 0x20)
+                                if (iAddress == 0x20)
                                 {
-                                    psScan.caseset[7].bZ2 = bData0[5];
+                                    psScan.caseset[7].bZ2 = bFrame[5];
                                     iProgressValue = 33;
                                     strContent = "读取区域组八Z3配置";
                                     ReadCaseSet(0x21);
@@ -567,9 +567,9 @@ namespace LaserProtect
                                 #endregion
                             case 33:
                                 #region
-                                if (iIndex == 0x21)
+                                if (iAddress == 0x21)
                                 {
-                                    psScan.caseset[7].bZ3 = bData0[5];
+                                    psScan.caseset[7].bZ3 = bFrame[5];
                                     iProgressValue = 34;
                                     strContent = "读取区域组八Z4配置";
                                     ReadCaseSet(0x22);
@@ -580,9 +580,9 @@ namespace LaserProtect
                                 #endregion
                             case 34:
                                 #region
-                                if (iIndex == 0x22)
+                                if (iAddress == 0x22)
                                 {
-                                    psScan.caseset[7].bZ4 = bData0[5];
+                                    psScan.caseset[7].bZ4 = bFrame[5];
                                     if (psScan.caseset[7].bZ1 + psScan.caseset[7].bZ2 + psScan.caseset[7].bZ3 + psScan.caseset[7].bZ4 > 0)
                                         psScan.caseset[7].bEnabled = true;
                                     else
@@ -598,9 +598,9 @@ namespace LaserProtect
                             // Group 9 uses steps 35 to 38 and addresses 0x23 to 0x26.
                             case 35:
                                 #region
-                                if (iIndex == 0x23)
+                                if (iAddress == 0x23)
                                 {
-                                    psScan.caseset[8].bZ1 = bData0[5];
+                                    psScan.caseset[8].bZ1 = bFrame[5];
                                     iProgressValue = 36;
                                     strContent = "读取区域组九Z2配置";
                                     ReadCaseSet(0x24);
@@ -611,9 +611,9 @@ namespace LaserProtect
                                 #endregion
                             case 36:
                                 #region
-                                if (iIndex == 0x24)
+                                if (iAddress == 0x24)
                                 {
-                                    psScan.caseset[8].bZ2 = bData0[5];
+                                    psScan.caseset[8].bZ2 = bFrame[5];
                                     iProgressValue = 37;
                                     strContent = "读取区域组九Z3配置";
                                     ReadCaseSet(0x25);
@@ -624,9 +624,9 @@ namespace LaserProtect
                                 #endregion
                             case 37:
                                 #region
-                                if (iIndex == 0x25)
+                                if (iAddress == 0x25)
                                 {
-                                    psScan.caseset[8].bZ3 = bData0[5];
+                                    psScan.caseset[8].bZ3 = bFrame[5];
                                     iProgressValue = 38;
                                     strContent = "读取区域组九Z4配置";
                                     ReadCaseSet(0x26);
@@ -637,9 +637,9 @@ namespace LaserProtect
                                 #endregion
                             case 38:
                                 #region
-                                if (iIndex == 0x26)
+                                if (iAddress == 0x26)
                                 {
-                                    psScan.caseset[8].bZ4 = bData0[5];
+                                    psScan.caseset[8].bZ4 = bFrame[5];
                                     if (psScan.caseset[8].bZ1 + psScan.caseset[8].bZ2 + psScan.caseset[8].bZ3 + psScan.caseset[8].bZ4 > 0)
                                         psScan.caseset[8].bEnabled = true;
                                     else
@@ -655,9 +655,9 @@ namespace LaserProtect
                             // Group 10 uses steps 39 to 42 and addresses 0x27 to 0x2a.
                             case 39:
                                 #region
-                                if (iIndex == 0x27)
+                                if (iAddress == 0x27)
                                 {
-                                    psScan.caseset[9].bZ1 = bData0[5];
+                                    psScan.caseset[9].bZ1 = bFrame[5];
                                     iProgressValue = 40;
                                     strContent = "读取区域组十Z2配置";
                                     ReadCaseSet(0x28);
@@ -668,9 +668,9 @@ namespace LaserProtect
                                 #endregion
                             case 40:
                                 #region
-                                if (iIndex == 0x28)
+                                if (iAddress == 0x28)
                                 {
-                                    psScan.caseset[9].bZ2 = bData0[5];
+                                    psScan.caseset[9].bZ2 = bFrame[5];
                                     iProgressValue = 41;
                                     strContent = "读取区域组十Z3配置";
                                     ReadCaseSet(0x29);
@@ -681,9 +681,9 @@ namespace LaserProtect
                                 #endregion
                             case 41:
                                 #region
-                                if (iIndex == 0x29)
+                                if (iAddress == 0x29)
                                 {
-                                    psScan.caseset[9].bZ3 = bData0[5];
+                                    psScan.caseset[9].bZ3 = bFrame[5];
                                     iProgressValue = 42;
                                     strContent = "读取区域组十Z4配置";
                                     ReadCaseSet(0x2a);
@@ -694,9 +694,9 @@ namespace LaserProtect
                                 #endregion
                             case 42:
                                 #region
-                                if (iIndex == 0x2a)
+                                if (iAddress == 0x2a)
                                 {
-                                    psScan.caseset[9].bZ4 = bData0[5];
+                                    psScan.caseset[9].bZ4 = bFrame[5];
                                     if (psScan.caseset[9].bZ1 + psScan.caseset[9].bZ2 + psScan.caseset[9].bZ3 + psScan.caseset[9].bZ4 > 0)
                                         psScan.caseset[9].bEnabled = true;
                                     else
@@ -712,9 +712,9 @@ namespace LaserProtect
                             // Group 11 uses steps 43 to 46 and addresses 0x2b to 0x2e.
                             case 43:
                                 #region
-                                if (iIndex == 0x2b)
+                                if (iAddress == 0x2b)
                                 {
-                                    psScan.caseset[10].bZ1 = bData0[5];
+                                    psScan.caseset[10].bZ1 = bFrame[5];
                                     iProgressValue = 44;
                                     strContent = "读取区域组十一Z2配置";
                                     ReadCaseSet(0x2c);
@@ -725,9 +725,9 @@ namespace LaserProtect
                                 #endregion
                             case 44:
                                 #region
-                                if (iIndex == 0x2c)
+                                if (iAddress == 0x2c)
                                 {
-                                    psScan.caseset[10].bZ2 = bData0[5];
+                                    psScan.caseset[10].bZ2 = bFrame[5];
                                     iProgressValue = 45;
                                     strContent = "读取区域组十一Z3配置";
                                     ReadCaseSet(0x2d);
@@ -738,9 +738,9 @@ namespace LaserProtect
                                 #endregion
                             case 45:
                                 #region
-                                if (iIndex == 0x2d)
+                                if (iAddress == 0x2d)
                                 {
-                                    psScan.caseset[10].bZ3 = bData0[5];
+                                    psScan.caseset[10].bZ3 = bFrame[5];
                                     iProgressValue = 46;
                                     strContent = "读取区域组十一Z4配置";
                                     ReadCaseSet(0x2e);
@@ -751,9 +751,9 @@ namespace LaserProtect
                                 #endregion
                             case 46:
                                 #region
-                                if (iIndex == 0x2e)
+                                if (iAddress == 0x2e)
                                 {
-                                    psScan.caseset[10].bZ4 = bData0[5];
+                                    psScan.caseset[10].bZ4 = bFrame[5];
                                     if (psScan.caseset[10].bZ1 + psScan.caseset[10].bZ2 + psScan.caseset[10].bZ3 + psScan.caseset[10].bZ4 > 0)
                                         psScan.caseset[10].bEnabled = true;
                                     else
@@ -769,9 +769,9 @@ namespace LaserProtect
                             // Group 12 uses steps 47 to 50 and addresses 0x2f to 0x32.
                             case 47:
                                 #region
-                                if (iIndex == 0x2f)
+                                if (iAddress == 0x2f)
                                 {
-                                    psScan.caseset[11].bZ1 = bData0[5];
+                                    psScan.caseset[11].bZ1 = bFrame[5];
                                     iProgressValue = 48;
                                     strContent = "读取区域组十二Z2配置";
                                     ReadCaseSet(0x30);
@@ -782,9 +782,9 @@ namespace LaserProtect
                                 #endregion
                             case 48:
                                 #region
-                                if (iIndex == 0x30)
+                                if (iAddress == 0x30)
                                 {
-                                    psScan.caseset[11].bZ2 = bData0[5];
+                                    psScan.caseset[11].bZ2 = bFrame[5];
                                     iProgressValue = 49;
                                     strContent = "读取区域组十二Z3配置";
                                     ReadCaseSet(0x31);
@@ -795,9 +795,9 @@ namespace LaserProtect
                                 #endregion
                             case 49:
                                 #region
-                                if (iIndex == 0x31)
+                                if (iAddress == 0x31)
                                 {
-                                    psScan.caseset[11].bZ3 = bData0[5];
+                                    psScan.caseset[11].bZ3 = bFrame[5];
                                     iProgressValue = 50;
                                     strContent = "读取区域组十二Z4配置";
                                     ReadCaseSet(0x32);
@@ -808,9 +808,9 @@ namespace LaserProtect
                                 #endregion
                             case 50:
                                 #region
-                                if (iIndex == 0x32)
+                                if (iAddress == 0x32)
                                 {
-                                    psScan.caseset[11].bZ4 = bData0[5];
+                                    psScan.caseset[11].bZ4 = bFrame[5];
                                     if (psScan.caseset[11].bZ1 + psScan.caseset[11].bZ2 + psScan.caseset[11].bZ3 + psScan.caseset[11].bZ4 > 0)
                                         psScan.caseset[11].bEnabled = true;
                                     else
@@ -826,9 +826,9 @@ namespace LaserProtect
                             // Group 13 uses steps 51 to 54 and addresses 0x33 to 0x36.
                             case 51:
                                 #region
-                                if (iIndex == 0x33)
+                                if (iAddress == 0x33)
                                 {
-                                    psScan.caseset[12].bZ1 = bData0[5];
+                                    psScan.caseset[12].bZ1 = bFrame[5];
                                     iProgressValue = 52;
                                     strContent = "读取区域组十三Z2配置";
                                     ReadCaseSet(0x34);
@@ -839,9 +839,9 @@ namespace LaserProtect
                                 #endregion
                             case 52:
                                 #region
-                                if (iIndex == 0x34)
+                                if (iAddress == 0x34)
                                 {
-                                    psScan.caseset[12].bZ2 = bData0[5];
+                                    psScan.caseset[12].bZ2 = bFrame[5];
                                     iProgressValue = 53;
                                     strContent = "读取区域组十三Z3配置";
                                     ReadCaseSet(0x35);
@@ -852,9 +852,9 @@ namespace LaserProtect
                                 #endregion
                             case 53:
                                 #region
-                                if (iIndex == 0x35)
+                                if (iAddress == 0x35)
                                 {
-                                    psScan.caseset[12].bZ3 = bData0[5];
+                                    psScan.caseset[12].bZ3 = bFrame[5];
                                     iProgressValue = 54;
                                     strContent = "读取区域组十三Z4配置";
                                     ReadCaseSet(0x36);
@@ -865,9 +865,9 @@ namespace LaserProtect
                                 #endregion
                             case 54:
                                 #region
-                                if (iIndex == 0x36)
+                                if (iAddress == 0x36)
                                 {
-                                    psScan.caseset[12].bZ4 = bData0[5];
+                                    psScan.caseset[12].bZ4 = bFrame[5];
                                     if (psScan.caseset[12].bZ1 + psScan.caseset[12].bZ2 + psScan.caseset[12].bZ3 + psScan.caseset[12].bZ4 > 0)
                                         psScan.caseset[12].bEnabled = true;
                                     else
@@ -883,9 +883,9 @@ namespace LaserProtect
                             // Group 14 uses steps 55 to 58 and addresses 0x37 to 0x3a.
                             case 55:
                                 #region
-                                if (iIndex == 0x37)
+                                if (iAddress == 0x37)
                                 {
-                                    psScan.caseset[13].bZ1 = bData0[5];
+                                    psScan.caseset[13].bZ1 = bFrame[5];
                                     iProgressValue = 56;
                                     strContent = "读取区域组十四Z2配置";
                                     ReadCaseSet(0x38);
@@ -896,9 +896,9 @@ namespace LaserProtect
                                 #endregion
                             case 56:
                                 #region
-                                if (iIndex == 0x38)
+                                if (iAddress == 0x38)
                                 {
-                                    psScan.caseset[13].bZ2 = bData0[5];
+                                    psScan.caseset[13].bZ2 = bFrame[5];
                                     iProgressValue = 57;
                                     strContent = "读取区域组十四Z3配置";
                                     ReadCaseSet(0x39);
@@ -909,9 +909,9 @@ namespace LaserProtect
                                 #endregion
                             case 57:
                                 #region
-                                if (iIndex == 0x39)
+                                if (iAddress == 0x39)
                                 {
-                                    psScan.caseset[13].bZ3 = bData0[5];
+                                    psScan.caseset[13].bZ3 = bFrame[5];
                                     iProgressValue = 58;
                                     strContent = "读取区域组十四Z4配置";
                                     ReadCaseSet(0x3a);
@@ -922,9 +922,9 @@ namespace LaserProtect
                                 #endregion
                             case 58:
                                 #region
-                                if (iIndex == 0x3a)
+                                if (iAddress == 0x3a)
                                 {
-                                    psScan.caseset[13].bZ4 = bData0[5];
+                                    psScan.caseset[13].bZ4 = bFrame[5];
                                     if (psScan.caseset[13].bZ1 + psScan.caseset[13].bZ2 + psScan.caseset[13].bZ3 + psScan.caseset[13].bZ4 > 0)
                                         psScan.caseset[13].bEnabled = true;
                                     else
@@ -941,9 +941,9 @@ namespace LaserProtect
                             // 0x3f.
                             case 59:
                                 #region
-                                if (iIndex == 0x3b)
+                                if (iAddress == 0x3b)
                                 {
-                                    psScan.caseset[14].bZ1 = bData0[5];
+                                    psScan.caseset[14].bZ1 = bFrame[5];
                                     iProgressValue = 60;
                                     strContent = "读取区域组十五Z2配置";
                                     // Group 15's Z2 is read from 0x3d, not 0x3c. Step 60 matches
@@ -956,9 +956,9 @@ namespace LaserProtect
                                 #endregion
                             case 60:
                                 #region
-                                if (iIndex == 0x3d)
+                                if (iAddress == 0x3d)
                                 {
-                                    psScan.caseset[14].bZ2 = bData0[5];
+                                    psScan.caseset[14].bZ2 = bFrame[5];
                                     iProgressValue = 61;
                                     strContent = "读取区域组十五Z3配置";
                                     ReadCaseSet(0x3e);
@@ -969,9 +969,9 @@ namespace LaserProtect
                                 #endregion
                             case 61:
                                 #region
-                                if (iIndex == 0x3e)
+                                if (iAddress == 0x3e)
                                 {
-                                    psScan.caseset[14].bZ3 = bData0[5];
+                                    psScan.caseset[14].bZ3 = bFrame[5];
                                     iProgressValue = 62;
                                     strContent = "读取区域组十五Z4配置";
                                     ReadCaseSet(0x3f);
@@ -982,9 +982,9 @@ namespace LaserProtect
                                 #endregion
                             case 62:
                                 #region
-                                if (iIndex == 0x3f)
+                                if (iAddress == 0x3f)
                                 {
-                                    psScan.caseset[14].bZ4 = bData0[5];
+                                    psScan.caseset[14].bZ4 = bFrame[5];
                                     if (psScan.caseset[14].bZ1 + psScan.caseset[14].bZ2 + psScan.caseset[14].bZ3 + psScan.caseset[14].bZ4 > 0)
                                         psScan.caseset[14].bEnabled = true;
                                     else
@@ -1000,9 +1000,9 @@ namespace LaserProtect
                             // Group 16 uses steps 63 to 66 and addresses 0x40 to 0x43.
                             case 63:
                                 #region
-                                if (iIndex == 0x40)
+                                if (iAddress == 0x40)
                                 {
-                                    psScan.caseset[15].bZ1 = bData0[5];
+                                    psScan.caseset[15].bZ1 = bFrame[5];
                                     iProgressValue = 64;
                                     strContent = "读取区域组十六Z2配置";
                                     ReadCaseSet(0x41);
@@ -1013,9 +1013,9 @@ namespace LaserProtect
                                 #endregion
                             case 64:
                                 #region
-                                if (iIndex == 0x41)
+                                if (iAddress == 0x41)
                                 {
-                                    psScan.caseset[15].bZ2 = bData0[5];
+                                    psScan.caseset[15].bZ2 = bFrame[5];
                                     iProgressValue = 65;
                                     strContent = "读取区域组十六Z3配置";
                                     ReadCaseSet(0x42);
@@ -1026,9 +1026,9 @@ namespace LaserProtect
                                 #endregion
                             case 65:
                                 #region
-                                if (iIndex == 0x42)
+                                if (iAddress == 0x42)
                                 {
-                                    psScan.caseset[15].bZ3 = bData0[5];
+                                    psScan.caseset[15].bZ3 = bFrame[5];
                                     iProgressValue = 66;
                                     strContent = "读取区域组十六Z4配置";
                                     ReadCaseSet(0x43);
@@ -1039,9 +1039,9 @@ namespace LaserProtect
                                 #endregion
                             case 66:
                                 #region
-                                if (iIndex == 0x43)
+                                if (iAddress == 0x43)
                                 {
-                                    psScan.caseset[15].bZ4 = bData0[5];
+                                    psScan.caseset[15].bZ4 = bFrame[5];
                                     if (psScan.caseset[15].bZ1 + psScan.caseset[15].bZ2 + psScan.caseset[15].bZ3 + psScan.caseset[15].bZ4 > 0)
                                         psScan.caseset[15].bEnabled = true;
                                     else
@@ -1074,7 +1074,7 @@ namespace LaserProtect
                 {
                     // A boundary reply is a fixed 1086 bytes. If no 0xAA start byte is found, this
                     // buffer stays zero-filled, and no step below expects 0 in byte 1.
-                    byte[] bData0 = new byte[1086];
+                    byte[] bFrame = new byte[1086];
                     // The bound keeps i + 1085 inside the array. A batch of exactly 1086 bytes can
                     // only match at index 0, and a batch of 1100 bytes can match at indexes 0 to
                     // 14. Shorter batches skip the search.
@@ -1084,14 +1084,14 @@ namespace LaserProtect
                         {
                             for (int j = 0; j < 1086; j++)
                             {
-                                bData0[j] = bDatasHaveRead[i + j];
+                                bFrame[j] = bDatasHaveRead[i + j];
                             }
                             break;
                         }
                     }
                     // In these long frames byte 1 identifies the group and zone being answered, so
                     // it is compared per step instead of against a single type byte.
-                    if (CheckDataLong(bData0))
+                    if (CheckDataLong(bFrame))
                     {
                         // Only steps 67 to 114 have a case here. Any other value does nothing and
                         // sends nothing.
@@ -1104,11 +1104,11 @@ namespace LaserProtect
                             // high nibble wraps in a byte, giving 0x07. Groups 7 and 10 differ
                             // from the pattern, so every case states its own code.
                             case 67:
-                                if (bData0[1] == 0x17)
+                                if (bFrame[1] == 0x17)
                                 {
                                     // fsc1 to fsc16 hold the boundaries of groups 1 to 16. Each
                                     // zone's points are written into the array for that zone.
-                                    serialPortGetProtectBoundary(bData0, fsc1.pfProtectZone1);
+                                    serialPortGetProtectBoundary(bFrame, fsc1.pfProtectZone1);
                                     iProgressValue = 68;
                                     strContent = "读取区域组一防护区2边界";
                                     // Requests take the 1-based group number followed by the zone
@@ -1121,9 +1121,9 @@ namespace LaserProtect
                             #endregion
                             #region
                             case 68:
-                                if (bData0[1] == 0x18)
+                                if (bFrame[1] == 0x18)
                                 {
-                                    serialPortGetProtectBoundary(bData0, fsc1.pfProtectZone2);
+                                    serialPortGetProtectBoundary(bFrame, fsc1.pfProtectZone2);
                                     // In modes 0 and 1 only zones 1 and 2 are read. The next
                                     // search starts at index 1, which is group 2, because the
                                     // 1-based number of the group just finished equals the 0-based
@@ -1143,9 +1143,9 @@ namespace LaserProtect
                             #endregion
                             #region
                             case 69:
-                                if (bData0[1] == 0x19)
+                                if (bFrame[1] == 0x19)
                                 {
-                                    serialPortGetProtectBoundary(bData0, fsc1.pfProtectZone3);
+                                    serialPortGetProtectBoundary(bFrame, fsc1.pfProtectZone3);
                                     // Zone 3 is the last one, so the search moves on to the next
                                     // enabled group.
                                     ReadNextEnabledCaseZone(1);
@@ -1158,9 +1158,9 @@ namespace LaserProtect
                             // Group 2 uses steps 70 to 72, reply codes 0x27 to 0x29, and request
                             // group 0x02.
                             case 70:
-                                if (bData0[1] == 0x27)
+                                if (bFrame[1] == 0x27)
                                 {
-                                    serialPortGetProtectBoundary(bData0, fsc2.pfProtectZone1);
+                                    serialPortGetProtectBoundary(bFrame, fsc2.pfProtectZone1);
                                     iProgressValue = 71;
                                     strContent = "读取区域组二防护区2边界";
                                     serialPortUploadProtectZone(0x02, 0x02);
@@ -1171,9 +1171,9 @@ namespace LaserProtect
                             #endregion
                             #region
                             case 71:
-                                if (bData0[1] == 0x28)
+                                if (bFrame[1] == 0x28)
                                 {
-                                    serialPortGetProtectBoundary(bData0, fsc2.pfProtectZone2);
+                                    serialPortGetProtectBoundary(bFrame, fsc2.pfProtectZone2);
                                     if (psScan.iOperateMode == 0 || psScan.iOperateMode == 1)
                                         ReadNextEnabledCaseZone(2);
                                     else
@@ -1189,9 +1189,9 @@ namespace LaserProtect
                             #endregion
                             #region
                             case 72:
-                                if (bData0[1] == 0x29)
+                                if (bFrame[1] == 0x29)
                                 {
-                                    serialPortGetProtectBoundary(bData0, fsc2.pfProtectZone3);
+                                    serialPortGetProtectBoundary(bFrame, fsc2.pfProtectZone3);
                                     ReadNextEnabledCaseZone(2);
                                 }
                                 else
@@ -1202,9 +1202,9 @@ namespace LaserProtect
                             // Group 3 uses steps 73 to 75, reply codes 0x37 to 0x39, and request
                             // group 0x03.
                             case 73:
-                                if (bData0[1] == 0x37)
+                                if (bFrame[1] == 0x37)
                                 {
-                                    serialPortGetProtectBoundary(bData0, fsc3.pfProtectZone1);
+                                    serialPortGetProtectBoundary(bFrame, fsc3.pfProtectZone1);
                                     iProgressValue = 74;
                                     strContent = "读取区域组三防护区2边界";
                                     serialPortUploadProtectZone(0x03, 0x02);
@@ -1215,9 +1215,9 @@ namespace LaserProtect
                             #endregion
                             #region
                             case 74:
-                                if (bData0[1] == 0x38)
+                                if (bFrame[1] == 0x38)
                                 {
-                                    serialPortGetProtectBoundary(bData0, fsc3.pfProtectZone2);
+                                    serialPortGetProtectBoundary(bFrame, fsc3.pfProtectZone2);
                                     if (psScan.iOperateMode == 0 || psScan.iOperateMode == 1)
                                         ReadNextEnabledCaseZone(3);
                                     else
@@ -1233,9 +1233,9 @@ namespace LaserProtect
                             #endregion
                             #region
                             case 75:
-                                if (bData0[1] == 0x39)
+                                if (bFrame[1] == 0x39)
                                 {
-                                    serialPortGetProtectBoundary(bData0, fsc3.pfProtectZone3);
+                                    serialPortGetProtectBoundary(bFrame, fsc3.pfProtectZone3);
                                     ReadNextEnabledCaseZone(3);
                                 }
                                 else
@@ -1246,9 +1246,9 @@ namespace LaserProtect
                             // Group 4 uses steps 76 to 78, reply codes 0x47 to 0x49, and request
                             // group 0x04.
                             case 76:
-                                if (bData0[1] == 0x47)
+                                if (bFrame[1] == 0x47)
                                 {
-                                    serialPortGetProtectBoundary(bData0, fsc4.pfProtectZone1);
+                                    serialPortGetProtectBoundary(bFrame, fsc4.pfProtectZone1);
                                     iProgressValue = 77;
                                     strContent = "读取区域组四防护区2边界";
                                     serialPortUploadProtectZone(0x04, 0x02);
@@ -1259,9 +1259,9 @@ namespace LaserProtect
                             #endregion
                             #region
                             case 77:
-                                if (bData0[1] == 0x48)
+                                if (bFrame[1] == 0x48)
                                 {
-                                    serialPortGetProtectBoundary(bData0, fsc4.pfProtectZone2);
+                                    serialPortGetProtectBoundary(bFrame, fsc4.pfProtectZone2);
                                     if (psScan.iOperateMode == 0 || psScan.iOperateMode == 1)
                                         ReadNextEnabledCaseZone(4);
                                     else
@@ -1277,9 +1277,9 @@ namespace LaserProtect
                             #endregion
                             #region
                             case 78:
-                                if (bData0[1] == 0x49)
+                                if (bFrame[1] == 0x49)
                                 {
-                                    serialPortGetProtectBoundary(bData0, fsc4.pfProtectZone3);
+                                    serialPortGetProtectBoundary(bFrame, fsc4.pfProtectZone3);
                                     ReadNextEnabledCaseZone(4);
                                 }
                                 else
@@ -1290,9 +1290,9 @@ namespace LaserProtect
                             // Group 5 uses steps 79 to 81, reply codes 0x57 to 0x59, and request
                             // group 0x05.
                             case 79:
-                                if (bData0[1] == 0x57)
+                                if (bFrame[1] == 0x57)
                                 {
-                                    serialPortGetProtectBoundary(bData0, fsc5.pfProtectZone1);
+                                    serialPortGetProtectBoundary(bFrame, fsc5.pfProtectZone1);
                                     iProgressValue = 80;
                                     strContent = "读取区域组五防护区2边界";
                                     serialPortUploadProtectZone(0x05, 0x02);
@@ -1303,9 +1303,9 @@ namespace LaserProtect
                             #endregion
                             #region
                             case 80:
-                                if (bData0[1] == 0x58)
+                                if (bFrame[1] == 0x58)
                                 {
-                                    serialPortGetProtectBoundary(bData0, fsc5.pfProtectZone2);
+                                    serialPortGetProtectBoundary(bFrame, fsc5.pfProtectZone2);
                                     if (psScan.iOperateMode == 0 || psScan.iOperateMode == 1)
                                         ReadNextEnabledCaseZone(5);
                                     else
@@ -1321,9 +1321,9 @@ namespace LaserProtect
                             #endregion
                             #region
                             case 81:
-                                if (bData0[1] == 0x59)
+                                if (bFrame[1] == 0x59)
                                 {
-                                    serialPortGetProtectBoundary(bData0, fsc5.pfProtectZone3);
+                                    serialPortGetProtectBoundary(bFrame, fsc5.pfProtectZone3);
                                     ReadNextEnabledCaseZone(5);
                                 }
                                 else
@@ -1334,9 +1334,9 @@ namespace LaserProtect
                             // Group 6 uses steps 82 to 84, reply codes 0x67 to 0x69, and request
                             // group 0x06.
                             case 82:
-                                if (bData0[1] == 0x67)
+                                if (bFrame[1] == 0x67)
                                 {
-                                    serialPortGetProtectBoundary(bData0, fsc6.pfProtectZone1);
+                                    serialPortGetProtectBoundary(bFrame, fsc6.pfProtectZone1);
                                     iProgressValue = 83;
                                     strContent = "读取区域组六防护区2边界";
                                     serialPortUploadProtectZone(0x06, 0x02);
@@ -1347,9 +1347,9 @@ namespace LaserProtect
                             #endregion
                             #region
                             case 83:
-                                if (bData0[1] == 0x68)
+                                if (bFrame[1] == 0x68)
                                 {
-                                    serialPortGetProtectBoundary(bData0, fsc6.pfProtectZone2);
+                                    serialPortGetProtectBoundary(bFrame, fsc6.pfProtectZone2);
                                     if (psScan.iOperateMode == 0 || psScan.iOperateMode == 1)
                                         ReadNextEnabledCaseZone(6);
                                     else
@@ -1365,9 +1365,9 @@ namespace LaserProtect
                             #endregion
                             #region
                             case 84:
-                                if (bData0[1] == 0x69)
+                                if (bFrame[1] == 0x69)
                                 {
-                                    serialPortGetProtectBoundary(bData0, fsc6.pfProtectZone3);
+                                    serialPortGetProtectBoundary(bFrame, fsc6.pfProtectZone3);
                                     ReadNextEnabledCaseZone(6);
                                 }
                                 else
@@ -1378,9 +1378,9 @@ namespace LaserProtect
                             // Group 7 uses steps 85 to 87, request group 0x07, and reply codes
                             // 0x76, 0x78 and 0x79.
                             case 85:
-                                if (bData0[1] == 0x76)
+                                if (bFrame[1] == 0x76)
                                 {
-                                    serialPortGetProtectBoundary(bData0, fsc7.pfProtectZone1);
+                                    serialPortGetProtectBoundary(bFrame, fsc7.pfProtectZone1);
                                     iProgressValue = 86;
                                     strContent = "读取区域组七防护区2边界";
                                     serialPortUploadProtectZone(0x07, 0x02);
@@ -1391,9 +1391,9 @@ namespace LaserProtect
                             #endregion
                             #region
                             case 86:
-                                if (bData0[1] == 0x78)
+                                if (bFrame[1] == 0x78)
                                 {
-                                    serialPortGetProtectBoundary(bData0, fsc7.pfProtectZone2);
+                                    serialPortGetProtectBoundary(bFrame, fsc7.pfProtectZone2);
                                     if (psScan.iOperateMode == 0 || psScan.iOperateMode == 1)
                                         ReadNextEnabledCaseZone(7);
                                     else
@@ -1409,9 +1409,9 @@ namespace LaserProtect
                             #endregion
                             #region
                             case 87:
-                                if (bData0[1] == 0x79)
+                                if (bFrame[1] == 0x79)
                                 {
-                                    serialPortGetProtectBoundary(bData0, fsc7.pfProtectZone3);
+                                    serialPortGetProtectBoundary(bFrame, fsc7.pfProtectZone3);
                                     ReadNextEnabledCaseZone(7);
                                 }
                                 else
@@ -1422,9 +1422,9 @@ namespace LaserProtect
                             // Group 8 uses steps 88 to 90, reply codes 0x87 to 0x89, and request
                             // group 0x08.
                             case 88:
-                                if (bData0[1] == 0x87)
+                                if (bFrame[1] == 0x87)
                                 {
-                                    serialPortGetProtectBoundary(bData0, fsc8.pfProtectZone1);
+                                    serialPortGetProtectBoundary(bFrame, fsc8.pfProtectZone1);
                                     iProgressValue = 89;
                                     strContent = "读取区域组八防护区2边界";
                                     serialPortUploadProtectZone(0x08, 0x02);
@@ -1435,9 +1435,9 @@ namespace LaserProtect
                             #endregion
                             #region
                             case 89:
-                                if (bData0[1] == 0x88)
+                                if (bFrame[1] == 0x88)
                                 {
-                                    serialPortGetProtectBoundary(bData0, fsc8.pfProtectZone2);
+                                    serialPortGetProtectBoundary(bFrame, fsc8.pfProtectZone2);
                                     if (psScan.iOperateMode == 0 || psScan.iOperateMode == 1)
                                         ReadNextEnabledCaseZone(8);
                                     else
@@ -1453,9 +1453,9 @@ namespace LaserProtect
                             #endregion
                             #region
                             case 90:
-                                if (bData0[1] == 0x89)
+                                if (bFrame[1] == 0x89)
                                 {
-                                    serialPortGetProtectBoundary(bData0, fsc8.pfProtectZone3);
+                                    serialPortGetProtectBoundary(bFrame, fsc8.pfProtectZone3);
                                     ReadNextEnabledCaseZone(8);
                                 }
                                 else
@@ -1466,9 +1466,9 @@ namespace LaserProtect
                             // Group 9 uses steps 91 to 93, reply codes 0x97 to 0x99, and request
                             // group 0x09.
                             case 91:
-                                if (bData0[1] == 0x97)
+                                if (bFrame[1] == 0x97)
                                 {
-                                    serialPortGetProtectBoundary(bData0, fsc9.pfProtectZone1);
+                                    serialPortGetProtectBoundary(bFrame, fsc9.pfProtectZone1);
                                     iProgressValue = 92;
                                     strContent = "读取区域组九防护区2边界";
                                     serialPortUploadProtectZone(0x09, 0x02);
@@ -1479,9 +1479,9 @@ namespace LaserProtect
                             #endregion
                             #region
                             case 92:
-                                if (bData0[1] == 0x98)
+                                if (bFrame[1] == 0x98)
                                 {
-                                    serialPortGetProtectBoundary(bData0, fsc9.pfProtectZone2);
+                                    serialPortGetProtectBoundary(bFrame, fsc9.pfProtectZone2);
                                     if (psScan.iOperateMode == 0 || psScan.iOperateMode == 1)
                                         ReadNextEnabledCaseZone(9);
                                     else
@@ -1497,9 +1497,9 @@ namespace LaserProtect
                             #endregion
                             #region
                             case 93:
-                                if (bData0[1] == 0x99)
+                                if (bFrame[1] == 0x99)
                                 {
-                                    serialPortGetProtectBoundary(bData0, fsc9.pfProtectZone3);
+                                    serialPortGetProtectBoundary(bFrame, fsc9.pfProtectZone3);
                                     ReadNextEnabledCaseZone(9);
                                 }
                                 else
@@ -1510,9 +1510,9 @@ namespace LaserProtect
                             // Group 10 uses steps 94 to 96, request group 0x0a, and reply codes
                             // 0x93, 0x94 and 0x96.
                             case 94:
-                                if (bData0[1] == 0x93)
+                                if (bFrame[1] == 0x93)
                                 {
-                                    serialPortGetProtectBoundary(bData0, fsc10.pfProtectZone1);
+                                    serialPortGetProtectBoundary(bFrame, fsc10.pfProtectZone1);
                                     iProgressValue = 95;
                                     strContent = "读取区域组十防护区2边界";
                                     serialPortUploadProtectZone(0x0a, 0x02);
@@ -1523,9 +1523,9 @@ namespace LaserProtect
                             #endregion
                             #region
                             case 95:
-                                if (bData0[1] == 0x94)
+                                if (bFrame[1] == 0x94)
                                 {
-                                    serialPortGetProtectBoundary(bData0, fsc10.pfProtectZone2);
+                                    serialPortGetProtectBoundary(bFrame, fsc10.pfProtectZone2);
                                     if (psScan.iOperateMode == 0 || psScan.iOperateMode == 1)
                                         ReadNextEnabledCaseZone(10);
                                     else
@@ -1541,9 +1541,9 @@ namespace LaserProtect
                             #endregion
                             #region
                             case 96:
-                                if (bData0[1] == 0x96)
+                                if (bFrame[1] == 0x96)
                                 {
-                                    serialPortGetProtectBoundary(bData0, fsc10.pfProtectZone3);
+                                    serialPortGetProtectBoundary(bFrame, fsc10.pfProtectZone3);
                                     ReadNextEnabledCaseZone(10);
                                 }
                                 else
@@ -1554,9 +1554,9 @@ namespace LaserProtect
                             // Group 11 uses steps 97 to 99, reply codes 0xb7 to 0xb9, and request
                             // group 0x0b.
                             case 97:
-                                if (bData0[1] == 0xb7)
+                                if (bFrame[1] == 0xb7)
                                 {
-                                    serialPortGetProtectBoundary(bData0, fsc11.pfProtectZone1);
+                                    serialPortGetProtectBoundary(bFrame, fsc11.pfProtectZone1);
                                     iProgressValue = 98;
                                     strContent = "读取区域组十一防护区2边界";
                                     serialPortUploadProtectZone(0x0b, 0x02);
@@ -1567,9 +1567,9 @@ namespace LaserProtect
                             #endregion
                             #region
                             case 98:
-                                if (bData0[1] == 0xb8)
+                                if (bFrame[1] == 0xb8)
                                 {
-                                    serialPortGetProtectBoundary(bData0, fsc11.pfProtectZone2);
+                                    serialPortGetProtectBoundary(bFrame, fsc11.pfProtectZone2);
                                     if (psScan.iOperateMode == 0 || psScan.iOperateMode == 1)
                                         ReadNextEnabledCaseZone(11);
                                     else
@@ -1585,9 +1585,9 @@ namespace LaserProtect
                             #endregion
                             #region
                             case 99:
-                                if (bData0[1] == 0xb9)
+                                if (bFrame[1] == 0xb9)
                                 {
-                                    serialPortGetProtectBoundary(bData0, fsc11.pfProtectZone3);
+                                    serialPortGetProtectBoundary(bFrame, fsc11.pfProtectZone3);
                                     ReadNextEnabledCaseZone(11);
                                 }
                                 else
@@ -1598,9 +1598,9 @@ namespace LaserProtect
                             // Group 12 uses steps 100 to 102, reply codes 0xc7 to 0xc9, and
                             // request group 0x0c.
                             case 100:
-                                if (bData0[1] == 0xc7)
+                                if (bFrame[1] == 0xc7)
                                 {
-                                    serialPortGetProtectBoundary(bData0, fsc12.pfProtectZone1);
+                                    serialPortGetProtectBoundary(bFrame, fsc12.pfProtectZone1);
                                     iProgressValue = 101;
                                     strContent = "读取区域组十二防护区2边界";
                                     serialPortUploadProtectZone(0x0c, 0x02);
@@ -1611,9 +1611,9 @@ namespace LaserProtect
                             #endregion
                             #region
                             case 101:
-                                if (bData0[1] == 0xc8)
+                                if (bFrame[1] == 0xc8)
                                 {
-                                    serialPortGetProtectBoundary(bData0, fsc12.pfProtectZone2);
+                                    serialPortGetProtectBoundary(bFrame, fsc12.pfProtectZone2);
                                     if (psScan.iOperateMode == 0 || psScan.iOperateMode == 1)
                                         ReadNextEnabledCaseZone(12);
                                     else
@@ -1629,9 +1629,9 @@ namespace LaserProtect
                             #endregion
                             #region
                             case 102:
-                                if (bData0[1] == 0xc9)
+                                if (bFrame[1] == 0xc9)
                                 {
-                                    serialPortGetProtectBoundary(bData0, fsc12.pfProtectZone3);
+                                    serialPortGetProtectBoundary(bFrame, fsc12.pfProtectZone3);
                                     ReadNextEnabledCaseZone(12);
                                 }
                                 else
@@ -1642,9 +1642,9 @@ namespace LaserProtect
                             // Group 13 uses steps 103 to 105, reply codes 0xd7 to 0xd9, and
                             // request group 0x0d.
                             case 103:
-                                if (bData0[1] == 0xd7)
+                                if (bFrame[1] == 0xd7)
                                 {
-                                    serialPortGetProtectBoundary(bData0, fsc13.pfProtectZone1);
+                                    serialPortGetProtectBoundary(bFrame, fsc13.pfProtectZone1);
                                     iProgressValue = 104;
                                     strContent = "读取区域组十三防护区2边界";
                                     serialPortUploadProtectZone(0x0d, 0x02);
@@ -1655,9 +1655,9 @@ namespace LaserProtect
                             #endregion
                             #region
                             case 104:
-                                if (bData0[1] == 0xd8)
+                                if (bFrame[1] == 0xd8)
                                 {
-                                    serialPortGetProtectBoundary(bData0, fsc13.pfProtectZone2);
+                                    serialPortGetProtectBoundary(bFrame, fsc13.pfProtectZone2);
                                     if (psScan.iOperateMode == 0 || psScan.iOperateMode == 1)
                                         ReadNextEnabledCaseZone(13);
                                     else
@@ -1673,9 +1673,9 @@ namespace LaserProtect
                             #endregion
                             #region
                             case 105:
-                                if (bData0[1] == 0xd9)
+                                if (bFrame[1] == 0xd9)
                                 {
-                                    serialPortGetProtectBoundary(bData0, fsc13.pfProtectZone3);
+                                    serialPortGetProtectBoundary(bFrame, fsc13.pfProtectZone3);
                                     ReadNextEnabledCaseZone(13);
                                 }
                                 else
@@ -1686,9 +1686,9 @@ namespace LaserProtect
                             // Group 14 uses steps 106 to 108, reply codes 0xe7 to 0xe9, and
                             // request group 0x0e.
                             case 106:
-                                if (bData0[1] == 0xe7)
+                                if (bFrame[1] == 0xe7)
                                 {
-                                    serialPortGetProtectBoundary(bData0, fsc14.pfProtectZone1);
+                                    serialPortGetProtectBoundary(bFrame, fsc14.pfProtectZone1);
                                     iProgressValue = 107;
                                     strContent = "读取区域组十四防护区2边界";
                                     serialPortUploadProtectZone(0x0e, 0x02);
@@ -1699,9 +1699,9 @@ namespace LaserProtect
                             #endregion
                             #region
                             case 107:
-                                if (bData0[1] == 0xe8)
+                                if (bFrame[1] == 0xe8)
                                 {
-                                    serialPortGetProtectBoundary(bData0, fsc14.pfProtectZone2);
+                                    serialPortGetProtectBoundary(bFrame, fsc14.pfProtectZone2);
                                     if (psScan.iOperateMode == 0 || psScan.iOperateMode == 1)
                                         ReadNextEnabledCaseZone(14);
                                     else
@@ -1717,9 +1717,9 @@ namespace LaserProtect
                             #endregion
                             #region
                             case 108:
-                                if (bData0[1] == 0xe9)
+                                if (bFrame[1] == 0xe9)
                                 {
-                                    serialPortGetProtectBoundary(bData0, fsc14.pfProtectZone3);
+                                    serialPortGetProtectBoundary(bFrame, fsc14.pfProtectZone3);
                                     ReadNextEnabledCaseZone(14);
                                 }
                                 else
@@ -1730,9 +1730,9 @@ namespace LaserProtect
                             // Group 15 uses steps 109 to 111, reply codes 0xf7 to 0xf9, and
                             // request group 0x0f.
                             case 109:
-                                if (bData0[1] == 0xf7)
+                                if (bFrame[1] == 0xf7)
                                 {
-                                    serialPortGetProtectBoundary(bData0, fsc15.pfProtectZone1);
+                                    serialPortGetProtectBoundary(bFrame, fsc15.pfProtectZone1);
                                     iProgressValue = 110;
                                     strContent = "读取区域组十五防护区2边界";
                                     serialPortUploadProtectZone(0x0f, 0x02);
@@ -1743,9 +1743,9 @@ namespace LaserProtect
                             #endregion
                             #region
                             case 110:
-                                if (bData0[1] == 0xf8)
+                                if (bFrame[1] == 0xf8)
                                 {
-                                    serialPortGetProtectBoundary(bData0, fsc15.pfProtectZone2);
+                                    serialPortGetProtectBoundary(bFrame, fsc15.pfProtectZone2);
                                     if (psScan.iOperateMode == 0 || psScan.iOperateMode == 1)
                                         ReadNextEnabledCaseZone(15);
                                     else
@@ -1761,9 +1761,9 @@ namespace LaserProtect
                             #endregion
                             #region
                             case 111:
-                                if (bData0[1] == 0xf9)
+                                if (bFrame[1] == 0xf9)
                                 {
-                                    serialPortGetProtectBoundary(bData0, fsc15.pfProtectZone3);
+                                    serialPortGetProtectBoundary(bFrame, fsc15.pfProtectZone3);
                                     ReadNextEnabledCaseZone(15);
                                 }
                                 else
@@ -1774,9 +1774,9 @@ namespace LaserProtect
                             // Group 16 uses steps 112 to 114, reply codes 0x07 to 0x09, and
                             // request group 0x10.
                             case 112:
-                                if (bData0[1] == 0x07)
+                                if (bFrame[1] == 0x07)
                                 {
-                                    serialPortGetProtectBoundary(bData0, fsc16.pfProtectZone1);
+                                    serialPortGetProtectBoundary(bFrame, fsc16.pfProtectZone1);
                                     iProgressValue = 113;
                                     strContent = "读取区域组十六防护区2边界";
                                     serialPortUploadProtectZone(0x10, 0x02);
@@ -1787,9 +1787,9 @@ namespace LaserProtect
                             #endregion
                             #region
                             case 113:
-                                if (bData0[1] == 0x08)
+                                if (bFrame[1] == 0x08)
                                 {
-                                    serialPortGetProtectBoundary(bData0, fsc16.pfProtectZone2);
+                                    serialPortGetProtectBoundary(bFrame, fsc16.pfProtectZone2);
                                     // No group follows group 16, so the read finishes directly
                                     // instead of searching further.
                                     if (psScan.iOperateMode == 0 || psScan.iOperateMode == 1)
@@ -1809,9 +1809,9 @@ namespace LaserProtect
                             #endregion
                             #region
                             case 114:
-                                if (bData0[1] == 0x09)
+                                if (bFrame[1] == 0x09)
                                 {
-                                    serialPortGetProtectBoundary(bData0, fsc16.pfProtectZone3);
+                                    serialPortGetProtectBoundary(bFrame, fsc16.pfProtectZone3);
                                     // Step 114 is the last step of the whole sequence.
                                     FinishReadConfig();
                                 }

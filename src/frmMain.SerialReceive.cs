@@ -317,17 +317,17 @@ namespace LaserProtect
                     }
                     if (CheckDataBoundary(bSub) && bSub[1] == 0xA4)
                     {
-                        int iInSub = 0;
+                        int iDistance = 0;
                         for (int i = 0; i < Program.iPointCount; i++)
                         {
                             // Each distance is a big-endian 16-bit value starting at byte 6, with
                             // the point index at 2*i+6. For example, bytes 0x01 0x2C give 300.
-                            iInSub = bSub[2 * i + 6] * 256 + bSub[2 * i + 7];
+                            iDistance = bSub[2 * i + 6] * 256 + bSub[2 * i + 7];
                             // Point i lies at the angle i*dAngleResolution - 45 degrees, so the
                             // scan starts at -45°. For example, with a resolution of 0.5, point 90
                             // lies at 0°, on the +X axis.
-                            ptsReal[i].X = (float)(iInSub * Math.Cos((i * Program.dAngleResolution - 45) * Math.PI / 180));
-                            ptsReal[i].Y = (float)(iInSub * Math.Sin((i * Program.dAngleResolution - 45) * Math.PI / 180));
+                            ptsReal[i].X = (float)(iDistance * Math.Cos((i * Program.dAngleResolution - 45) * Math.PI / 180));
+                            ptsReal[i].Y = (float)(iDistance * Math.Sin((i * Program.dAngleResolution - 45) * Math.PI / 180));
                         }
                         iProgressValue = 0;
                         ReadScanWord();
@@ -618,32 +618,32 @@ namespace LaserProtect
         {
             try
             {
-                int iInSub = 0;
-                PointF pTmppContainer;
+                int iDistance = 0;
+                PointF pPhysics;
                 for (int i = 0; i < Program.iPointCount; i++)
                 {
 
-                    iInSub = bDatasHaveRead[2 * i + 6] * 256 + bDatasHaveRead[2 * i + 7];
+                    iDistance = bDatasHaveRead[2 * i + 6] * 256 + bDatasHaveRead[2 * i + 7];
                     // Field 0 is the protective field. It is capped at 1000 for device type 170
                     // and at 300 for any other type.
                     if (iFieldSelected == 0)
                     {
                         if (iDeviceType == 170)
                         {
-                            if (iInSub > 1000)
+                            if (iDistance > 1000)
                             {
-                                iInSub = 1000;
+                                iDistance = 1000;
                             }
                         }
                         else
                         {
-                            if (iInSub > 300)
+                            if (iDistance > 300)
                             {
-                                iInSub = 300;
+                                iDistance = 300;
                             }
                         }
-                        pTmppContainer = new PointF((float)(iInSub * Math.Cos((i * Program.dAngleResolution - 45) * Math.PI / 180)), (float)(iInSub * Math.Sin((i * Program.dAngleResolution - 45) * Math.PI / 180)));
-                        pProtectField[i] = PhysicsToScreen(pTmppContainer);
+                        pPhysics = new PointF((float)(iDistance * Math.Cos((i * Program.dAngleResolution - 45) * Math.PI / 180)), (float)(iDistance * Math.Sin((i * Program.dAngleResolution - 45) * Math.PI / 180)));
+                        pProtectField[i] = PhysicsToScreen(pPhysics);
 
                     }
                     else if (iFieldSelected == 1)
@@ -655,16 +655,16 @@ namespace LaserProtect
                         {
                             if (iOperateMode == 0 || iOperateMode == 2)
                             {
-                                if (iInSub > 2000)
+                                if (iDistance > 2000)
                                 {
-                                    iInSub = 2000;
+                                    iDistance = 2000;
                                 }
                             }
                             else
                             {
-                                if (iInSub > 1000)
+                                if (iDistance > 1000)
                                 {
-                                    iInSub = 1000;
+                                    iDistance = 1000;
                                 }
                             }
                         }
@@ -672,21 +672,21 @@ namespace LaserProtect
                         {
                             if (iOperateMode == 0)
                             {
-                                if (iInSub > 600)
+                                if (iDistance > 600)
                                 {
-                                    iInSub = 600;
+                                    iDistance = 600;
                                 }
                             }
                             else
                             {
-                                if (iInSub > 300)
+                                if (iDistance > 300)
                                 {
-                                    iInSub = 300;
+                                    iDistance = 300;
                                 }
                             }
                         }
-                        pTmppContainer = new PointF((float)(iInSub * Math.Cos((i * Program.dAngleResolution - 45) * Math.PI / 180)), (float)(iInSub * Math.Sin((i * Program.dAngleResolution - 45) * Math.PI / 180)));
-                        pAlarmField[i] = PhysicsToScreen(pTmppContainer);
+                        pPhysics = new PointF((float)(iDistance * Math.Cos((i * Program.dAngleResolution - 45) * Math.PI / 180)), (float)(iDistance * Math.Sin((i * Program.dAngleResolution - 45) * Math.PI / 180)));
+                        pAlarmField[i] = PhysicsToScreen(pPhysics);
 
                     }
                     else
@@ -695,20 +695,20 @@ namespace LaserProtect
                         // modes apply no cap.
                         if (iOperateMode == 2)
                         {
-                            if (iInSub > 3000)
+                            if (iDistance > 3000)
                             {
-                                iInSub = 3000;
+                                iDistance = 3000;
                             }
                         }
                         else if (iOperateMode == 3)
                         {
-                            if (iInSub > 1000)
+                            if (iDistance > 1000)
                             {
-                                iInSub = 1000;
+                                iDistance = 1000;
                             }
                         }
-                        pTmppContainer = new PointF((float)(iInSub * Math.Cos((i * Program.dAngleResolution - 45) * Math.PI / 180)), (float)(iInSub * Math.Sin((i * Program.dAngleResolution - 45) * Math.PI / 180)));
-                        pProtectZone3[i] = PhysicsToScreen(pTmppContainer);
+                        pPhysics = new PointF((float)(iDistance * Math.Cos((i * Program.dAngleResolution - 45) * Math.PI / 180)), (float)(iDistance * Math.Sin((i * Program.dAngleResolution - 45) * Math.PI / 180)));
+                        pProtectZone3[i] = PhysicsToScreen(pPhysics);
                     }
                 }
             }
@@ -820,10 +820,10 @@ namespace LaserProtect
                     // 1024 for slot 1. Bytes 2 and 3 hold the start address and bytes 4 and 5 the
                     // end address, both big-endian. For example, group 2 runs from 1024 + 3246 =
                     // 4270 (0x10AE) to 5351 (0x14E7).
-                    bPara[2] = (byte)((1024 + ((int)iZoneGroup - 1) * 1082 * 3) >> 8);
-                    bPara[3] = (byte)(1024 + ((int)iZoneGroup - 1) * 1082 * 3);
-                    bPara[4] = (byte)((1024 + ((int)iZoneGroup - 1) * 1082 * 3 + 1081) >> 8);
-                    bPara[5] = (byte)(1024 + ((int)iZoneGroup - 1) * 1082 * 3 + 1081);
+                    bPara[2] = (byte)((1024 + (iZoneGroup - 1) * 1082 * 3) >> 8);
+                    bPara[3] = (byte)(1024 + (iZoneGroup - 1) * 1082 * 3);
+                    bPara[4] = (byte)((1024 + (iZoneGroup - 1) * 1082 * 3 + 1081) >> 8);
+                    bPara[5] = (byte)(1024 + (iZoneGroup - 1) * 1082 * 3 + 1081);
                     bCheckSum = ps.DoCheckSum(bPara);
                     bPara.CopyTo(bsnd, 0);
                     bsnd[6] = bCheckSum[0];
@@ -844,10 +844,10 @@ namespace LaserProtect
                         bPara[1] = (byte)(iZoneGroup * 16 + 8);
                     }
                     // Slot 2 starts one block further on, at 1024 + 1082 = 2106.
-                    bPara[2] = (byte)((2106 + ((int)iZoneGroup - 1) * 1082 * 3) >> 8);
-                    bPara[3] = (byte)(2106 + ((int)iZoneGroup - 1) * 1082 * 3);
-                    bPara[4] = (byte)((2106 + ((int)iZoneGroup - 1) * 1082 * 3 + 1081) >> 8);
-                    bPara[5] = (byte)(2106 + ((int)iZoneGroup - 1) * 1082 * 3 + 1081);
+                    bPara[2] = (byte)((2106 + (iZoneGroup - 1) * 1082 * 3) >> 8);
+                    bPara[3] = (byte)(2106 + (iZoneGroup - 1) * 1082 * 3);
+                    bPara[4] = (byte)((2106 + (iZoneGroup - 1) * 1082 * 3 + 1081) >> 8);
+                    bPara[5] = (byte)(2106 + (iZoneGroup - 1) * 1082 * 3 + 1081);
                     bCheckSum = ps.DoCheckSum(bPara);
                     bPara.CopyTo(bsnd, 0);
                     bsnd[6] = bCheckSum[0];
@@ -868,10 +868,10 @@ namespace LaserProtect
                         bPara[1] = (byte)(iZoneGroup * 16 + 9);
                     }
                     // Slot 3 starts two blocks further on, at 2106 + 1082 = 3188.
-                    bPara[2] = (byte)((3188 + ((int)iZoneGroup - 1) * 1082 * 3) >> 8);
-                    bPara[3] = (byte)(3188 + ((int)iZoneGroup - 1) * 1082 * 3);
-                    bPara[4] = (byte)((3188 + ((int)iZoneGroup - 1) * 1082 * 3 + 1081) >> 8);
-                    bPara[5] = (byte)(3188 + ((int)iZoneGroup - 1) * 1082 * 3 + 1081);
+                    bPara[2] = (byte)((3188 + (iZoneGroup - 1) * 1082 * 3) >> 8);
+                    bPara[3] = (byte)(3188 + (iZoneGroup - 1) * 1082 * 3);
+                    bPara[4] = (byte)((3188 + (iZoneGroup - 1) * 1082 * 3 + 1081) >> 8);
+                    bPara[5] = (byte)(3188 + (iZoneGroup - 1) * 1082 * 3 + 1081);
                     bCheckSum = ps.DoCheckSum(bPara);
                     bPara.CopyTo(bsnd, 0);
                     bsnd[6] = bCheckSum[0];

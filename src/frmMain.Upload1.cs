@@ -1320,8 +1320,8 @@ namespace LaserProtect
                 {
                     // Boundary replies are 1086 bytes long and are located by the same first-0xAA
                     // search as short replies. A block shorter than 1086 bytes skips the loop and
-                    // leaves bRead1 zero-filled for CheckDataLong.
-                    byte[] bRead1 = new byte[1086];
+                    // leaves bReadBoundary zero-filled for CheckDataLong.
+                    byte[] bReadBoundary = new byte[1086];
                     int I = 0;
                     // The bound keeps I + 1085, the last byte copied, inside the block.
                     for (I = 0; I < (bDatasHaveRead.Length - 1085); ++I)
@@ -1330,14 +1330,14 @@ namespace LaserProtect
                         {
                             for (int J = 0; J < 1086; ++J)
                             {
-                                bRead1[J] = bDatasHaveRead[I + J];
+                                bReadBoundary[J] = bDatasHaveRead[I + J];
                             }
 
                             break;
                         }
                     }
 
-                    if (CheckDataLong(bRead1))
+                    if (CheckDataLong(bReadBoundary))
                     {
                         switch (iProgressValue)
                         {
@@ -1345,12 +1345,12 @@ namespace LaserProtect
                                 // Byte 1 tags the group and field a boundary reply belongs to.
                                 // Each step accepts only its own tag; any other tag makes it
                                 // request the same field again.
-                                if (bRead1[1] == 0x17)
+                                if (bReadBoundary[1] == 0x17)
                                 {
                                     // Stores group one's field 1 boundary, then asks for field 2
                                     // of the same group. Both fields of a group are always read
                                     // back to back.
-                                    this.serialPortGetProtectBoundary(bRead1, fs1.pfProtectZone1);
+                                    this.serialPortGetProtectBoundary(bReadBoundary, fs1.pfProtectZone1);
                                     this.iProgressValue = iInfoRunStatusBit;
                                     this.strContent = "读取区域组一防护区2边界";
                                     this.serialPortUploadProtectZone(1, 2);
@@ -1362,9 +1362,9 @@ namespace LaserProtect
                                 break;
 
                             case 68:
-                                if (bRead1[1] == 0x18)
+                                if (bReadBoundary[1] == 0x18)
                                 {
-                                    this.serialPortGetProtectBoundary(bRead1, fs1.pfProtectZone2);
+                                    this.serialPortGetProtectBoundary(bReadBoundary, fs1.pfProtectZone2);
                                     // After group one's field 2, the read continues with the first
                                     // enabled group from two onward, or finishes if none is left.
                                     // Every field 2 step repeats this search, starting from the
@@ -1524,11 +1524,11 @@ namespace LaserProtect
                                 break;
 
                             case 69:
-                                if (bRead1[1] == 0x27)
+                                if (bReadBoundary[1] == 0x27)
                                 {
                                     // Stores group two's field 1 boundary, then asks for field 2
                                     // of the same group at step 70.
-                                    this.serialPortGetProtectBoundary(bRead1, fs2.pfProtectZone1);
+                                    this.serialPortGetProtectBoundary(bReadBoundary, fs2.pfProtectZone1);
                                     this.iProgressValue = 0x46;
                                     this.strContent = "读取区域组二防护区2边界";
                                     this.serialPortUploadProtectZone(2, 2);
@@ -1540,9 +1540,9 @@ namespace LaserProtect
                                 break;
 
                             case 70:
-                                if (bRead1[1] == 40)
+                                if (bReadBoundary[1] == 40)
                                 {
-                                    this.serialPortGetProtectBoundary(bRead1, fs2.pfProtectZone2);
+                                    this.serialPortGetProtectBoundary(bReadBoundary, fs2.pfProtectZone2);
                                     // Continues with the first enabled group from three onward, or
                                     // finishes if groups three to sixteen are all disabled.
                                     if (!this.psUpdate.caseset[2].bEnabled)
@@ -1688,11 +1688,11 @@ namespace LaserProtect
                                 break;
 
                             case 71:
-                                if (bRead1[1] == 0x37)
+                                if (bReadBoundary[1] == 0x37)
                                 {
                                     // Stores group three's field 1 boundary, then asks for its
                                     // field 2 at step 72.
-                                    this.serialPortGetProtectBoundary(bRead1, fs3.pfProtectZone1);
+                                    this.serialPortGetProtectBoundary(bReadBoundary, fs3.pfProtectZone1);
                                     this.iProgressValue = 0x48;
                                     this.strContent = "读取区域组三防护区2边界";
                                     this.serialPortUploadProtectZone(3, 2);
@@ -1704,9 +1704,9 @@ namespace LaserProtect
                                 break;
 
                             case 72:
-                                if (bRead1[1] == iInfoSampleCountBit)
+                                if (bReadBoundary[1] == iInfoSampleCountBit)
                                 {
-                                    this.serialPortGetProtectBoundary(bRead1, fs3.pfProtectZone2);
+                                    this.serialPortGetProtectBoundary(bReadBoundary, fs3.pfProtectZone2);
                                     // Continues with the first enabled group from four onward, or
                                     // finishes if none is left.
                                     if (!this.psUpdate.caseset[3].bEnabled)
@@ -1843,9 +1843,9 @@ namespace LaserProtect
                                 break;
 
                             case 73:
-                                if (bRead1[1] == 0x47)
+                                if (bReadBoundary[1] == 0x47)
                                 {
-                                    this.serialPortGetProtectBoundary(bRead1, fs4.pfProtectZone1);
+                                    this.serialPortGetProtectBoundary(bReadBoundary, fs4.pfProtectZone1);
                                     this.iProgressValue = 0x4a;
                                     this.strContent = "读取区域组四防护区2边界";
                                     this.serialPortUploadProtectZone(4, 2);
@@ -1857,9 +1857,9 @@ namespace LaserProtect
                                 break;
 
                             case 74:
-                                if (bRead1[1] == 0x48)
+                                if (bReadBoundary[1] == 0x48)
                                 {
-                                    this.serialPortGetProtectBoundary(bRead1, fs4.pfProtectZone2);
+                                    this.serialPortGetProtectBoundary(bReadBoundary, fs4.pfProtectZone2);
                                     // Continues with the first enabled group from five onward, or
                                     // finishes if none is left.
                                     if (!this.psUpdate.caseset[4].bEnabled)
@@ -1988,9 +1988,9 @@ namespace LaserProtect
                                 break;
 
                             case 75:
-                                if (bRead1[1] == 0x57)
+                                if (bReadBoundary[1] == 0x57)
                                 {
-                                    this.serialPortGetProtectBoundary(bRead1, fs5.pfProtectZone1);
+                                    this.serialPortGetProtectBoundary(bReadBoundary, fs5.pfProtectZone1);
                                     this.iProgressValue = 0x4c;
                                     this.strContent = "读取区域组五防护区2边界";
                                     this.serialPortUploadProtectZone(5, 2);
@@ -2002,9 +2002,9 @@ namespace LaserProtect
                                 break;
 
                             case 76:
-                                if (bRead1[1] == 0x58)
+                                if (bReadBoundary[1] == 0x58)
                                 {
-                                    this.serialPortGetProtectBoundary(bRead1, fs5.pfProtectZone2);
+                                    this.serialPortGetProtectBoundary(bReadBoundary, fs5.pfProtectZone2);
                                     // Continues with the first enabled group from six onward, or
                                     // finishes if none is left.
                                     if (!this.psUpdate.caseset[5].bEnabled)
@@ -2124,9 +2124,9 @@ namespace LaserProtect
                                 break;
 
                             case 77:
-                                if (bRead1[1] == 0x67)
+                                if (bReadBoundary[1] == 0x67)
                                 {
-                                    this.serialPortGetProtectBoundary(bRead1, fs6.pfProtectZone1);
+                                    this.serialPortGetProtectBoundary(bReadBoundary, fs6.pfProtectZone1);
                                     this.iProgressValue = 0x4e;
                                     this.strContent = "读取区域组六防护区2边界";
                                     this.serialPortUploadProtectZone(6, 2);
@@ -2138,9 +2138,9 @@ namespace LaserProtect
                                 break;
 
                             case 78:
-                                if (bRead1[1] == 0x68)
+                                if (bReadBoundary[1] == 0x68)
                                 {
-                                    this.serialPortGetProtectBoundary(bRead1, fs6.pfProtectZone2);
+                                    this.serialPortGetProtectBoundary(bReadBoundary, fs6.pfProtectZone2);
                                     // Continues with the first enabled group from seven onward, or
                                     // finishes if none is left.
                                     if (!this.psUpdate.caseset[6].bEnabled)
@@ -2251,9 +2251,9 @@ namespace LaserProtect
                                 break;
 
                             case 79:
-                                if (bRead1[1] == 0x76)
+                                if (bReadBoundary[1] == 0x76)
                                 {
-                                    this.serialPortGetProtectBoundary(bRead1, fs7.pfProtectZone1);
+                                    this.serialPortGetProtectBoundary(bReadBoundary, fs7.pfProtectZone1);
                                     this.iProgressValue = 80;
                                     this.strContent = "读取区域组七防护区2边界";
                                     this.serialPortUploadProtectZone(7, 2);
@@ -2265,9 +2265,9 @@ namespace LaserProtect
                                 break;
 
                             case 80:
-                                if (bRead1[1] == 0x78)
+                                if (bReadBoundary[1] == 0x78)
                                 {
-                                    this.serialPortGetProtectBoundary(bRead1, fs7.pfProtectZone2);
+                                    this.serialPortGetProtectBoundary(bReadBoundary, fs7.pfProtectZone2);
                                     // Continues with the first enabled group from eight onward, or
                                     // finishes if none is left.
                                     if (!this.psUpdate.caseset[7].bEnabled)
@@ -2369,9 +2369,9 @@ namespace LaserProtect
                                 break;
 
                             case 81:
-                                if (bRead1[1] == 0x87)
+                                if (bReadBoundary[1] == 0x87)
                                 {
-                                    this.serialPortGetProtectBoundary(bRead1, fs8.pfProtectZone1);
+                                    this.serialPortGetProtectBoundary(bReadBoundary, fs8.pfProtectZone1);
                                     this.iProgressValue = 82;
                                     this.strContent = "读取区域组八防护区2边界";
                                     this.serialPortUploadProtectZone(8, 2);
@@ -2383,9 +2383,9 @@ namespace LaserProtect
                                 break;
 
                             case 82:
-                                if (bRead1[1] == 0x88)
+                                if (bReadBoundary[1] == 0x88)
                                 {
-                                    this.serialPortGetProtectBoundary(bRead1, fs8.pfProtectZone2);
+                                    this.serialPortGetProtectBoundary(bReadBoundary, fs8.pfProtectZone2);
                                     // Continues with the first enabled group from nine onward, or
                                     // finishes if none is left.
                                     if (!this.psUpdate.caseset[8].bEnabled)
@@ -2477,9 +2477,9 @@ namespace LaserProtect
                                 break;
 
                             case 83:
-                                if (bRead1[1] == 0x97)
+                                if (bReadBoundary[1] == 0x97)
                                 {
-                                    this.serialPortGetProtectBoundary(bRead1, fs9.pfProtectZone1);
+                                    this.serialPortGetProtectBoundary(bReadBoundary, fs9.pfProtectZone1);
                                     this.iProgressValue = 84;
                                     this.strContent = "读取区域组九防护区2边界";
                                     this.serialPortUploadProtectZone(9, 2);
@@ -2491,9 +2491,9 @@ namespace LaserProtect
                                 break;
 
                             case 84:
-                                if (bRead1[1] == 0x98)
+                                if (bReadBoundary[1] == 0x98)
                                 {
-                                    this.serialPortGetProtectBoundary(bRead1, fs9.pfProtectZone2);
+                                    this.serialPortGetProtectBoundary(bReadBoundary, fs9.pfProtectZone2);
                                     // Continues with the first enabled group from ten onward, or
                                     // finishes if none is left.
                                     if (!this.psUpdate.caseset[9].bEnabled)
@@ -2577,9 +2577,9 @@ namespace LaserProtect
                                 break;
 
                             case 85:
-                                if (bRead1[1] == 0x93)
+                                if (bReadBoundary[1] == 0x93)
                                 {
-                                    this.serialPortGetProtectBoundary(bRead1, fs10.pfProtectZone1);
+                                    this.serialPortGetProtectBoundary(bReadBoundary, fs10.pfProtectZone1);
                                     this.iProgressValue = 86;
                                     this.strContent = "读取区域组十防护区2边界";
                                     this.serialPortUploadProtectZone(10, 2);
@@ -2591,9 +2591,9 @@ namespace LaserProtect
                                 break;
 
                             case 86:
-                                if (bRead1[1] == 0x94)
+                                if (bReadBoundary[1] == 0x94)
                                 {
-                                    this.serialPortGetProtectBoundary(bRead1, fs10.pfProtectZone2);
+                                    this.serialPortGetProtectBoundary(bReadBoundary, fs10.pfProtectZone2);
                                     // Continues with the first enabled group from eleven onward,
                                     // or finishes if none is left.
                                     if (!this.psUpdate.caseset[10].bEnabled)
@@ -2667,9 +2667,9 @@ namespace LaserProtect
                                 break;
 
                             case 87:
-                                if (bRead1[1] == 0xB7)
+                                if (bReadBoundary[1] == 0xB7)
                                 {
-                                    this.serialPortGetProtectBoundary(bRead1, fs11.pfProtectZone1);
+                                    this.serialPortGetProtectBoundary(bReadBoundary, fs11.pfProtectZone1);
                                     this.iProgressValue = 88;
                                     this.strContent = "读取区域组十一防护区2边界";
                                     this.serialPortUploadProtectZone(11, 2);
@@ -2681,9 +2681,9 @@ namespace LaserProtect
                                 break;
 
                             case 88:
-                                if (bRead1[1] == 0xB8)
+                                if (bReadBoundary[1] == 0xB8)
                                 {
-                                    this.serialPortGetProtectBoundary(bRead1, fs11.pfProtectZone2);
+                                    this.serialPortGetProtectBoundary(bReadBoundary, fs11.pfProtectZone2);
                                     // Continues with the first enabled group from twelve onward,
                                     // or finishes if none is left.
                                     if (!this.psUpdate.caseset[11].bEnabled)
@@ -2748,9 +2748,9 @@ namespace LaserProtect
                                 break;
 
                             case 89:
-                                if (bRead1[1] == 0xC7)
+                                if (bReadBoundary[1] == 0xC7)
                                 {
-                                    this.serialPortGetProtectBoundary(bRead1, fs12.pfProtectZone1);
+                                    this.serialPortGetProtectBoundary(bReadBoundary, fs12.pfProtectZone1);
                                     this.iProgressValue = 90;
                                     this.strContent = "读取区域组十二防护区2边界";
                                     this.serialPortUploadProtectZone(12, 2);
@@ -2762,9 +2762,9 @@ namespace LaserProtect
                                 break;
 
                             case 90:
-                                if (bRead1[1] == 200)
+                                if (bReadBoundary[1] == 200)
                                 {
-                                    this.serialPortGetProtectBoundary(bRead1, fs12.pfProtectZone2);
+                                    this.serialPortGetProtectBoundary(bReadBoundary, fs12.pfProtectZone2);
                                     // Continues with the first enabled group from thirteen onward,
                                     // or finishes if none is left.
                                     if (!this.psUpdate.caseset[12].bEnabled)
@@ -2820,9 +2820,9 @@ namespace LaserProtect
                                 break;
 
                             case 91:
-                                if (bRead1[1] == 0xD7)
+                                if (bReadBoundary[1] == 0xD7)
                                 {
-                                    this.serialPortGetProtectBoundary(bRead1, fs13.pfProtectZone1);
+                                    this.serialPortGetProtectBoundary(bReadBoundary, fs13.pfProtectZone1);
                                     this.iProgressValue = 92;
                                     this.strContent = "读取区域组十三防护区2边界";
                                     this.serialPortUploadProtectZone(13, 2);
@@ -2834,9 +2834,9 @@ namespace LaserProtect
                                 break;
 
                             case 92:
-                                if (bRead1[1] == 0xD8)
+                                if (bReadBoundary[1] == 0xD8)
                                 {
-                                    this.serialPortGetProtectBoundary(bRead1, fs13.pfProtectZone2);
+                                    this.serialPortGetProtectBoundary(bReadBoundary, fs13.pfProtectZone2);
                                     // Continues with the first enabled group from fourteen onward,
                                     // or finishes if none is left.
                                     if (!this.psUpdate.caseset[13].bEnabled)
@@ -2883,9 +2883,9 @@ namespace LaserProtect
                                 break;
 
                             case 93:
-                                if (bRead1[1] == 0xE7)
+                                if (bReadBoundary[1] == 0xE7)
                                 {
-                                    this.serialPortGetProtectBoundary(bRead1, fs14.pfProtectZone1);
+                                    this.serialPortGetProtectBoundary(bReadBoundary, fs14.pfProtectZone1);
                                     this.iProgressValue = 94;
                                     this.strContent = "读取区域组十四防护区2边界";
                                     this.serialPortUploadProtectZone(14, 2);
@@ -2897,9 +2897,9 @@ namespace LaserProtect
                                 break;
 
                             case 94:
-                                if (bRead1[1] == 0xE8)
+                                if (bReadBoundary[1] == 0xE8)
                                 {
-                                    this.serialPortGetProtectBoundary(bRead1, fs14.pfProtectZone2);
+                                    this.serialPortGetProtectBoundary(bReadBoundary, fs14.pfProtectZone2);
                                     // Continues with group fifteen or sixteen, whichever is
                                     // enabled first, or finishes if neither is enabled.
                                     if (!this.psUpdate.caseset[14].bEnabled)
@@ -2937,9 +2937,9 @@ namespace LaserProtect
                                 break;
 
                             case 95:
-                                if (bRead1[1] == 0xF7)
+                                if (bReadBoundary[1] == 0xF7)
                                 {
-                                    this.serialPortGetProtectBoundary(bRead1, fs15.pfProtectZone1);
+                                    this.serialPortGetProtectBoundary(bReadBoundary, fs15.pfProtectZone1);
                                     this.iProgressValue = 96;
                                     this.strContent = "读取区域组十五防护区2边界";
                                     this.serialPortUploadProtectZone(15, 2);
@@ -2951,9 +2951,9 @@ namespace LaserProtect
                                 break;
 
                             case 96:
-                                if (bRead1[1] == 0xF8)
+                                if (bReadBoundary[1] == 0xF8)
                                 {
-                                    this.serialPortGetProtectBoundary(bRead1, fs15.pfProtectZone2);
+                                    this.serialPortGetProtectBoundary(bReadBoundary, fs15.pfProtectZone2);
                                     // Group sixteen is the only one left to check; if it is
                                     // disabled, the read ends here.
                                     if (!this.psUpdate.caseset[15].bEnabled)
@@ -2982,11 +2982,11 @@ namespace LaserProtect
                                 break;
 
                             case 97:
-                                if (bRead1[1] == 7)
+                                if (bReadBoundary[1] == 7)
                                 {
                                     // Stores group sixteen's field 1 boundary, then asks for its
                                     // field 2.
-                                    this.serialPortGetProtectBoundary(bRead1, fs16.pfProtectZone1);
+                                    this.serialPortGetProtectBoundary(bReadBoundary, fs16.pfProtectZone1);
                                     this.iProgressValue = 98;
                                     this.strContent = "读取区域组十六防护区2边界";
                                     this.serialPortUploadProtectZone(16, 2);
@@ -2998,9 +2998,9 @@ namespace LaserProtect
                                 break;
 
                             case 98:
-                                if (bRead1[1] == 8)
+                                if (bReadBoundary[1] == 8)
                                 {
-                                    this.serialPortGetProtectBoundary(bRead1, fs16.pfProtectZone2);
+                                    this.serialPortGetProtectBoundary(bReadBoundary, fs16.pfProtectZone2);
                                     // Group sixteen is the last group, so its field 2 always ends
                                     // the read.
                                     this.bDone = true;
