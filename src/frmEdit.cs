@@ -133,7 +133,7 @@ namespace LaserProtect
                     ListViewItem lvItem = new ListViewItem(((UInt16)i).ToString());
                     lvItem.SubItems.Add(Math.Round(ptPhysics[i].X, 2).ToString());
                     lvItem.SubItems.Add(Math.Round(ptPhysics[i].Y, 2).ToString());
-                    float dis = (float)Math.Sqrt(Math.Pow((double)ptPhysics[i].X, 2) + Math.Pow((double)ptPhysics[i].Y, 2));
+                    float dis = (float)Math.Sqrt(Math.Pow(ptPhysics[i].X, 2) + Math.Pow(ptPhysics[i].Y, 2));
                     lvItem.SubItems.Add(Math.Round(dis, 2).ToString());
                     // The angle column comes from the index, not from the coordinates. Index 0
                     // shows -45.00, and index i shows -45 + i * dAngleResolution.
@@ -367,9 +367,9 @@ namespace LaserProtect
             if (lvPoints.SelectedItems.Count == 1)
             {
                 frmParent.alSelected.Clear();
-                double x = 0;
+                double dOldId = 0;
                 double lvx, lvy;
-                int pf;
+                int iEditedIndex;
                 if (tabControl1.SelectedIndex == 0)
                 {
                     //输入的x坐标处理
@@ -520,8 +520,8 @@ namespace LaserProtect
 
                         // 0.017453292519943295 is π / 180. X and Y are rebuilt on the ray of the
                         // snapped id with the typed radius.
-                        txtX.Text = Math.Round((_p * Math.Cos(0.017453292519943295 * (double)_ang)), 2).ToString("F2");
-                        txtY.Text = Math.Round((_p * Math.Sin(0.017453292519943295 * (double)_ang)), 2).ToString("F2");
+                        txtX.Text = Math.Round((_p * Math.Cos(0.017453292519943295 * _ang)), 2).ToString("F2");
+                        txtY.Text = Math.Round((_p * Math.Sin(0.017453292519943295 * _ang)), 2).ToString("F2");
                         txtR.Text = Math.Round(_p, 2).ToString("F2");
                         txtAgl.Text = Math.Round(_ang, 2).ToString("F2");
                     }
@@ -677,9 +677,9 @@ namespace LaserProtect
                 }
 
                 lvItem = lvPoints.SelectedItems[0];
-                // x receives the point's previous id from the item text and is used below as the
+                // dOldId receives the point's previous id from the item text and is used below as the
                 // index of the slots to clear.
-                double.TryParse(lvItem.Text, out x);
+                double.TryParse(lvItem.Text, out dOldId);
                 lvItem.SubItems[1].Text = txtX.Text;
                 lvItem.SubItems[2].Text = txtY.Text;
                 lvItem.SubItems[3].Text = txtR.Text;
@@ -696,16 +696,16 @@ namespace LaserProtect
                 lvItem.Tag = pTemp;
                 // The old slots are cleared before the new id is written, so when the id did not
                 // change, the new point is kept.
-                ptScreen[(int)x] = PointF.Empty;
+                ptScreen[(int)dOldId] = PointF.Empty;
                 ptScreen[id] = pTemp;
-                ptPhysics[(int)x] = PointF.Empty;
+                ptPhysics[(int)dOldId] = PointF.Empty;
                 ptPhysics[id] = new PointF((float)lvx, (float)lvy);
                 // Moving a point onto an angle that another item already holds drops that other
-                // item. pf skips the item just edited, and only the first match is removed.
-                pf = lvPoints.Items.IndexOf(lvItem);
+                // item. iEditedIndex skips the item just edited, and only the first match is removed.
+                iEditedIndex = lvPoints.Items.IndexOf(lvItem);
                 for (int i = 0; i < lvPoints.Items.Count; i++)
                 {
-                    if (i == pf)
+                    if (i == iEditedIndex)
                         continue;
                     else if (lvPoints.Items[i].Text == lvItem.SubItems[0].Text)
                     {
@@ -716,24 +716,24 @@ namespace LaserProtect
             }
             else
             {
-                double x, lvxy, lva, r;
-                bool bGetX, bGetY, bGetA;
+                double x, y, a, r;
+                bool bGetX, bGetY, bGetR;
                 if (tabControl1.SelectedIndex == 0)
                 {
                     bGetX = double.TryParse(txtX.Text, out x);
-                    bGetY = double.TryParse(txtY.Text, out lvxy);
+                    bGetY = double.TryParse(txtY.Text, out y);
                     // Reports an error when X or Y does not parse.
                     if (!bGetX || !bGetY)
                     {
                         MessageBox.Show("坐标输入错误请重行输入");
                         return;
                     }
-                    if (x == 0 && lvxy == 0)
+                    if (x == 0 && y == 0)
                     {
                         return;
                     }
 
-                    double p = Math.Sqrt(x * x + lvxy * lvxy);
+                    double p = Math.Sqrt(x * x + y * y);
 
                     if (iDeviceType == 170)
                     {
@@ -814,44 +814,44 @@ namespace LaserProtect
                             }
                         }
                     }
-                    id = GetId(new PointF((float)x, (float)lvxy));
+                    id = GetId(new PointF((float)x, (float)y));
                     // Same gap handling as for a selected point. Here the coordinates are moved
                     // onto the 225° or -45° ray and the radius is unchanged.
                     if (id > Program.iPointCount - 1 && id <= 315 / Program.dAngleResolution)
                     {
                         x = p * Math.Cos(225 * Math.PI / 180);
-                        lvxy = p * Math.Sin(225 * Math.PI / 180);
+                        y = p * Math.Sin(225 * Math.PI / 180);
                         id = Program.iPointCount - 1;
                     }
                     else if (id > 315 / Program.dAngleResolution && id <= 360 / Program.dAngleResolution)
                     {
                         x = p * Math.Cos(-45 * Math.PI / 180);
-                        lvxy = p * Math.Sin(-45 * Math.PI / 180);
+                        y = p * Math.Sin(-45 * Math.PI / 180);
                         id = 0;
                     }
 
                     // Snapping keeps the radius, so this is the same test as p < 5.
-                    if (Math.Sqrt(x * x + lvxy * lvxy) < 5)
+                    if (Math.Sqrt(x * x + y * y) < 5)
                     {
                         MessageBox.Show("距离原点的距离必须大于5CM");
                         return;
                     }
 
                     txtX.Text = Math.Round(x, 2).ToString("F2");
-                    txtY.Text = Math.Round(lvxy, 2).ToString("F2");
+                    txtY.Text = Math.Round(y, 2).ToString("F2");
 
                     double agl = id * Program.dAngleResolution - 45;
 
                     lvItem = new ListViewItem();
                     lvItem.Text = id.ToString();
                     lvItem.SubItems.Add(Math.Round(x, 2).ToString("F2"));
-                    lvItem.SubItems.Add(Math.Round(lvxy, 2).ToString("F2"));
-                    lvItem.SubItems.Add(Math.Round(Math.Sqrt(x * x + lvxy * lvxy), 2).ToString("F2"));
+                    lvItem.SubItems.Add(Math.Round(y, 2).ToString("F2"));
+                    lvItem.SubItems.Add(Math.Round(Math.Sqrt(x * x + y * y), 2).ToString("F2"));
                     lvItem.SubItems.Add(Math.Round(agl, 2).ToString("F2"));
-                    pTemp = frmParent.PhysicsToScreen(new PointF((float)x, (float)lvxy));
+                    pTemp = frmParent.PhysicsToScreen(new PointF((float)x, (float)y));
                     lvItem.Tag = pTemp;
                     ptScreen[id] = pTemp;
-                    ptPhysics[id] = new PointF((float)x, (float)lvxy);
+                    ptPhysics[id] = new PointF((float)x, (float)y);
                     bool bAdd = false;
                     // An item with the same id is replaced: it is removed and the new item
                     // appended. Otherwise the new item is simply appended. The sort below restores
@@ -874,10 +874,10 @@ namespace LaserProtect
                 }
                 else
                 {
-                    bGetA = double.TryParse(txtR.Text, out r);
+                    bGetR = double.TryParse(txtR.Text, out r);
                     // Here the error shows only when the angle parses and the radius does not. An
                     // unparsable angle is read as 0.
-                    if (double.TryParse(txtAgl.Text, out lva) && !bGetA)
+                    if (double.TryParse(txtAgl.Text, out a) && !bGetR)
                     {
                         MessageBox.Show("坐标输入错误，请重新输入");
                         return;
@@ -885,7 +885,7 @@ namespace LaserProtect
 
                     // Radius 0 at angle 0 returns silently. Radius 0 at any other angle gets the
                     // minimum-distance message.
-                    if (r == 0 && lva == 0)
+                    if (r == 0 && a == 0)
                     {
                         return;
                     }
@@ -977,7 +977,7 @@ namespace LaserProtect
                     }
 
                     //根据极坐标点计算角度值，并将角度值转换为距离原点最近的编号角度值
-                    int iA = (int)(lva * 100);
+                    int iA = (int)(a * 100);
                     bool bGet = true;
                     while (bGet)
                     {
@@ -999,25 +999,25 @@ namespace LaserProtect
                     if (4500 + iA - id * Program.dAngleResolution * 100 > Program.dAngleResolution * 100 / 2) id++;
                     if (id >= 360 / Program.dAngleResolution) id = 0;
 
-                    lva = id * Program.dAngleResolution - 45;
+                    a = id * Program.dAngleResolution - 45;
 
-                    txtAgl.Text = Math.Round(lva, 2).ToString("F2");
+                    txtAgl.Text = Math.Round(a, 2).ToString("F2");
                     txtR.Text = Math.Round(r, 2).ToString("F2");
                     // X and Y are rounded to two decimals before storing, so ptPhysics holds the
                     // same values the list shows.
-                    x = Math.Round((r * Math.Cos(lva * Math.PI / 180)), 2);
-                    lvxy = Math.Round((r * Math.Sin(lva * Math.PI / 180)), 2);
+                    x = Math.Round((r * Math.Cos(a * Math.PI / 180)), 2);
+                    y = Math.Round((r * Math.Sin(a * Math.PI / 180)), 2);
 
                     lvItem = new ListViewItem();
                     lvItem.Text = id.ToString();
                     lvItem.SubItems.Add(Math.Round(x, 2).ToString("F2"));
-                    lvItem.SubItems.Add(Math.Round(lvxy, 2).ToString("F2"));
+                    lvItem.SubItems.Add(Math.Round(y, 2).ToString("F2"));
                     lvItem.SubItems.Add(Math.Round(r, 2).ToString("F2"));
-                    lvItem.SubItems.Add(Math.Round(lva, 2).ToString("F2"));
-                    pTemp = frmParent.PhysicsToScreen(new PointF((float)x, (float)lvxy));
+                    lvItem.SubItems.Add(Math.Round(a, 2).ToString("F2"));
+                    pTemp = frmParent.PhysicsToScreen(new PointF((float)x, (float)y));
                     lvItem.Tag = pTemp;
                     ptScreen[id] = pTemp;
-                    ptPhysics[id] = new PointF((float)x, (float)lvxy);
+                    ptPhysics[id] = new PointF((float)x, (float)y);
                     bool bAdd = false;
                     for (int i = 0; i < lvPoints.Items.Count; i++)
                     {
@@ -1113,7 +1113,6 @@ namespace LaserProtect
         /// </summary>
         private void tsbDelete_Click(object sender, EventArgs e)
         {
-            PointF pInt = (PointF)lvPoints.SelectedItems[0].Tag;
             int id = 0;
             int.TryParse(lvPoints.SelectedItems[0].Text, out id);
             ptScreen[id] = PointF.Empty;
@@ -1267,7 +1266,7 @@ namespace LaserProtect
         {
             if (!bEdit) return;
 
-            double x, lvxy, p, a;
+            double x, y, p, a;
             if (tabControl1.SelectedIndex == 0)
             {
                 bool gR = double.TryParse(txtR.Text, out p);
@@ -1292,16 +1291,16 @@ namespace LaserProtect
                     a = Math.Round(id * Program.dAngleResolution - 45, 2);
                     txtAgl.Text = a.ToString(); txtR.Text = Math.Round(p, 2).ToString();
                     x = p * Math.Cos(a * Math.PI / 180);
-                    lvxy = p * Math.Sin(a * Math.PI / 180);
+                    y = p * Math.Sin(a * Math.PI / 180);
                     txtX.Text = Math.Round(x, 2).ToString();
-                    txtY.Text = Math.Round(lvxy, 2).ToString();
+                    txtY.Text = Math.Round(y, 2).ToString();
                 }
 
             }
             else
             {
                 bool gX = double.TryParse(txtX.Text, out x);
-                bool gY = double.TryParse(txtY.Text, out lvxy);
+                bool gY = double.TryParse(txtY.Text, out y);
                 if (gX && !gY)
                 {
                     txtR.Text = "0"; txtAgl.Text = "0";
@@ -1309,8 +1308,8 @@ namespace LaserProtect
                 }
                 else
                 {
-                    p = Math.Sqrt(x * x + lvxy * lvxy);
-                    int id = GetId(new PointF((float)x, (float)lvxy));
+                    p = Math.Sqrt(x * x + y * y);
+                    int id = GetId(new PointF((float)x, (float)y));
                     a = Program.dAngleResolution * id - 45;
                     txtR.Text = Math.Round(p, 2).ToString();
                     txtAgl.Text = Math.Round(a, 2).ToString();

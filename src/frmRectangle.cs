@@ -249,9 +249,8 @@ namespace LaserProtect
             double dLr = Program.dLaserZone1Distance;
             try
             {
-                double dTemp = 0;
-                bool bv = double.TryParse(txtLength.Text, out dTemp);
-                if (!bv)
+                double dLength = 0;
+                if (!double.TryParse(txtLength.Text, out dLength))
                 {
                     MessageBox.Show(this, "输入字符串错误，请重新输入！");
                     txtLength.Focus();
@@ -259,7 +258,7 @@ namespace LaserProtect
                 }
                 
                 // A zero length keeps focus without a message.
-                if (dTemp == 0)
+                if (dLength == 0)
                 {
                     txtLength.Focus();
                     return;
@@ -324,22 +323,22 @@ namespace LaserProtect
                 // The length is capped so that both far corners stay within reach: dMax is the
                 // smaller of sqrt(R² − left²) and sqrt(R² − right²). With R = 300 and widths
                 // 50/50, each gives sqrt(90000 − 2500) ≈ 295.80. If a width is larger than R, the
-                // root is NaN, the comparison at the dTemp check is false, and the typed length is
+                // root is NaN, the comparison at the dLength check is false, and the typed length is
                 // kept.
                 double dmax1 = Math.Sqrt(dLaser * dLaser - iLeftWidth * iLeftWidth);
                 double dmax2 = Math.Sqrt(dLaser * dLaser - iRightWidth * iRightWidth);
                 double dMax = dmax1;
                 if (dmax1 >= dmax2)
                     dMax = dmax2;
-                if (dTemp > dMax)
+                if (dLength > dMax)
                 {
-                    dTemp = dMax;
+                    dLength = dMax;
 
                 }
                 // Writing Text raises txtLength_TextChanged, which sets the length highlight and
                 // repaints. The length itself is not stored here. The width handlers read it back
                 // from the text.
-                txtLength.Text = Math.Round(dTemp, 2).ToString();
+                txtLength.Text = Math.Round(dLength, 2).ToString();
 
             }
             catch (Exception )
@@ -357,11 +356,10 @@ namespace LaserProtect
 
             try
             {
-                double dTemp2 = 0;
-                bool bv = double.TryParse(txtRight.Text, out dTemp2);
+                double dRightWidth = 0;
+                double.TryParse(txtRight.Text, out dRightWidth);
                 // TryParse writes straight into the field and leaves 0 there when parsing fails.
-                bool bv2 = double.TryParse(txtLeft.Text, out iLeftWidth);
-                if (!bv2)
+                if (!double.TryParse(txtLeft.Text, out iLeftWidth))
                 {
                     MessageBox.Show(this, "左边长度输入错误，请重新输入！");
                     txtLeft.Focus();
@@ -369,14 +367,14 @@ namespace LaserProtect
                 }
                 // Processing stops only when both widths are zero. A zero left width with a
                 // non-zero right width goes on to the cap.
-                if (iLeftWidth == 0 && dTemp2 == 0)
+                if (iLeftWidth == 0 && dRightWidth == 0)
                 {
                     txtLeft.Focus();
                     return;
                 }
                 iLength = Convert.ToDouble( txtLength.Text);
                 
-                double ar = dLr;
+                double dReach = dLr;
                 if (iDeviceType == 170)
                 {
 
@@ -384,30 +382,30 @@ namespace LaserProtect
                     {
                         if (iCurrentField == 0)
                         {
-                            ar = dLr;
+                            dReach = dLr;
                         }
                         else
                         {
-                            ar = 2000;
+                            dReach = 2000;
                         }
                     }
                     else if (iOperateMode == 1 || iOperateMode == 3)
                     {
-                        ar = dLr;
+                        dReach = dLr;
                     }
                     else
                     {
                         if (iCurrentField == 0)
                         {
-                            ar = dLr;
+                            dReach = dLr;
                         }
                         else if (iCurrentField == 1)
                         {
-                            ar = 2000;
+                            dReach = 2000;
                         }
                         else
                         {
-                            ar = 3000;
+                            dReach = 3000;
                         }
                     }
                 }
@@ -417,26 +415,26 @@ namespace LaserProtect
                     {
                         if (iCurrentField == 0)
                         {
-                            ar = 300;
+                            dReach = 300;
                         }
                         else
                         {
-                            ar = 600;
+                            dReach = 600;
                         }
                     }
                     else
                     {
-                        ar = 300;
+                        dReach = 300;
                     }
                 }
-                // A width is capped at sqrt(ar² − length²), so the corner at that length stays
-                // within reach. With ar = 300 and length 200, that is sqrt(90000 − 40000) ≈
-                // 223.61. If the length is larger than ar, the result is NaN and the typed width
+                // A width is capped at sqrt(dReach² − length²), so the corner at that length stays
+                // within reach. With dReach = 300 and length 200, that is sqrt(90000 − 40000) ≈
+                // 223.61. If the length is larger than dReach, the result is NaN and the typed width
                 // is kept.
-                double dTemp = Math.Sqrt(ar * ar - iLength * iLength);
-                if (iLeftWidth > dTemp)
+                double dMaxWidth = Math.Sqrt(dReach * dReach - iLength * iLength);
+                if (iLeftWidth > dMaxWidth)
                 {
-                    iLeftWidth = dTemp;
+                    iLeftWidth = dMaxWidth;
                 }
              
                 // Writing Text raises TextChanged, which parses the rounded value back into
@@ -461,9 +459,8 @@ namespace LaserProtect
                 iLength = Convert.ToDouble( txtLength.Text);
                 // The left width is parsed again, so both width fields match their boxes before
                 // the cap and the repaint.
-                bool bv = double.TryParse(txtLeft.Text, out iLeftWidth);
-                bool bv2 = double.TryParse(txtRight.Text, out iRightWidth);
-                if (!bv2)
+                double.TryParse(txtLeft.Text, out iLeftWidth);
+                if (!double.TryParse(txtRight.Text, out iRightWidth))
                 {
                     MessageBox.Show("右边长度输入错误，请重新输入！");
                     txtRight.Focus();
@@ -474,38 +471,38 @@ namespace LaserProtect
                     txtRight.Focus();
                     return;
                 }
-                double ar = dLr;
+                double dReach = dLr;
                 if (iDeviceType == 170)
                 {
                     if (iOperateMode == 0)
                     {
                         if (iCurrentField == 0)
                         {
-                            ar = dLr;
+                            dReach = dLr;
                         }
                         else
                         {
-                            ar = 2000;
+                            dReach = 2000;
                         }
                     }
                     else if (iOperateMode == 1 || iOperateMode == 3)
                     {
-                        ar = dLr;
+                        dReach = dLr;
                     }
                     else if (iOperateMode == 2)
                     {
 
                         if (iCurrentField == 0)
                         {
-                            ar = dLr;
+                            dReach = dLr;
                         }
                         else if (iCurrentField == 1)
                         {
-                            ar = 2000;
+                            dReach = 2000;
                         }
                         else
                         {
-                            ar = 3000;
+                            dReach = 3000;
                         }
                     }
                 }
@@ -515,22 +512,22 @@ namespace LaserProtect
                     {
                         if (iCurrentField == 0)
                         {
-                            ar = 300;
+                            dReach = 300;
                         }
                         else
                         {
-                            ar = 600;
+                            dReach = 600;
                         }
                     }
                     else
                     {
-                        ar = 300;
+                        dReach = 300;
                     }
                 }
-                double dTemp = Math.Sqrt(ar * ar - iLength * iLength);
-                if (iRightWidth > dTemp)
+                double dMaxWidth = Math.Sqrt(dReach * dReach - iLength * iLength);
+                if (iRightWidth > dMaxWidth)
                 {
-                    iRightWidth = dTemp;
+                    iRightWidth = dMaxWidth;
                     
                 }
                 txtRight.Text = Math.Round(iRightWidth,2).ToString();
