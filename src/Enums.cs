@@ -19,17 +19,11 @@ namespace LaserProtect
     /// </summary>
     public enum enumToolType
     {
-        ZoomIn = 0,
-        ZoomOut = 2,
+        Select = 0,
+        Line = 2,
         Move = 5,
-        White = 3,
+        Pie = 3,
         Black = 4,
         Freehand = 1
-    }
-
-    public enum eToolType
-    {
-        eSelect = 0,
-        eMove = 5
     }
 }

@@ -673,7 +673,7 @@ namespace LaserProtect
 
         private void tsbMoveFront_Click(object sender, EventArgs e)     //平移工具
         {
-            iToolTypeFront = (int)eToolType.eMove;
+            iToolTypeFront = (int)enumToolType.Move;
             InitTools();
 
             picMainFront.Invalidate();
@@ -698,7 +698,7 @@ namespace LaserProtect
                     tsslCoordinatesFront.Text = "x:" + p.X.ToString() + "mm,y:" + p.Y.ToString() + "mm,R:" + (Math.Round(r, 2)).ToString() + "mm,θ:" + (Math.Round(angle, 2)).ToString("F2");
                 }
 
-                if (iToolTypeFront == (int)eToolType.eMove && e.Button == MouseButtons.Left)
+                if (iToolTypeFront == (int)enumToolType.Move && e.Button == MouseButtons.Left)
                 {
                     // An empty anchor means the drag has just begun. The first move only records
                     // the position and pans nothing, and MouseUp clears the anchor again.
@@ -935,19 +935,19 @@ namespace LaserProtect
 
         private void tsbSelect_Click(object sender, EventArgs e)
         {
-            iToolType = 1;
+            iToolType = (int)enumToolType.Freehand;
             InitTools();
         }
 
         private void tsbSelectFront_Click(object sender, EventArgs e)
         {
-            iToolTypeFront = (int)eToolType.eSelect;
+            iToolTypeFront = (int)enumToolType.Select;
             InitTools();
         }
 
         private void picMainFront_MouseUp(object sender, MouseEventArgs e)
         {
-            if (e.Button == MouseButtons.Left && iToolTypeFront == (int)eToolType.eMove)
+            if (e.Button == MouseButtons.Left && iToolTypeFront == (int)enumToolType.Move)
             {
                 pMoveStartFront = PointF.Empty;
             }

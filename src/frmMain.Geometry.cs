@@ -326,7 +326,7 @@ namespace LaserProtect
         #region 图像区域鼠标响应函数
         private void picMain_MouseUp(object sender, MouseEventArgs e)
         {
-            if (e.Button == MouseButtons.Left && iToolType == (int)enumToolType.ZoomIn)
+            if (e.Button == MouseButtons.Left && iToolType == (int)enumToolType.Select)
             {
                 if (bMovePoint)
                 {
@@ -371,7 +371,7 @@ namespace LaserProtect
                 recSelected = new RectangleF();
                 picMain.Invalidate();
             }
-            else if (e.Button == MouseButtons.Left && iToolType == (int)enumToolType.ZoomOut)
+            else if (e.Button == MouseButtons.Left && iToolType == (int)enumToolType.Line)
             {
                 return;
             }
@@ -379,12 +379,12 @@ namespace LaserProtect
             {
                 pMoveStart = PointF.Empty;
             }
-            else if (e.Button == MouseButtons.Left && (iToolType == (int)enumToolType.White || iToolType == (int)enumToolType.Black))
+            else if (e.Button == MouseButtons.Left && (iToolType == (int)enumToolType.Pie || iToolType == (int)enumToolType.Black))
             {
                 // A sector is only inserted if a start was set on mouse down. SetPieEnd runs first
                 // and supplies the radius. If it returned NaN, the points are filled with NaN
                 // coordinates.
-                if (e.Button == MouseButtons.Left && iToolType == (int)enumToolType.White && !pPieStart.IsEmpty)
+                if (e.Button == MouseButtons.Left && iToolType == (int)enumToolType.Pie && !pPieStart.IsEmpty)
                 {
                     if (iFieldSelected == 1)
                     {

@@ -1298,7 +1298,7 @@ namespace LaserProtect
         {
             if(e.KeyCode == Keys.Escape && picMain.Focused == true)
             {
-                if (iToolType == 2 && !pStart.IsEmpty)
+                if (iToolType == (int)enumToolType.Line && !pStart.IsEmpty)
                 {
                     pStart = PointF.Empty;
                     if (iFieldSelected == 0)

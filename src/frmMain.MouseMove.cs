@@ -35,7 +35,7 @@ namespace LaserProtect
                 tsslStatus.Text = "x:" + p.X + "mm,y:" + p.Y + "mm,R:" + Math.Round(r, 2) + "mm,θ:" + Math.Round(angel, 2).ToString("F2");
             }
             //画面
-            if (e.Button == MouseButtons.Left && iToolType == 0)
+            if (e.Button == MouseButtons.Left && iToolType == (int)enumToolType.Select)
             {
                 // bMovePoint chooses between dragging the selected points and resizing the
                 // rubber-band selection rectangle.
@@ -628,7 +628,7 @@ namespace LaserProtect
             }
             // The freehand-link preview follows the cursor with no button held, once a start point
             // exists.
-            if (iToolType == 2 && e.Button == MouseButtons.None)
+            if (iToolType == (int)enumToolType.Line && e.Button == MouseButtons.None)
             {
                 if (pStart != PointF.Empty)
                 {
@@ -748,7 +748,7 @@ namespace LaserProtect
             }
             // Pie tool: while the button is down, the segment end follows the cursor on the
             // selected field's array.
-            if (e.Button == MouseButtons.Left && iToolType == 3)
+            if (e.Button == MouseButtons.Left && iToolType == (int)enumToolType.Pie)
             {
                 if (iFieldSelected == 0)
                 {

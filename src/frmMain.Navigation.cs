@@ -385,7 +385,7 @@ namespace LaserProtect
                 }
             }
             // A line being drawn with tool 2 keeps both of its ends attached to the moved view.
-            if (iToolType == 2 && !pStart.IsEmpty)
+            if (iToolType == (int)enumToolType.Line && !pStart.IsEmpty)
             {
                 pStart.Y += (float)dShift;
                 pNext.Y += (float)dShift;
@@ -437,7 +437,7 @@ namespace LaserProtect
                     }
                 }
             }
-            if (iToolType == 2 && !pStart.IsEmpty)
+            if (iToolType == (int)enumToolType.Line && !pStart.IsEmpty)
             {
                 pStart.Y += (float)dShift;
                 pNext.Y += (float)dShift;
@@ -490,7 +490,7 @@ namespace LaserProtect
                     }
                 }
             }
-            if (iToolType == 2 && !pStart.IsEmpty)
+            if (iToolType == (int)enumToolType.Line && !pStart.IsEmpty)
             {
                 pStart.X += (float)dShift;
                 pNext.X += (float)dShift;
@@ -540,7 +540,7 @@ namespace LaserProtect
                     }
                 }
             }
-            if (iToolType == 2 && !pStart.IsEmpty)
+            if (iToolType == (int)enumToolType.Line && !pStart.IsEmpty)
             {
                 pStart.X += (float)dShift;
                 pNext.X += (float)dShift;
@@ -591,7 +591,7 @@ namespace LaserProtect
         /// Halves the physical size of one grid cell and rounds down to a multiple of 5, with 5 as
         /// the smallest value. For example, 35 halves to 17, then becomes 15.
         /// </summary>
-        private void tsbZoomout_Click(object sender, EventArgs e)
+        private void tsbZoomIn_Click(object sender, EventArgs e)
         {
             ps.iGridWidthReal /= 2;
             // Integer division makes /5*5 a floor to a multiple of 5. Doubling a multiple of 5 on
@@ -606,7 +606,7 @@ namespace LaserProtect
             picMain.Invalidate();
         }
 
-        private void tsbZoomin_Click(object sender, EventArgs e)
+        private void tsbZoomOut_Click(object sender, EventArgs e)
         {
             // Doubles the physical size of one grid cell, capped at 1000.
             ps.iGridWidthReal *= 2;
@@ -745,7 +745,7 @@ namespace LaserProtect
                     picMain.Cursor = System.Windows.Forms.Cursors.Arrow;
                 }
 
-                if (iToolTypeFront == (int)eToolType.eMove)
+                if (iToolTypeFront == (int)enumToolType.Move)
                 {
                     picMainFront.Cursor = System.Windows.Forms.Cursors.Hand;
                 }

@@ -805,7 +805,7 @@ namespace LaserProtect
         {
             switch (iToolType)
             {
-                case 0:
+                case (int)enumToolType.Select:
                     // A click on an already selected point keeps the selection and starts a move.
                     if (IsInSelectedPoints(e.Location))
                     {
@@ -924,7 +924,7 @@ namespace LaserProtect
                         picMain.Invalidate();
                     }
                     break;
-                case 2:
+                case (int)enumToolType.Line:
                     if (e.Button == MouseButtons.Left)
                     {
                         if (iFieldSelected == 0)
@@ -941,7 +941,7 @@ namespace LaserProtect
                         }
                     }
                     break;
-                case 3://扇形工具
+                case (int)enumToolType.Pie://扇形工具
                     if (e.Button == MouseButtons.Left)
                     {
                         if (iFieldSelected == 0)

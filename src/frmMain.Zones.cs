@@ -734,11 +734,11 @@ namespace LaserProtect
                             {
                                 switch (iToolType)
                                 {
-                                    case 1:
+                                    case (int)enumToolType.Freehand:
                                         p = PointF.Empty;
                                         break;
-                                    case 2:
-                                    case 3:
+                                    case (int)enumToolType.Line:
+                                    case (int)enumToolType.Pie:
                                         // These case-0 formulas are the inverse of case 0 in
                                         // getAngel. Each rotation case below must stay paired with
                                         // the matching case in getAngel, or clicks will map to the
@@ -746,7 +746,7 @@ namespace LaserProtect
                                         p.X = (float)(r * System.Math.Cos(-45 * System.Math.PI / 180)) + iCenterX;
                                         p.Y = iCenterY - (float)(r * System.Math.Sin(-45 * System.Math.PI / 180));
                                         break;
-                                    case 0:
+                                    case (int)enumToolType.Select:
                                         p.X = (float)(r * System.Math.Cos(-45 * System.Math.PI / 180)) + iCenterX;
                                         p.Y = iCenterY - (float)(r * System.Math.Sin(-45 * System.Math.PI / 180));
                                         break;
@@ -756,15 +756,15 @@ namespace LaserProtect
                             {
                                 switch (iToolType)
                                 {
-                                    case 1:
+                                    case (int)enumToolType.Freehand:
                                         p = PointF.Empty;
                                         break;
-                                    case 2:
-                                    case 3:
+                                    case (int)enumToolType.Line:
+                                    case (int)enumToolType.Pie:
                                         p.X = (float)(r * System.Math.Cos(225 * System.Math.PI / 180)) + iCenterX;
                                         p.Y = iCenterY - (float)(r * System.Math.Sin(225 * System.Math.PI / 180));
                                         break;
-                                    case 0:
+                                    case (int)enumToolType.Select:
                                         p.X = (float)(r * System.Math.Cos(225 * System.Math.PI / 180)) + iCenterX;
                                         p.Y = iCenterY - (float)(r * System.Math.Sin(225 * System.Math.PI / 180));
                                         break;
@@ -774,9 +774,9 @@ namespace LaserProtect
                             {
                                 switch (iToolType)
                                 {
-                                    case 1:
-                                    case 2:
-                                    case 3:
+                                    case (int)enumToolType.Freehand:
+                                    case (int)enumToolType.Line:
+                                    case (int)enumToolType.Pie:
                                         p.X = (float)(r * System.Math.Cos(angel * System.Math.PI / 180)) + iCenterX;
                                         p.Y = iCenterY - (float)(r * System.Math.Sin(angel * System.Math.PI / 180));
                                         break;
@@ -794,15 +794,15 @@ namespace LaserProtect
                             {
                                 switch (iToolType)
                                 {
-                                    case 1:
+                                    case (int)enumToolType.Freehand:
                                         p = PointF.Empty;
                                         break;
-                                    case 2:
-                                    case 3:
+                                    case (int)enumToolType.Line:
+                                    case (int)enumToolType.Pie:
                                         p.X = iCenterX + (float)(r * System.Math.Sin(-45 * System.Math.PI / 180));
                                         p.Y = iCenterY + (float)(r * System.Math.Cos(-45 * System.Math.PI / 180));
                                         break;
-                                    case 0:
+                                    case (int)enumToolType.Select:
                                         p.X = iCenterX + (float)(r * System.Math.Sin(-45 * System.Math.PI / 180));
                                         p.Y = iCenterY + (float)(r * System.Math.Cos(-45 * System.Math.PI / 180));
                                         break;
@@ -812,15 +812,15 @@ namespace LaserProtect
                             {
                                 switch (iToolType)
                                 {
-                                    case 1:
+                                    case (int)enumToolType.Freehand:
                                         p = PointF.Empty;
                                         break;
-                                    case 2:
-                                    case 3:
+                                    case (int)enumToolType.Line:
+                                    case (int)enumToolType.Pie:
                                         p.X = iCenterX + (float)(r * System.Math.Sin(225 * System.Math.PI / 180));
                                         p.Y = iCenterY + (float)(r * System.Math.Cos(225 * System.Math.PI / 180));
                                         break;
-                                    case 0:
+                                    case (int)enumToolType.Select:
                                         p.X = iCenterX + (float)(r * System.Math.Sin(225 * System.Math.PI / 180));
                                         p.Y = iCenterY + (float)(r * System.Math.Cos(225 * System.Math.PI / 180));
                                         break;
@@ -830,9 +830,9 @@ namespace LaserProtect
                             {
                                 switch (iToolType)
                                 {
-                                    case 1:
-                                    case 2:
-                                    case 3:
+                                    case (int)enumToolType.Freehand:
+                                    case (int)enumToolType.Line:
+                                    case (int)enumToolType.Pie:
                                         p.X = iCenterX + (float)(r * System.Math.Sin(angel * System.Math.PI / 180));
                                         p.Y = iCenterY + (float)(r * System.Math.Cos(angel * System.Math.PI / 180));
                                         break;
@@ -850,15 +850,15 @@ namespace LaserProtect
                             {
                                 switch (iToolType)
                                 {
-                                    case 1:
+                                    case (int)enumToolType.Freehand:
                                         p = PointF.Empty;
                                         break;
-                                    case 2:
-                                    case 3:
+                                    case (int)enumToolType.Line:
+                                    case (int)enumToolType.Pie:
                                         p.X = iCenterX - (float)(r * System.Math.Sin(-45 * System.Math.PI / 180));
                                         p.Y = iCenterY - (float)(r * System.Math.Cos(-45 * System.Math.PI / 180));
                                         break;
-                                    case 0:
+                                    case (int)enumToolType.Select:
                                         p.X = iCenterX - (float)(r * System.Math.Sin(-45 * System.Math.PI / 180));
                                         p.Y = iCenterY - (float)(r * System.Math.Cos(-45 * System.Math.PI / 180));
                                         break;
@@ -868,15 +868,15 @@ namespace LaserProtect
                             {
                                 switch (iToolType)
                                 {
-                                    case 1:
+                                    case (int)enumToolType.Freehand:
                                         p = PointF.Empty;
                                         break;
-                                    case 2:
-                                    case 3:
+                                    case (int)enumToolType.Line:
+                                    case (int)enumToolType.Pie:
                                         p.X = iCenterX - (float)(r * System.Math.Sin(225 * System.Math.PI / 180));
                                         p.Y = iCenterY - (float)(r * System.Math.Cos(225 * System.Math.PI / 180));
                                         break;
-                                    case 0:
+                                    case (int)enumToolType.Select:
                                         p.X = iCenterX - (float)(r * System.Math.Sin(225 * System.Math.PI / 180));
                                         p.Y = iCenterY - (float)(r * System.Math.Cos(225 * System.Math.PI / 180));
                                         break;
@@ -886,9 +886,9 @@ namespace LaserProtect
                             {
                                 switch (iToolType)
                                 {
-                                    case 1:
-                                    case 2:
-                                    case 3:
+                                    case (int)enumToolType.Freehand:
+                                    case (int)enumToolType.Line:
+                                    case (int)enumToolType.Pie:
                                         p.X = iCenterX - (float)(r * System.Math.Sin(angel * System.Math.PI / 180));
                                         p.Y = iCenterY - (float)(r * System.Math.Cos(angel * System.Math.PI / 180));
                                         break;
@@ -906,15 +906,15 @@ namespace LaserProtect
                             {
                                 switch (iToolType)
                                 {
-                                    case 1:
+                                    case (int)enumToolType.Freehand:
                                         p = PointF.Empty;
                                         break;
-                                    case 2:
-                                    case 3:
+                                    case (int)enumToolType.Line:
+                                    case (int)enumToolType.Pie:
                                         p.X = -(float)(r * System.Math.Cos(-45 * System.Math.PI / 180)) + iCenterX;
                                         p.Y = iCenterY + (float)(r * System.Math.Sin(-45 * System.Math.PI / 180));
                                         break;
-                                    case 0:
+                                    case (int)enumToolType.Select:
                                         p.X = -(float)(r * System.Math.Cos(-45 * System.Math.PI / 180)) + iCenterX;
                                         p.Y = iCenterY + (float)(r * System.Math.Sin(-45 * System.Math.PI / 180));
                                         break;
@@ -924,15 +924,15 @@ namespace LaserProtect
                             {
                                 switch (iToolType)
                                 {
-                                    case 1:
+                                    case (int)enumToolType.Freehand:
                                         p = PointF.Empty;
                                         break;
-                                    case 2:
-                                    case 3:
+                                    case (int)enumToolType.Line:
+                                    case (int)enumToolType.Pie:
                                         p.X = -(float)(r * System.Math.Cos(225 * System.Math.PI / 180)) + iCenterX;
                                         p.Y = iCenterY + (float)(r * System.Math.Sin(225 * System.Math.PI / 180));
                                         break;
-                                    case 0:
+                                    case (int)enumToolType.Select:
                                         p.X = -(float)(r * System.Math.Cos(225 * System.Math.PI / 180)) + iCenterX;
                                         p.Y = iCenterY + (float)(r * System.Math.Sin(225 * System.Math.PI / 180));
                                         break;
@@ -942,9 +942,9 @@ namespace LaserProtect
                             {
                                 switch (iToolType)
                                 {
-                                    case 1:
-                                    case 2:
-                                    case 3:
+                                    case (int)enumToolType.Freehand:
+                                    case (int)enumToolType.Line:
+                                    case (int)enumToolType.Pie:
                                         p.X = -(float)(r * System.Math.Cos(angel * System.Math.PI / 180)) + iCenterX;
                                         p.Y = iCenterY + (float)(r * System.Math.Sin(angel * System.Math.PI / 180));
                                         break;
