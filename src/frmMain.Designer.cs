@@ -93,8 +93,8 @@ namespace LaserProtect
             this.tsbCoordinateMode = new System.Windows.Forms.ToolStripButton();
             this.tsbScanDrawMode = new System.Windows.Forms.ToolStripButton();
             this.tsbShowAll = new System.Windows.Forms.ToolStripButton();
-            this.tsbZoomin = new System.Windows.Forms.ToolStripButton();
-            this.tsbZoomout = new System.Windows.Forms.ToolStripButton();
+            this.tsbZoomOut = new System.Windows.Forms.ToolStripButton();
+            this.tsbZoomIn = new System.Windows.Forms.ToolStripButton();
             this.tsbMove = new System.Windows.Forms.ToolStripButton();
             this.tsbSelect = new System.Windows.Forms.ToolStripButton();
             this.tsbSetting = new System.Windows.Forms.ToolStripButton();
@@ -843,8 +843,8 @@ namespace LaserProtect
             this.tspClearScan,
             this.toolStripSeparator4,
             this.tsbShowAll,
-            this.tsbZoomin,
-            this.tsbZoomout,
+            this.tsbZoomOut,
+            this.tsbZoomIn,
             this.tsbMove,
             this.tsbSelect,
             this.tsbSetting,
@@ -947,23 +947,23 @@ namespace LaserProtect
             this.tsbShowAll.Text = "全部显示";
             this.tsbShowAll.Click += new System.EventHandler(this.tsbShowAll_Click);
             // 
-            // tsbZoomin
+            // tsbZoomOut
             // 
-            this.tsbZoomin.DisplayStyle = System.Windows.Forms.ToolStripItemDisplayStyle.Text;
-            this.tsbZoomin.Overflow = System.Windows.Forms.ToolStripItemOverflow.Always;
-            this.tsbZoomin.Name = "tsbZoomin";
-            this.tsbZoomin.Size = new System.Drawing.Size(36, 22);
-            this.tsbZoomin.Text = "缩小";
-            this.tsbZoomin.Click += new System.EventHandler(this.tsbZoomin_Click);
+            this.tsbZoomOut.DisplayStyle = System.Windows.Forms.ToolStripItemDisplayStyle.Text;
+            this.tsbZoomOut.Overflow = System.Windows.Forms.ToolStripItemOverflow.Always;
+            this.tsbZoomOut.Name = "tsbZoomOut";
+            this.tsbZoomOut.Size = new System.Drawing.Size(36, 22);
+            this.tsbZoomOut.Text = "缩小";
+            this.tsbZoomOut.Click += new System.EventHandler(this.tsbZoomOut_Click);
             // 
-            // tsbZoomout
+            // tsbZoomIn
             // 
-            this.tsbZoomout.DisplayStyle = System.Windows.Forms.ToolStripItemDisplayStyle.Text;
-            this.tsbZoomout.Overflow = System.Windows.Forms.ToolStripItemOverflow.Always;
-            this.tsbZoomout.Name = "tsbZoomout";
-            this.tsbZoomout.Size = new System.Drawing.Size(36, 22);
-            this.tsbZoomout.Text = "放大";
-            this.tsbZoomout.Click += new System.EventHandler(this.tsbZoomout_Click);
+            this.tsbZoomIn.DisplayStyle = System.Windows.Forms.ToolStripItemDisplayStyle.Text;
+            this.tsbZoomIn.Overflow = System.Windows.Forms.ToolStripItemOverflow.Always;
+            this.tsbZoomIn.Name = "tsbZoomIn";
+            this.tsbZoomIn.Size = new System.Drawing.Size(36, 22);
+            this.tsbZoomIn.Text = "放大";
+            this.tsbZoomIn.Click += new System.EventHandler(this.tsbZoomIn_Click);
             // 
             // tsbMove
             // 
@@ -1588,7 +1588,7 @@ namespace LaserProtect
             this.StartPosition = System.Windows.Forms.FormStartPosition.CenterScreen;
             this.Text = "激光防护配置";
             this.FormClosing += new System.Windows.Forms.FormClosingEventHandler(this.frmMain_FormClosing);
-            this.Load += new System.EventHandler(this.Form1_Load);
+            this.Load += new System.EventHandler(this.frmMain_Load);
             this.mnuSystem.ResumeLayout(false);
             this.mnuSystem.PerformLayout();
             this.tspSystem.ResumeLayout(false);

@@ -2,8 +2,6 @@ using System;
 using System.Drawing.Imaging;
 using System.Windows.Forms;
 using System.Windows.Forms.DataVisualization.Charting;
-using BYTE = System.Byte;
-using UINT = System.UInt32;
 
 namespace LaserProtect
 {

@@ -13,7 +13,7 @@ namespace LaserProtect
         /// Loads settings, fills the scan-point angle list and builds the colour gradient table.
         /// Any exception is shown as a message box, and the rest of the setup is skipped.
         /// </summary>
-        private void Form1_Load(object sender, EventArgs e)
+        private void frmMain_Load(object sender, EventArgs e)
         {
             try
             {

@@ -125,8 +125,8 @@ namespace LaserProtect
         private ToolStripButton tspScanContour;
         private ToolStripButton tspClearScan;
         private ToolStripButton tsbShowAll;
-        private ToolStripButton tsbZoomout;
-        private ToolStripButton tsbZoomin;
+        private ToolStripButton tsbZoomIn;
+        private ToolStripButton tsbZoomOut;
         private ToolStripButton tsbMove;
         private ToolStripButton tsbSetting;
         private ToolStripSeparator toolStripSeparator3;

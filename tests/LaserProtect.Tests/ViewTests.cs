@@ -91,8 +91,8 @@ namespace LaserProtect.Tests
                 float cx = app.Get<float>("iCenterX"), cy = app.Get<float>("iCenterY");
                 Action[] changes =
                 {
-                    () => app.ClickAndWait("tsbZoomin"),
-                    () => app.ClickAndWait("tsbZoomout"),
+                    () => app.ClickAndWait("tsbZoomOut"),
+                    () => app.ClickAndWait("tsbZoomIn"),
                     () =>
                     {
                         app.Call("picMain_MouseWheel", pic, new MouseEventArgs(MouseButtons.None, 0, 0, 0, -120));
