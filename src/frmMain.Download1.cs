@@ -85,7 +85,7 @@ namespace LaserProtect
                                 else SampleFrequent();
                                 break;
                             case 2://3.1
-                                if (bAnswer[1] == iInfoRunStatusBit)
+                                if (bAnswer[1] == 68)
                                 {
                                     iProgressValue = 3;
                                     strContent = "区域组一配置";
@@ -122,7 +122,7 @@ namespace LaserProtect
                                 else CaseAvtice(1);
                                 break;
                             case 5:
-                                if (bAnswer[1] == iInfoSoftVerBit)
+                                if (bAnswer[1] == 58)
                                 {
                                     iProgressValue = 6;
                                     strContent = "区域组四配置";
@@ -403,7 +403,7 @@ namespace LaserProtect
                             case 19://5.2
                                 if (bAnswer[1] == 30)
                                 {
-                                    iProgressValue = iInfoDevTypeBit;
+                                    iProgressValue = 20;
                                     strContent = "区域组一防区2边界";
                                     serialPortDownloadProtectZone(1, 2);
                                 }
@@ -628,7 +628,7 @@ namespace LaserProtect
                             // Step 23, that is 17 + 2 × 3, holds zone 1 of group three and is
                             // entered only when caseset[2] was on.
                             case 23://5.6
-                                if (bAnswer[1] == iInfoHardVerBit)
+                                if (bAnswer[1] == 62)
                                 {
                                     strContent = "区域组三防区2边界";
                                     iProgressValue = 24;

@@ -9,7 +9,7 @@ namespace LaserProtect
         /// Receive handler for the download. iProgressValue is the step whose acknowledgement is
         /// awaited: 0 is the transfer start, 1 is sample count, 2 is operating mode, and 3 to 18
         /// are the sixteen group activations. Steps 19 to 66 are three boundary frames for each
-        /// enabled group. Any value from iInfoIsSupportIntenBit upward waits for the closing reply.
+        /// enabled group. Any value from 67 upward waits for the closing reply.
         /// A valid reply either advances one step and sends the next frame, or sends the current
         /// step's frame again.
         /// </summary>
@@ -40,7 +40,7 @@ namespace LaserProtect
                 }
 
                 // 18 + 1 is where the 8-byte stage ends: steps 0 to 18 exchange short frames.
-                // Steps from 19 up to iInfoIsSupportIntenBit are boundary frames.
+                // Steps from 19 up to 67 are boundary frames.
                 if (iProgressValue < (18 + 1))
                 {
                     // Only a frame that passes CheckData can change the step. A failing one leaves
@@ -87,10 +87,8 @@ namespace LaserProtect
                                 }
                                 break;
                             case 2:
-                                // The operating-mode acknowledgement is compared against
-                                // iInfoRunStatusBit. Any change to that field changes which reply
-                                // is accepted here.
-                                if (buffer[1] == iInfoRunStatusBit)
+                                // 0x44 acknowledges the operating mode.
+                                if (buffer[1] == 0x44)
                                 {
                                     iProgressValue = 3;
                                     strContent = "区域组一配置";
@@ -101,7 +99,7 @@ namespace LaserProtect
                                 else
                                 {
                                     // The operating-mode frame is rebuilt and sent again until
-                                    // iInfoRunStatusBit comes back.
+                                    // 0x44 comes back.
                                     operateMode();
                                 }
                                 break;
@@ -137,10 +135,7 @@ namespace LaserProtect
                                 }
                                 break;
                             case 5:
-                                // Here the expected byte is iInfoSoftVerBit, not a literal. That
-                                // constant is also the first step for group fourteen, so it has to
-                                // satisfy both uses.
-                                if (buffer[1] == iInfoSoftVerBit)
+                                if (buffer[1] == 0x3a)
                                 {
                                     iProgressValue = 6;
                                     strContent = "区域组四配置";
@@ -410,10 +405,10 @@ namespace LaserProtect
                                     else if (ps.caseset[11].bEnabled)
                                     {
                                         strContent = "区域组十二防区1边界";
-                                        // Group twelve's first step comes from iInfoDaResBit. It
-                                        // has to land on 52, the case that checks 0xCE. Otherwise
-                                        // the reply matches no case and nothing is sent.
-                                        iProgressValue = iInfoDaResBit;
+                                        // Group twelve's first step is 52, the case that checks
+                                        // 0xCE. Otherwise the reply matches no case and nothing is
+                                        // sent.
+                                        iProgressValue = 52;
                                         serialPort1.ReceivedBytesThreshold = 1086;
                                         serialPortDownloadProtectZone(12, 1);
                                     }
@@ -427,10 +422,9 @@ namespace LaserProtect
                                     else if (ps.caseset[13].bEnabled)
                                     {
                                         strContent = "区域组十四防区1边界";
-                                        // Group fourteen's first step comes from iInfoSoftVerBit.
-                                        // It has to land on 58, the case that checks 0xE0. The
-                                        // same constant is also the byte awaited in case 5.
-                                        iProgressValue = iInfoSoftVerBit;
+                                        // Group fourteen's first step is 58, the case that checks
+                                        // 0xE0.
+                                        iProgressValue = 58;
                                         serialPort1.ReceivedBytesThreshold = 1086;
                                         serialPortDownloadProtectZone(14, 1);
                                     }
@@ -453,10 +447,10 @@ namespace LaserProtect
                                         // No group is enabled, so the boundary stage is skipped
                                         // and closing starts directly.
                                         strContent = "配置完成";
-                                        // iInfoIsSupportIntenBit must be above 66. That sends the
+                                        // Step 67 is above 66. That sends the
                                         // next reply to the closing branch instead of any boundary
                                         // case.
-                                        iProgressValue = iInfoIsSupportIntenBit;
+                                        iProgressValue = 67;
                                         // With no boundary stage, the threshold goes back to 8
                                         // bytes, the size the closing branch resends.
                                         serialPort1.ReceivedBytesThreshold = 8;
@@ -484,7 +478,7 @@ namespace LaserProtect
                         serialPort1.Write(bsnd, 0, 8);
                     }
                 }
-                else if (iProgressValue < iInfoIsSupportIntenBit)
+                else if (iProgressValue < 67)
                 {
                     if (CheckData(buffer))
                     {
@@ -498,11 +492,11 @@ namespace LaserProtect
                                 // 0x1E confirms group one's first boundary.
                                 if (buffer[1] == 0x1E)
                                 {
-                                    // Group one's second step comes from iInfoDevTypeBit. It has
-                                    // to land on 20, the case that checks 0x1F. If the value
+                                    // Group one's second step is 20, the case that checks
+                                    // 0x1F. If the value
                                     // matches no case label, the next valid reply is silently
                                     // dropped.
-                                    iProgressValue = iInfoDevTypeBit;
+                                    iProgressValue = 20;
                                     strContent = "区域组一防区2边界";
                                     serialPortDownloadProtectZone(1, 2);
                                 }
@@ -598,7 +592,7 @@ namespace LaserProtect
                                     else if (ps.caseset[11].bEnabled)
                                     {
                                         strContent = "区域组十二防区1边界";
-                                        iProgressValue = iInfoDaResBit;
+                                        iProgressValue = 52;
                                         serialPortDownloadProtectZone(12, 1);
                                     }
                                     else if (ps.caseset[12].bEnabled)
@@ -610,7 +604,7 @@ namespace LaserProtect
                                     else if (ps.caseset[13].bEnabled)
                                     {
                                         strContent = "区域组十四防区1边界";
-                                        iProgressValue = iInfoSoftVerBit;
+                                        iProgressValue = 58;
                                         serialPortDownloadProtectZone(14, 1);
                                     }
                                     else if (ps.caseset[14].bEnabled)
@@ -629,7 +623,7 @@ namespace LaserProtect
                                     {
                                         // If no later group is enabled, closing starts.
                                         strContent = "配置完成";
-                                        iProgressValue = iInfoIsSupportIntenBit;
+                                        iProgressValue = 67;
                                         CommunicationClose();
                                     }
                                 }
@@ -728,7 +722,7 @@ namespace LaserProtect
                                     else if (ps.caseset[11].bEnabled)
                                     {
                                         strContent = "区域组十二防区1边界";
-                                        iProgressValue = iInfoDaResBit;
+                                        iProgressValue = 52;
                                         serialPortDownloadProtectZone(12, 1);
                                     }
                                     else if (ps.caseset[12].bEnabled)
@@ -740,7 +734,7 @@ namespace LaserProtect
                                     else if (ps.caseset[13].bEnabled)
                                     {
                                         strContent = "区域组十四防区1边界";
-                                        iProgressValue = iInfoSoftVerBit;
+                                        iProgressValue = 58;
                                         serialPortDownloadProtectZone(14, 1);
                                     }
                                     else if (ps.caseset[14].bEnabled)
@@ -758,7 +752,7 @@ namespace LaserProtect
                                     else
                                     {
                                         strContent = "配置完成";
-                                        iProgressValue = iInfoIsSupportIntenBit;
+                                        iProgressValue = 67;
                                         CommunicationClose();
                                     }
                                 }
@@ -768,9 +762,8 @@ namespace LaserProtect
                                 }
                                 break;
                             case 25:
-                                // Group three's first-boundary byte is the iInfoHardVerBit field,
-                                // not a literal. The same field also sets step 62.
-                                if (buffer[1] == iInfoHardVerBit)
+                                // 0x3e confirms group three's first boundary.
+                                if (buffer[1] == 0x3e)
                                 {
                                     strContent = "读取区域组三防护区2边界";
                                     iProgressValue = 26;
@@ -849,7 +842,7 @@ namespace LaserProtect
                                     else if (ps.caseset[11].bEnabled)
                                     {
                                         strContent = "区域组十二防区1边界";
-                                        iProgressValue = iInfoDaResBit;
+                                        iProgressValue = 52;
                                         serialPortDownloadProtectZone(12, 1);
                                     }
                                     else if (ps.caseset[12].bEnabled)
@@ -861,7 +854,7 @@ namespace LaserProtect
                                     else if (ps.caseset[13].bEnabled)
                                     {
                                         strContent = "区域组十四防区1边界";
-                                        iProgressValue = iInfoSoftVerBit;
+                                        iProgressValue = 58;
                                         serialPortDownloadProtectZone(14, 1);
                                     }
                                     else if (ps.caseset[14].bEnabled)
@@ -879,7 +872,7 @@ namespace LaserProtect
                                     else
                                     {
                                         strContent = "配置完成";
-                                        iProgressValue = iInfoIsSupportIntenBit;
+                                        iProgressValue = 67;
                                         CommunicationClose();
                                     }
                                 }
@@ -961,7 +954,7 @@ namespace LaserProtect
                                     else if (ps.caseset[11].bEnabled)
                                     {
                                         strContent = "区域组十二防区1边界";
-                                        iProgressValue = iInfoDaResBit;
+                                        iProgressValue = 52;
                                         serialPortDownloadProtectZone(12, 1);
                                     }
                                     else if (ps.caseset[12].bEnabled)
@@ -973,7 +966,7 @@ namespace LaserProtect
                                     else if (ps.caseset[13].bEnabled)
                                     {
                                         strContent = "区域组十四防区1边界";
-                                        iProgressValue = iInfoSoftVerBit;
+                                        iProgressValue = 58;
                                         serialPortDownloadProtectZone(14, 1);
                                     }
                                     else if (ps.caseset[14].bEnabled)
@@ -991,7 +984,7 @@ namespace LaserProtect
                                     else
                                     {
                                         strContent = "配置完成";
-                                        iProgressValue = iInfoIsSupportIntenBit;
+                                        iProgressValue = 67;
                                         CommunicationClose();
                                     }
                                 }
@@ -1070,7 +1063,7 @@ namespace LaserProtect
                                     else if (ps.caseset[11].bEnabled)
                                     {
                                         strContent = "区域组十二防区1边界";
-                                        iProgressValue = iInfoDaResBit;
+                                        iProgressValue = 52;
                                         serialPortDownloadProtectZone(12, 1);
                                     }
                                     else if (ps.caseset[12].bEnabled)
@@ -1082,7 +1075,7 @@ namespace LaserProtect
                                     else if (ps.caseset[13].bEnabled)
                                     {
                                         strContent = "区域组十四防区1边界";
-                                        iProgressValue = iInfoSoftVerBit;
+                                        iProgressValue = 58;
                                         serialPortDownloadProtectZone(14, 1);
                                     }
                                     else if (ps.caseset[14].bEnabled)
@@ -1100,7 +1093,7 @@ namespace LaserProtect
                                     else
                                     {
                                         strContent = "配置完成";
-                                        iProgressValue = iInfoIsSupportIntenBit;
+                                        iProgressValue = 67;
                                         CommunicationClose();
                                     }
                                 }
@@ -1172,7 +1165,7 @@ namespace LaserProtect
                                     else if (ps.caseset[11].bEnabled)
                                     {
                                         strContent = "区域组十二防区1边界";
-                                        iProgressValue = iInfoDaResBit;
+                                        iProgressValue = 52;
                                         serialPortDownloadProtectZone(12, 1);
                                     }
                                     else if (ps.caseset[12].bEnabled)
@@ -1184,7 +1177,7 @@ namespace LaserProtect
                                     else if (ps.caseset[13].bEnabled)
                                     {
                                         strContent = "区域组十四防区1边界";
-                                        iProgressValue = iInfoSoftVerBit;
+                                        iProgressValue = 58;
                                         serialPortDownloadProtectZone(14, 1);
                                     }
                                     else if (ps.caseset[14].bEnabled)
@@ -1202,7 +1195,7 @@ namespace LaserProtect
                                     else
                                     {
                                         strContent = "配置完成";
-                                        iProgressValue = iInfoIsSupportIntenBit;
+                                        iProgressValue = 67;
                                         CommunicationClose();
                                     }
                                 }
@@ -1265,7 +1258,7 @@ namespace LaserProtect
                                     else if (ps.caseset[11].bEnabled)
                                     {
                                         strContent = "区域组十二防区1边界";
-                                        iProgressValue = iInfoDaResBit;
+                                        iProgressValue = 52;
                                         serialPortDownloadProtectZone(12, 1);
                                     }
                                     else if (ps.caseset[12].bEnabled)
@@ -1277,7 +1270,7 @@ namespace LaserProtect
                                     else if (ps.caseset[13].bEnabled)
                                     {
                                         strContent = "区域组十四防区1边界";
-                                        iProgressValue = iInfoSoftVerBit;
+                                        iProgressValue = 58;
                                         serialPortDownloadProtectZone(14, 1);
                                     }
                                     else if (ps.caseset[14].bEnabled)
@@ -1295,7 +1288,7 @@ namespace LaserProtect
                                     else
                                     {
                                         strContent = "配置完成";
-                                        iProgressValue = iInfoIsSupportIntenBit;
+                                        iProgressValue = 67;
                                         CommunicationClose();
                                     }
                                 }
@@ -1350,7 +1343,7 @@ namespace LaserProtect
                                     else if (ps.caseset[11].bEnabled)
                                     {
                                         strContent = "区域组十二防区1边界";
-                                        iProgressValue = iInfoDaResBit;
+                                        iProgressValue = 52;
                                         serialPortDownloadProtectZone(12, 1);
                                     }
                                     else if (ps.caseset[12].bEnabled)
@@ -1362,7 +1355,7 @@ namespace LaserProtect
                                     else if (ps.caseset[13].bEnabled)
                                     {
                                         strContent = "区域组十四防区1边界";
-                                        iProgressValue = iInfoSoftVerBit;
+                                        iProgressValue = 58;
                                         serialPortDownloadProtectZone(14, 1);
                                     }
                                     else if (ps.caseset[14].bEnabled)
@@ -1380,7 +1373,7 @@ namespace LaserProtect
                                     else
                                     {
                                         strContent = "配置完成";
-                                        iProgressValue = iInfoIsSupportIntenBit;
+                                        iProgressValue = 67;
                                         CommunicationClose();
                                     }
                                 }
@@ -1428,7 +1421,7 @@ namespace LaserProtect
                                     else if (ps.caseset[11].bEnabled)
                                     {
                                         strContent = "区域组十二防区1边界";
-                                        iProgressValue = iInfoDaResBit;
+                                        iProgressValue = 52;
                                         serialPortDownloadProtectZone(12, 1);
                                     }
                                     else if (ps.caseset[12].bEnabled)
@@ -1440,7 +1433,7 @@ namespace LaserProtect
                                     else if (ps.caseset[13].bEnabled)
                                     {
                                         strContent = "区域组十四防区1边界";
-                                        iProgressValue = iInfoSoftVerBit;
+                                        iProgressValue = 58;
                                         serialPortDownloadProtectZone(14, 1);
                                     }
                                     else if (ps.caseset[14].bEnabled)
@@ -1458,7 +1451,7 @@ namespace LaserProtect
                                     else
                                     {
                                         strContent = "配置完成";
-                                        iProgressValue = iInfoIsSupportIntenBit;
+                                        iProgressValue = 67;
                                         CommunicationClose();
                                     }
                                 }
@@ -1501,7 +1494,7 @@ namespace LaserProtect
                                     else if (ps.caseset[11].bEnabled)
                                     {
                                         strContent = "区域组十二防区1边界";
-                                        iProgressValue = iInfoDaResBit;
+                                        iProgressValue = 52;
                                         serialPortDownloadProtectZone(12, 1);
                                     }
                                     else if (ps.caseset[12].bEnabled)
@@ -1513,7 +1506,7 @@ namespace LaserProtect
                                     else if (ps.caseset[13].bEnabled)
                                     {
                                         strContent = "区域组十四防区1边界";
-                                        iProgressValue = iInfoSoftVerBit;
+                                        iProgressValue = 58;
                                         serialPortDownloadProtectZone(14, 1);
                                     }
                                     else if (ps.caseset[14].bEnabled)
@@ -1531,7 +1524,7 @@ namespace LaserProtect
                                     else
                                     {
                                         strContent = "配置完成";
-                                        iProgressValue = iInfoIsSupportIntenBit;
+                                        iProgressValue = 67;
                                         CommunicationClose();
                                     }
                                 }
@@ -1568,7 +1561,7 @@ namespace LaserProtect
                                     if (ps.caseset[11].bEnabled)
                                     {
                                         strContent = "区域组十二防区1边界";
-                                        iProgressValue = iInfoDaResBit;
+                                        iProgressValue = 52;
                                         serialPortDownloadProtectZone(12, 1);
                                     }
                                     else if (ps.caseset[12].bEnabled)
@@ -1580,7 +1573,7 @@ namespace LaserProtect
                                     else if (ps.caseset[13].bEnabled)
                                     {
                                         strContent = "区域组十四防区1边界";
-                                        iProgressValue = iInfoSoftVerBit;
+                                        iProgressValue = 58;
                                         serialPortDownloadProtectZone(14, 1);
                                     }
                                     else if (ps.caseset[14].bEnabled)
@@ -1598,7 +1591,7 @@ namespace LaserProtect
                                     else
                                     {
                                         strContent = "配置完成";
-                                        iProgressValue = iInfoIsSupportIntenBit;
+                                        iProgressValue = 67;
                                         CommunicationClose();
                                     }
                                 }
@@ -1607,7 +1600,7 @@ namespace LaserProtect
                                 break;
                             case 52:
                                 // 0xCE confirms group twelve's first boundary. Step 52 is reached
-                                // only through iInfoDaResBit.
+                                // only from the steps that set it.
                                 if (buffer[1] == 0xCE)
                                 {
                                     strContent = "区域组十二防护区2边界";
@@ -1621,9 +1614,8 @@ namespace LaserProtect
                                 if (buffer[1] == 0xCF)
                                 {
                                     strContent = "区域组十二防护区3边界";
-                                    // Group twelve's third step comes from iInfoProResBit. It has
-                                    // to equal 54, the case that checks 0xCD and searches onward.
-                                    iProgressValue = iInfoProResBit;
+                                    // Group twelve's third step is 54, the case that checks 0xCD and searches onward.
+                                    iProgressValue = 54;
                                     serialPortDownloadProtectZone(12, 3);
                                 }
                                 else
@@ -1643,7 +1635,7 @@ namespace LaserProtect
                                     else if (ps.caseset[13].bEnabled)
                                     {
                                         strContent = "区域组十四防区1边界";
-                                        iProgressValue = iInfoSoftVerBit;
+                                        iProgressValue = 58;
                                         serialPortDownloadProtectZone(14, 1);
                                     }
                                     else if (ps.caseset[14].bEnabled)
@@ -1661,7 +1653,7 @@ namespace LaserProtect
                                     else
                                     {
                                         strContent = "配置完成";
-                                        iProgressValue = iInfoIsSupportIntenBit;
+                                        iProgressValue = 67;
                                         CommunicationClose();
                                     }
                                 }
@@ -1673,9 +1665,9 @@ namespace LaserProtect
                                 if (buffer[1] == 0xDE)
                                 {
                                     strContent = "区域组十三防护区2边界";
-                                    // Group thirteen's second step comes from iInfoSampleCountBit.
-                                    // It has to equal 56, the case that checks 0xDF.
-                                    iProgressValue = iInfoSampleCountBit;
+                                    // Group thirteen's second step is 56, the case that checks
+                                    // 0xDF.
+                                    iProgressValue = 56;
                                     serialPortDownloadProtectZone(13, 2);
                                 }
                                 else
@@ -1699,7 +1691,7 @@ namespace LaserProtect
                                     if (ps.caseset[13].bEnabled)
                                     {
                                         strContent = "区域组十四防区1边界";
-                                        iProgressValue = iInfoSoftVerBit;
+                                        iProgressValue = 58;
                                         serialPortDownloadProtectZone(14, 1);
                                     }
                                     else if (ps.caseset[14].bEnabled)
@@ -1717,7 +1709,7 @@ namespace LaserProtect
                                     else
                                     {
                                         strContent = "配置完成";
-                                        iProgressValue = iInfoIsSupportIntenBit;
+                                        iProgressValue = 67;
                                         CommunicationClose();
                                     }
                                 }
@@ -1726,7 +1718,7 @@ namespace LaserProtect
                                 break;
                             case 58:
                                 // 0xE0 confirms group fourteen's first boundary. Step 58 is
-                                // reached only through iInfoSoftVerBit.
+                                // reached only from the steps that set it.
                                 if (buffer[1] == 0xE0)
                                 {
                                     strContent = "区域组十四防护区2边界";
@@ -1766,7 +1758,7 @@ namespace LaserProtect
                                     else
                                     {
                                         strContent = "配置完成";
-                                        iProgressValue = iInfoIsSupportIntenBit;
+                                        iProgressValue = 67;
                                         CommunicationClose();
                                     }
                                 }
@@ -1778,11 +1770,9 @@ namespace LaserProtect
                                 if (buffer[1] == 0xFE)
                                 {
                                     strContent = "区域组十五防护区2边界";
-                                    // iInfoHardVerBit sets group fifteen's second step, which must
-                                    // be 62, the case that checks 0xFF. The same constant is the
-                                    // expected byte in case 25. Changing it moves both roles at
-                                    // once.
-                                    iProgressValue = iInfoHardVerBit;
+                                    // Group fifteen's second step is 62, the case that checks
+                                    // 0xFF.
+                                    iProgressValue = 62;
                                     serialPortDownloadProtectZone(15, 2);
                                 }
                                 else
@@ -1812,7 +1802,7 @@ namespace LaserProtect
                                     else
                                     {
                                         strContent = "配置完成";
-                                        iProgressValue = iInfoIsSupportIntenBit;
+                                        iProgressValue = 67;
                                         CommunicationClose();
                                     }
                                 }
@@ -1835,9 +1825,9 @@ namespace LaserProtect
                                 if (buffer[1] == 0x0F)
                                 {
                                     strContent = "区域组十六防护区3边界";
-                                    // iInfoIsHiResBit must equal 66, the case that waits for group
+                                    // Step 66 is the case that waits for group
                                     // sixteen's third acknowledgement 0x0D.
-                                    iProgressValue = iInfoIsHiResBit;
+                                    iProgressValue = 66;
                                     serialPortDownloadProtectZone(16, 3);
                                 }
                                 else
@@ -1849,7 +1839,7 @@ namespace LaserProtect
                                 if (buffer[1] == 0x0D)
                                 {
                                     strContent = "配置完成";
-                                    iProgressValue = iInfoIsSupportIntenBit;
+                                    iProgressValue = 67;
                                     CommunicationClose();
                                 }
                                 else
@@ -1871,7 +1861,7 @@ namespace LaserProtect
                 }
                 else
                 {
-                    // The closing stage covers every step from iInfoIsSupportIntenBit upward, and
+                    // The closing stage covers every step from 67 upward, and
                     // it resends short 8-byte frames.
                     if (CheckData(buffer))
                     {

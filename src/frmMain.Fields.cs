@@ -980,7 +980,7 @@ namespace LaserProtect
             byte[] bCheckSum = new byte[2];
             byte[] bCommand = new byte[6];
             bCommand[0] = 0xaa;
-            bCommand[1] = iInfoRunStatusBit;
+            bCommand[1] = 0x44;
             bCommand[2] = Convert.ToByte((this.ps.iOperateMode + 2) % 4);
 
             bCommand.CopyTo(this.bsnd, 0);

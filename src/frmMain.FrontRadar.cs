@@ -986,7 +986,7 @@ namespace LaserProtect
                 // rest zero, followed by 2 checksum bytes that ps.DoCheckSum computes over those 6
                 // bytes.
                 bData[0] = 0xAA;
-                bData[1] = iInfoDevTypeBit;
+                bData[1] = 0x14;
 
                 bData.CopyTo(bsndFront, 0);
 
@@ -1237,7 +1237,7 @@ namespace LaserProtect
 
         private void DeviceTypeQuery()      //读取设备型别：AA A5，应答第5字节为型别
         {
-            SendCommandFront(new byte[] { 0xAA, 0xA5, 0, iInfoDevTypeBit, 0, 0 }, 8);
+            SendCommandFront(new byte[] { 0xAA, 0xA5, 0, 0x14, 0, 0 }, 8);
         }
 
         /// <summary>

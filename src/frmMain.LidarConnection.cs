@@ -120,7 +120,7 @@ namespace LaserProtect
                             Array.Copy(bDatasValid, 6, bDeviceInfo, 0, 128);
                             //观光AE4高分辨率
                             if (bDeviceInfo[iInfoDevTypeBit] == 0x4c && bDeviceInfo[21] == 0x53 && bDeviceInfo[23] == 0x30
-                              && bDeviceInfo[24] == iInfoProResBit && bDeviceInfo[27] == iInfoRunStatusBit && bDeviceInfo[30] == 0x48)
+                              && bDeviceInfo[24] == 0x36 && bDeviceInfo[27] == 0x44 && bDeviceInfo[30] == 0x48)
                             {
                                 DisplaySwitch = false;
                                 // High resolution sets the range limits 10 times higher than
@@ -142,7 +142,7 @@ namespace LaserProtect
                             }
                             //观光AE4标准分辨率
                             else if (bDeviceInfo[iInfoDevTypeBit] == 0x4c && bDeviceInfo[21] == 0x53 && bDeviceInfo[23] == 0x30
-                              && bDeviceInfo[24] == iInfoProResBit && bDeviceInfo[27] == iInfoRunStatusBit && bDeviceInfo[30] == 0x4d)
+                              && bDeviceInfo[24] == 0x36 && bDeviceInfo[27] == 0x44 && bDeviceInfo[30] == 0x4d)
                             {
                                 DisplaySwitch = false;
                                 Program.bHighResolution = false;
@@ -160,7 +160,7 @@ namespace LaserProtect
                             }
                             //观光1AE4标准分辨率
                             else if (bDeviceInfo[iInfoDevTypeBit] == 0x4c && bDeviceInfo[21] == 0x53 && bDeviceInfo[23] == 0x31
-                              && bDeviceInfo[24] == 0x30 && bDeviceInfo[27] == iInfoRunStatusBit && bDeviceInfo[30] == 0x4d)
+                              && bDeviceInfo[24] == 0x30 && bDeviceInfo[27] == 0x44 && bDeviceInfo[30] == 0x4d)
                             {
                                 DisplaySwitch = false;
                                 Program.bHighResolution = false;
@@ -178,7 +178,7 @@ namespace LaserProtect
                             }
                             //观光1AE4高分辨率
                             else if (bDeviceInfo[iInfoDevTypeBit] == 0x4c && bDeviceInfo[21] == 0x53 && bDeviceInfo[23] == 0x31
-                                && bDeviceInfo[24] == 0x30 && bDeviceInfo[27] == iInfoRunStatusBit && bDeviceInfo[30] == 0x48)
+                                && bDeviceInfo[24] == 0x30 && bDeviceInfo[27] == 0x44 && bDeviceInfo[30] == 0x48)
                             {
                                 DisplaySwitch = false;
                                 Program.bHighResolution = true;
@@ -196,7 +196,7 @@ namespace LaserProtect
                             }
                             //观光2AE4标准分辨率
                             else if (bDeviceInfo[iInfoDevTypeBit] == 0x4c && bDeviceInfo[21] == 0x53 && bDeviceInfo[23] == 0x32
-                                && bDeviceInfo[24] == 0x30 && bDeviceInfo[27] == iInfoRunStatusBit && bDeviceInfo[30] == 0x4d)
+                                && bDeviceInfo[24] == 0x30 && bDeviceInfo[27] == 0x44 && bDeviceInfo[30] == 0x4d)
                             {
                                 DisplaySwitch = false;
                                 Program.bHighResolution = false;
@@ -214,7 +214,7 @@ namespace LaserProtect
                             }
                             //观光2AE4高分辨率
                             else if (bDeviceInfo[iInfoDevTypeBit] == 0x4c && bDeviceInfo[21] == 0x53 && bDeviceInfo[23] == 0x32
-                                && bDeviceInfo[24] == 0x30 && bDeviceInfo[27] == iInfoRunStatusBit && bDeviceInfo[30] == 0x48)
+                                && bDeviceInfo[24] == 0x30 && bDeviceInfo[27] == 0x44 && bDeviceInfo[30] == 0x48)
                             {
                                 DisplaySwitch = false;
                                 Program.bHighResolution = true;
@@ -232,7 +232,7 @@ namespace LaserProtect
                             }
                             //监护AE4高分辨率
                             else if (bDeviceInfo[iInfoDevTypeBit] == 0x4c && bDeviceInfo[21] == 0x53 && bDeviceInfo[22] == 0x45
-                                && bDeviceInfo[24] == 0x30 && bDeviceInfo[25] == iInfoProResBit && bDeviceInfo[28] == iInfoRunStatusBit && bDeviceInfo[31] == 0x48)
+                                && bDeviceInfo[24] == 0x30 && bDeviceInfo[25] == 0x36 && bDeviceInfo[28] == 0x44 && bDeviceInfo[31] == 0x48)
                             {
                                 DisplaySwitch = false;
                                 Program.bHighResolution = true;
@@ -250,7 +250,7 @@ namespace LaserProtect
                             }
                             //监护AE4 1高分辨率
                             else if (bDeviceInfo[iInfoDevTypeBit] == 0x4c && bDeviceInfo[21] == 0x53 && bDeviceInfo[22] == 0x45
-                                && bDeviceInfo[24] == 0x31 && bDeviceInfo[25] == 0x30 && bDeviceInfo[28] == iInfoRunStatusBit && bDeviceInfo[31] == 0x48)
+                                && bDeviceInfo[24] == 0x31 && bDeviceInfo[25] == 0x30 && bDeviceInfo[28] == 0x44 && bDeviceInfo[31] == 0x48)
                             {
                                 DisplaySwitch = false;
                                 Program.bHighResolution = true;
@@ -268,7 +268,7 @@ namespace LaserProtect
                             }
                             //监护AE4 2高分辨率
                             else if (bDeviceInfo[iInfoDevTypeBit] == 0x4c && bDeviceInfo[21] == 0x53 && bDeviceInfo[22] == 0x45
-                                && bDeviceInfo[24] == 0x32 && bDeviceInfo[25] == 0x30 && bDeviceInfo[28] == iInfoRunStatusBit && bDeviceInfo[31] == 0x48)
+                                && bDeviceInfo[24] == 0x32 && bDeviceInfo[25] == 0x30 && bDeviceInfo[28] == 0x44 && bDeviceInfo[31] == 0x48)
                             {
                                 DisplaySwitch = false;
                                 Program.bHighResolution = true;
@@ -286,7 +286,7 @@ namespace LaserProtect
                             }
                             //监护AE4标准分辨率
                             else if (bDeviceInfo[iInfoDevTypeBit] == 0x4c && bDeviceInfo[21] == 0x53 && bDeviceInfo[22] == 0x45
-                                && bDeviceInfo[24] == 0x30 && bDeviceInfo[25] == iInfoProResBit && bDeviceInfo[28] == iInfoRunStatusBit && bDeviceInfo[31] == 0x4d)
+                                && bDeviceInfo[24] == 0x30 && bDeviceInfo[25] == 0x36 && bDeviceInfo[28] == 0x44 && bDeviceInfo[31] == 0x4d)
                             {
                                 // In this family the standard-resolution branches still set the
                                 // high range values (100000 and 10000.0) while marking
@@ -307,7 +307,7 @@ namespace LaserProtect
                             }
                             //监护AE4 1标准
                             else if (bDeviceInfo[iInfoDevTypeBit] == 0x4c && bDeviceInfo[21] == 0x53 && bDeviceInfo[22] == 0x45
-                                && bDeviceInfo[24] == 0x31 && bDeviceInfo[25] == 0x30 && bDeviceInfo[28] == iInfoRunStatusBit && bDeviceInfo[31] == 0x4d)
+                                && bDeviceInfo[24] == 0x31 && bDeviceInfo[25] == 0x30 && bDeviceInfo[28] == 0x44 && bDeviceInfo[31] == 0x4d)
                             {
                                 DisplaySwitch = false;
                                 Program.bHighResolution = false;
@@ -325,7 +325,7 @@ namespace LaserProtect
                             }
                             //监护AE4 2标准
                             else if (bDeviceInfo[iInfoDevTypeBit] == 0x4c && bDeviceInfo[21] == 0x53 && bDeviceInfo[22] == 0x45
-                                && bDeviceInfo[24] == 0x32 && bDeviceInfo[25] == 0x30 && bDeviceInfo[28] == iInfoRunStatusBit && bDeviceInfo[31] == 0x4d)
+                                && bDeviceInfo[24] == 0x32 && bDeviceInfo[25] == 0x30 && bDeviceInfo[28] == 0x44 && bDeviceInfo[31] == 0x4d)
                             {
                                 DisplaySwitch = false;
                                 Program.bHighResolution = false;

@@ -915,7 +915,7 @@ namespace LaserProtect
                                         break;
                                     }
                                 }
-                                if (CheckData(bAngle) && bAngle[1] == iInfoDevTypeBit)
+                                if (CheckData(bAngle) && bAngle[1] == 0x14)
                                 {
                                     double dAngle = (short)(bAngle[2] << 8 | bAngle[3]) / 100.0;
                                     iSendCountFront = 0;
@@ -1042,7 +1042,7 @@ namespace LaserProtect
                                 {
                                     serialPort1.Write(bsnd, 0, 8);
                                 }
-                                else if (iProgressValue < iInfoIsSupportIntenBit)
+                                else if (iProgressValue < 67)
                                 {
                                     serialPort1.Write(bsnd, 0, 1086);
                                 }
@@ -1088,7 +1088,7 @@ namespace LaserProtect
                         }
                         else
                         {
-                            if (iProgressValue < iInfoIsSupportIntenBit)
+                            if (iProgressValue < 67)
                             {
                                 while (iBytes < 8 && iCount < 10)
                                 {
@@ -1182,7 +1182,7 @@ namespace LaserProtect
                         }
                         else
                         {
-                            if (iProgressValue < iInfoIsSupportIntenBit)
+                            if (iProgressValue < 67)
                             {
                                 while (iBytes < 8 && iCount < 10)
                                 {

@@ -25,8 +25,8 @@ namespace LaserProtect
                 double dMaxWidth = Math.Abs(recFiled.Left) > Math.Abs(recFiled.Right) ? Math.Abs(recFiled.Left) : Math.Abs(recFiled.Right);
                 // Sets the preview scale from the widest horizontal extent of the three zones:
                 // physical units per screen pixel, times 100. For example, a 3000 extent with iCtx
-                // - iInfoDevTypeBit = 150 gives dRadio = 2000.
-                double dRadio = dMaxWidth * 100.0 / (iCtx - iInfoDevTypeBit);
+                // - 20 = 150 gives dRadio = 2000.
+                double dRadio = dMaxWidth * 100.0 / (iCtx - 20);
                 // Widens the scale, never narrows it, so the vertical extent also fits. Which
                 // limit applies depends on whether the zones lie wholly on one side of the origin
                 // or straddle it.

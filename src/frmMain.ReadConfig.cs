@@ -25,7 +25,7 @@ namespace LaserProtect
                 // Steps 0 to 66 are matched only in this 8-byte branch, and steps 67 to 114 only
                 // in the 1086-byte branch below. This comparison therefore has to split the steps
                 // between 66 and 67, or one half of the sequence can never be reached.
-                if (iProgressValue < iInfoIsSupportIntenBit)
+                if (iProgressValue < 67)
                 {
                     // If no 0xAA start byte is found, this buffer stays zero-filled. Byte 1 is
                     // then 0, so the 0xA5 test below fails and the request is sent again.

@@ -79,7 +79,7 @@ namespace LaserProtect
                         break;
                     case 4:
                         while (!bShow) Thread.Sleep(100);
-                        if (iProgressValue < iInfoIsSupportIntenBit)
+                        if (iProgressValue < 67)
                         {
                             // Polls up to 10 times, 100 ms apart, so it waits up to about 1 s for
                             // an 8-byte reply. The other branch waits for a 1086-byte
@@ -755,7 +755,7 @@ namespace LaserProtect
             }
         }
         /// <summary>
-        /// Sends the operate-mode read 0xA5, with iInfoRunStatusBit in byte 3. The reply is an
+        /// Sends the operate-mode read 0xA5, with 0x44 in byte 3. The reply is an
         /// 8-byte frame, so the threshold drops back to 8.
         /// </summary>
         private void serialPortReadOperateMode()
@@ -769,7 +769,7 @@ namespace LaserProtect
                 bPara[0] = 0xAA;
                 bPara[1] = 0xA5;
                 bPara[2] = 0;
-                bPara[3] = iInfoRunStatusBit;
+                bPara[3] = 0x44;
                 bPara.CopyTo(bsnd, 0);
                 bCheckSum = ps.DoCheckSum(bPara);
                 bsnd[6] = bCheckSum[0];

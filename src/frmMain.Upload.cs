@@ -59,11 +59,11 @@ namespace LaserProtect
             // whole read through the catch below rather than leaving it waiting.
             try
             {
-                // Short 8-byte frames carry the steps below iInfoIsSupportIntenBit: the
+                // Short 8-byte frames carry the steps below 67: the
                 // configuration flag, scan count, operating mode and the sixty-four Z bytes. Steps
                 // at or above it expect long boundary frames. So this threshold must lie above the
                 // last short step and at or below 0x43.
-                if (iProgressValue < iInfoIsSupportIntenBit)//所有配置上传
+                if (iProgressValue < 67)//所有配置上传
                 {
                     // Buffer for one short frame: header byte 0xAA followed by seven more bytes.
                     byte[] bRead = new byte[8];
@@ -136,9 +136,8 @@ namespace LaserProtect
                                 break;
                             case 2:
                                 {
-                                    // The operating-mode step matches iInfoRunStatusBit rather
-                                    // than a literal ID.
-                                    if (iID == iInfoRunStatusBit)
+                                    // 0x44 is the operating mode's ID.
+                                    if (iID == 0x44)
                                     {
                                         // Maps the raw byte onto the mode numbers used below: 0
                                         // becomes 2, 1 becomes 3, 2 becomes 0 and 3 becomes 1.

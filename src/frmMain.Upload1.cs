@@ -13,7 +13,7 @@ namespace LaserProtect
         /// <summary>
         /// Handles one block of received bytes while the stored configuration is being read.
         /// iProgressValue is both the step of a state machine and the value shown as progress.
-        /// Steps below iInfoIsSupportIntenBit expect an 8-byte reply carrying one setting. The
+        /// Steps below 67 expect an 8-byte reply carrying one setting. The
         /// steps from there on expect a 1086-byte reply carrying one protective field boundary. A
         /// reply that matches the step's expected index or tag stores its value and sends the next
         /// request. Anything else sends the same request again, so the step never advances on a
@@ -29,7 +29,7 @@ namespace LaserProtect
 
                 // The frame length expected is chosen by the current step, not by the received
                 // data.
-                if (this.iProgressValue < iInfoIsSupportIntenBit)
+                if (this.iProgressValue < 67)
                 {
                     int I = 0;
                     for (I = 0; I < bDatasHaveRead.Length - 7; ++I)
@@ -100,7 +100,7 @@ namespace LaserProtect
                                     this.strContent = "读取操作模式";
 
                                     // Step 2 expects the operating mode reply at index
-                                    // iInfoRunStatusBit.
+                                    // 0x44.
                                     serialPortReadOperateMode();
                                 }
                                 else
@@ -111,7 +111,7 @@ namespace LaserProtect
                                 break;
 
                             case 2:
-                                if (iIndex == iInfoRunStatusBit)
+                                if (iIndex == 0x44)
                                 {
                                     // Maps the device's mode byte onto 0..3: 0 becomes 2, 1
                                     // becomes 3, 2 becomes 0 and 3 becomes 1. Larger bytes wrap
@@ -391,9 +391,9 @@ namespace LaserProtect
                                 if (iIndex == 0x13)
                                 {
                                     psUpdate.caseset[4].bZ1 = bRead[5];
-                                    this.iProgressValue = iInfoDevTypeBit;
+                                    this.iProgressValue = 20;
                                     this.strContent = "读取区域组五Z2配置";
-                                    this.ReadCaseSet(iInfoDevTypeBit);
+                                    this.ReadCaseSet(20);
                                 }
                                 else
                                 {
@@ -402,7 +402,7 @@ namespace LaserProtect
                                 break;
 
                             case 20:
-                                if (iIndex == iInfoDevTypeBit)
+                                if (iIndex == 0x14)
                                 {
                                     psUpdate.caseset[4].bZ2 = bRead[5];
                                     this.iProgressValue = 21;
@@ -411,7 +411,7 @@ namespace LaserProtect
                                 }
                                 else
                                 {
-                                    this.ReadCaseSet(iInfoDevTypeBit);
+                                    this.ReadCaseSet(20);
                                 }
                                 break;
 
@@ -879,9 +879,9 @@ namespace LaserProtect
                                 if (iIndex == 0x33)
                                 {
                                     psUpdate.caseset[12].bZ1 = bRead[5];
-                                    this.iProgressValue = iInfoDaResBit;
+                                    this.iProgressValue = 52;
                                     this.strContent = "读取区域组十三Z2配置";
-                                    this.ReadCaseSet(iInfoDaResBit);
+                                    this.ReadCaseSet(52);
                                 }
                                 else
                                 {
@@ -890,7 +890,7 @@ namespace LaserProtect
                                 break;
 
                             case 52:
-                                if (iIndex == iInfoDaResBit)
+                                if (iIndex == 0x34)
                                 {
                                     psUpdate.caseset[12].bZ2 = bRead[5];
                                     this.iProgressValue = 53;
@@ -899,7 +899,7 @@ namespace LaserProtect
                                 }
                                 else
                                 {
-                                    this.ReadCaseSet(iInfoDaResBit);
+                                    this.ReadCaseSet(52);
                                 }
                                 break;
 
@@ -907,9 +907,9 @@ namespace LaserProtect
                                 if (iIndex == 0x35)
                                 {
                                     psUpdate.caseset[12].bZ3 = bRead[5];
-                                    this.iProgressValue = iInfoProResBit;
+                                    this.iProgressValue = 54;
                                     this.strContent = "读取区域组十三Z4配置";
-                                    this.ReadCaseSet(iInfoProResBit);
+                                    this.ReadCaseSet(54);
                                 }
                                 else
                                 {
@@ -918,7 +918,7 @@ namespace LaserProtect
                                 break;
 
                             case 54:
-                                if (iIndex == iInfoProResBit)
+                                if (iIndex == 0x36)
                                 {
                                     psUpdate.caseset[12].bZ4 = bRead[5];
                                     if ((this.psUpdate.caseset[12].bZ1 + this.psUpdate.caseset[12].bZ2 + this.psUpdate.caseset[12].bZ3 + this.psUpdate.caseset[12].bZ4) > 0)
@@ -932,7 +932,7 @@ namespace LaserProtect
                                 }
                                 else
                                 {
-                                    this.ReadCaseSet(iInfoProResBit);
+                                    this.ReadCaseSet(54);
                                 }
                                 break;
 
@@ -940,9 +940,9 @@ namespace LaserProtect
                                 if (iIndex == 0x37)
                                 {
                                     psUpdate.caseset[13].bZ1 = bRead[5];
-                                    this.iProgressValue = iInfoSampleCountBit;
+                                    this.iProgressValue = 56;
                                     this.strContent = "读取区域组十四Z2配置";
-                                    this.ReadCaseSet(iInfoSampleCountBit);
+                                    this.ReadCaseSet(56);
                                 }
                                 else
                                 {
@@ -951,7 +951,7 @@ namespace LaserProtect
                                 break;
 
                             case 56:
-                                if (iIndex == iInfoSampleCountBit)
+                                if (iIndex == 0x38)
                                 {
                                     psUpdate.caseset[13].bZ2 = bRead[5];
                                     this.iProgressValue = 57;
@@ -960,7 +960,7 @@ namespace LaserProtect
                                 }
                                 else
                                 {
-                                    this.ReadCaseSet(iInfoSampleCountBit);
+                                    this.ReadCaseSet(56);
                                 }
                                 break;
 
@@ -968,9 +968,9 @@ namespace LaserProtect
                                 if (iIndex == 0x39)
                                 {
                                     psUpdate.caseset[13].bZ3 = bRead[5];
-                                    this.iProgressValue = iInfoSoftVerBit;
+                                    this.iProgressValue = 58;
                                     this.strContent = "读取区域组十四Z4配置";
-                                    this.ReadCaseSet(iInfoSoftVerBit);
+                                    this.ReadCaseSet(58);
                                 }
                                 else
                                 {
@@ -979,7 +979,7 @@ namespace LaserProtect
                                 break;
 
                             case 58:
-                                if (iIndex == iInfoSoftVerBit)
+                                if (iIndex == 0x3A)
                                 {
                                     psUpdate.caseset[13].bZ4 = bRead[5];
                                     if ((this.psUpdate.caseset[13].bZ1 + this.psUpdate.caseset[13].bZ2 + this.psUpdate.caseset[13].bZ3 + this.psUpdate.caseset[13].bZ4) > 0)
@@ -993,7 +993,7 @@ namespace LaserProtect
                                 }
                                 else
                                 {
-                                    this.ReadCaseSet(iInfoSoftVerBit);
+                                    this.ReadCaseSet(58);
                                 }
                                 break;
 
@@ -1017,7 +1017,7 @@ namespace LaserProtect
                                     psUpdate.caseset[14].bZ2 = bRead[5];
                                     this.iProgressValue = 61;
                                     this.strContent = "读取区域组十五Z3配置";
-                                    this.ReadCaseSet(iInfoHardVerBit);
+                                    this.ReadCaseSet(62);
                                 }
                                 else
                                 {
@@ -1026,16 +1026,16 @@ namespace LaserProtect
                                 break;
 
                             case 61:
-                                if (iIndex == iInfoHardVerBit)
+                                if (iIndex == 0x3E)
                                 {
                                     psUpdate.caseset[14].bZ3 = bRead[5];
-                                    this.iProgressValue = iInfoHardVerBit;
+                                    this.iProgressValue = 62;
                                     this.strContent = "读取区域组十五Z4配置";
                                     this.ReadCaseSet(63);
                                 }
                                 else
                                 {
-                                    this.ReadCaseSet(iInfoHardVerBit);
+                                    this.ReadCaseSet(62);
                                 }
                                 break;
 
@@ -1078,7 +1078,7 @@ namespace LaserProtect
                                     psUpdate.caseset[15].bZ2 = bRead[5];
                                     this.iProgressValue = 65;
                                     this.strContent = "读取区域组十六Z3配置";
-                                    this.ReadCaseSet(iInfoIsHiResBit);
+                                    this.ReadCaseSet(66);
                                 }
                                 else
                                 {
@@ -1087,21 +1087,21 @@ namespace LaserProtect
                                 break;
 
                             case 65:
-                                if (iIndex == iInfoIsHiResBit)
+                                if (iIndex == 0x42)
                                 {
                                     psUpdate.caseset[15].bZ3 = bRead[5];
-                                    this.iProgressValue = iInfoIsHiResBit;
+                                    this.iProgressValue = 66;
                                     this.strContent = "读取区域组十六Z4配置";
-                                    this.ReadCaseSet(iInfoIsSupportIntenBit);
+                                    this.ReadCaseSet(67);
                                 }
                                 else
                                 {
-                                    this.ReadCaseSet(iInfoIsHiResBit);
+                                    this.ReadCaseSet(66);
                                 }
                                 break;
 
                             case 66:
-                                if (iIndex == iInfoIsSupportIntenBit)
+                                if (iIndex == 0x43)
                                 {
                                     // This stores the last zone value of group sixteen and closes
                                     // the zone phase. The boundary phase then begins only with an
@@ -1288,18 +1288,18 @@ namespace LaserProtect
                                     }
                                     else
                                     {
-                                        // Setting the step to iInfoIsSupportIntenBit sends the
+                                        // Setting the step to 67 sends the
                                         // next reply into the 1086-byte branch, because short
                                         // frames are only parsed while iProgressValue is below
                                         // that value.
-                                        this.iProgressValue = iInfoIsSupportIntenBit;
+                                        this.iProgressValue = 67;
                                         this.strContent = "读取区域组一防护区1边界";
                                         this.serialPortUploadProtectZone(1, 1);
                                     }
                                 }
                                 else
                                 {
-                                    this.ReadCaseSet(iInfoIsSupportIntenBit);
+                                    this.ReadCaseSet(67);
                                 }
                                 break;
                         }
@@ -1351,7 +1351,7 @@ namespace LaserProtect
                                     // of the same group. Both fields of a group are always read
                                     // back to back.
                                     this.serialPortGetProtectBoundary(bReadBoundary, fs1.pfProtectZone1);
-                                    this.iProgressValue = iInfoRunStatusBit;
+                                    this.iProgressValue = 68;
                                     this.strContent = "读取区域组一防护区2边界";
                                     this.serialPortUploadProtectZone(1, 2);
                                 }
@@ -1704,7 +1704,7 @@ namespace LaserProtect
                                 break;
 
                             case 72:
-                                if (bReadBoundary[1] == iInfoSampleCountBit)
+                                if (bReadBoundary[1] == 0x38)
                                 {
                                     this.serialPortGetProtectBoundary(bReadBoundary, fs3.pfProtectZone2);
                                     // Continues with the first enabled group from four onward, or
